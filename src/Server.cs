@@ -152,6 +152,12 @@ namespace server
         const int c_nRoomStateMasterSonNotAssign = 5;
         const int c_nRoomStateMasterSonAssigned = 6;
         const int c_nRoomStateSync = 7;
+        enum enumRoomMachineState { machinestate_unlink_noinfo = c_nRoomStateError, machinestate_link_noinfo = c_nRoomStateNoMachine, machinestate_read_but_notsetupfile = c_nRoomStateOneMasterAssigned, machinestate_master_ronghe = c_nRoomStateOneMasterAssigned, machinestate_master_interface_read_but_notsetupfile = c_nRoomStateMasterSonAssigned, machinestate_master_light_shade_read_but_notsetupfile = c_nRoomStateSync }
+        enum enumDebugMode { DebugMode_None = g_nDebugMode_None, DebugMode_full = g_nDebugMode_Full, DebugMode_line = g_nDebugMode_Line, DebugMode_point = g_nDebugMode_Point, DebugMode_width = g_nDebugMode_Area, DebugMode_aberration = g_nDebugMode_Aberration, DebugMode_light = g_nDebugMode_Width, DebugMode_chromatic = g_nDebugMode_Chromatic, DebugMode_shade = g_nDebugMode_Shade }
+        enum enumShowInfoFlag { ShowInfo_Clear = 0, ShowInfo_Version = 1, ShowInfo_Data = 2, ShowInfo_Channel = 3 }
+        enum enumBigMoveType { bigmove_nobigmove = 0, bigmove_01 = 1 }
+        enum enumplus_minus { minus = 0, plus = 4 }
+        enum enumRotateType { RotateType_complex = 0 }
         /// <summary>
         /// These are column indexes into listView_group. Column 0 is not listed here. They must
         /// stay in step with the order of the column headers.

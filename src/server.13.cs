@@ -11,49 +11,6 @@ namespace server
 	public partial class Server : System.Windows.Forms.Form
 	{
 		#region ------------定义非公开变量--------------
-		const string c_szNotAssignedMachineStr = "待分配";						//未分配机器名称
-		const string c_szMasterMachineStr = "主控";								//主控机名称
-		const string c_szScreenMachineStr = "通道";								//节点机名称
-		private int nSaveMergeCmdFlag;
-	
-		private System.ComponentModel.IContainer components;
-		private System.Windows.Forms.TreeView TreeView_machinegroup;
-		private System.Windows.Forms.ComboBox comboBox_buju02;
-		private System.Windows.Forms.ComboBox comboBox_buju01;
-		private System.Windows.Forms.ComboBox comboBox_channel;
-		private System.Windows.Forms.ComboBox comboBox_capture;
-		private System.Windows.Forms.Label label_master_info;
-		private System.Windows.Forms.ComboBox comboBox_sorttype;
-		private System.Windows.Forms.TextBox textBox_screennum;
-		private System.Windows.Forms.ListView listView_Udp;
-		private System.Windows.Forms.TextBox textBox_edit;
-		private System.Windows.Forms.ListView listView_lamp;
-		private System.Windows.Forms.ListView listView_com3;
-		private System.Windows.Forms.ListView listView_com2;
-		private System.Windows.Forms.ListView listView_com1;
-		
-		
-		private System.Windows.Forms.TextBox textBox_edit3;
-		private System.Windows.Forms.TextBox textBox_edit2;
-		private System.Windows.Forms.TextBox textBox_edit1;
-		private System.Windows.Forms.TextBox textBox_edit4;
-		
-		private System.Windows.Forms.Label label_control;
-		private System.Windows.Forms.CheckBox checkBox_sync;
-		private System.Windows.Forms.ComboBox comboBox_sync;
-		//上一次点击treeViewMachineGroup控件的节点名称
-		private string g_szLastTreeViewMachineGroupSelectStr;
-		private string szDirectory;		//当前目录
-		
-		private ListView[] lvControl;
-		private TextBox[] tbControl;
-		public static string[] Functions;
-		public static string[] FunctionsAlias;
-		public static string[] Instructionss;
-		
-		public static string[] lightData;
-		
-		public static string[] sceneNumber;
 		#endregion
 		
 		
