@@ -333,6 +333,25 @@ namespace server
             SocketFileLoadList(szAddress, 0, textBox_boardfile_path.Text, 0);
         }
 
+        private void button_boardfile_up_Click(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(g_szMasterIp)) { MessageBox.Show("主控不在线！", "提示！"); return; }
+            // Like button_path_Click, but /storage is where it stops: an empty path opens
+            // /storage, and at /storage it only reloads the listing, which is what the upload
+            // handlers rely on after they reset the path to /storage.
+            if (string.IsNullOrEmpty(textBox_boardfile_path.Text)) { textBox_boardfile_path.Text = "/storage"; }
+            else if (!textBox_boardfile_path.Text.Equals("/storage"))
+            {
+                int wPos = textBox_boardfile_path.Text.LastIndexOf("/");
+                if (wPos > 0) { textBox_boardfile_path.Text = textBox_boardfile_path.Text.Substring(0, wPos); }
+                else { textBox_boardfile_path.Text = "/"; }
+            }
+
+            string szAddress = g_szMasterIp;
+            if (comboBox_sync.Visible && !comboBox_sync.Text.Equals("全部")) { szAddress = comboBox_sync.Text; }
+            SocketFileLoadList(szAddress, 0, textBox_boardfile_path.Text, 0);
+        }
+
         /// <summary>
         /// Assigns the one checked file or folder to the one checked content region of the current
         /// scene. The allowed source depends on the region type: video takes a folder under

@@ -323,6 +323,12 @@ namespace server
                 {
                     szDestIp = szLocalIp.Substring(0, szLocalIp.LastIndexOf(".")) + ".255";
                 }
+                //App.config中的UdpDestIp存在时替换搜索目标地址(测试时指向本机的板卡模拟程序)
+                string szConfigDestIp = System.Configuration.ConfigurationManager.AppSettings["UdpDestIp"];
+                if (!string.IsNullOrEmpty(szConfigDestIp))
+                {
+                    szDestIp = szConfigDestIp;
+                }
                 udp = new UdpService(szLocalIp, Server.nUdpSendPort, szDestIp, nUdpRecvPort);
                 udp.EvtGetValues += new UdpService.GetRecevice(udp_EvtGetValues);
                 udp.TurnOn();

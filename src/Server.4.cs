@@ -13,6 +13,7 @@ namespace server
     {
         private void ComputeTcpData(byte[] pbTcpData, int nInputLen, int nNum)
         {
+            TcpCommandContext ctx = new TcpCommandContext { Host = this, pbTcpData = pbTcpData, nNum = nNum, nInputIp = ClientInfos[nNum].szOwnIp };
             switch(pbTcpData[0])
             {
                 case 234:
@@ -22,15 +23,7 @@ namespace server
                     {
                         if((pbTcpData[2] == 1) && (pbTcpData[3] == 0) && (pbTcpData[8] == 0))
                         {
-                            MethodInvoker mi_add = null;
-                            MethodInvoker miClear = delegate()
-                            {
-                                if(listView_setupfile != null)
-                                {
-                                    listView_setupfile.Items.Clear();
-                                }
-                            };
-                            Invoke(miClear);
+                            Invoke(new MethodInvoker(ctx.RefreshListView));
                             short fileTotalNum = SetU8toShort16Buffer(pbTcpData, 10);
                             int nPos = 12;
                             short snFileInfoLen = 0;
@@ -65,24 +58,8 @@ namespace server
                                 }
                                 else
                                 {
-                                    if(mi_add == null)
-                                    {
-                                        mi_add = delegate()
-                                        {
-                                            if(listView_setupfile != null)
-                                            {
-                                                ListViewItem item;
-
-                                                item = new ListViewItem();
-                                                item.Text = szFileString;//files
-                                                item.SubItems.Add(nFileLenLo.ToString("d8"));//size
-                                                item.SubItems.Add("");//状态
-                                                item.SubItems.Add(""); 
-                                                listView_setupfile.Items.Add(item);
-                                            }
-                                        };
-                                    }
-                                    Invoke(mi_add);
+                                    FileListContext flc = new FileListContext { Context = ctx, sNowLoc = (short)nPos, nFileLenHi = nFileLenHi, nFileLenLo = nFileLenLo, szFileString = szFileString };
+                                    Invoke(new MethodInvoker(flc.AddFileListItem));
                                 }
 
                                 nPos += snFileInfoLen;
@@ -255,7 +232,6 @@ namespace server
                 case CMD_ARRAY.dMergeCmd_File_GetPacket:
                         if(pbTcpData[2] == 0)
                         {
-                            MethodInvoker mi_file_get_pack = null;
                             long lTempOffset;
                             if(pbTcpData[8] == 0)
                             {
@@ -287,24 +263,8 @@ namespace server
                                             }
                                             else
                                             {
-                                                if(mi_file_get_pack == null)
-                                                {
-                                                    mi_file_get_pack = delegate()
-                                                    {
-                                                        if(listView_setupfile != null)
-                                                        {
-                                                            for(int nLoop = 0; nLoop < listView_setupfile.Items.Count; ++nLoop)
-                                                            {
-                                                                if(listView_setupfile.Items[nLoop].SubItems[1].Text.Equals(ClientInfos[nNum].szOwnSendBoardFileName))
-                                                                {
-                                                                    listView_setupfile.Items[nLoop].SubItems[3].Text = ((lTempOffset * 100 )/ ClientInfos[nNum].lOwnSendFileLength).ToString();
-                                                                }
-                                                            }
-                                                        }
-                                                    };
-                                                }
-
-                                                this.Invoke(mi_file_get_pack);
+                                                PacketRequestContext prc = new PacketRequestContext { Context = ctx, lTempOffset = lTempOffset };
+                                                this.Invoke(new MethodInvoker(prc.UpdateUploadPercent));
                                                 SocketInterSendSendPacket(ClientInfos[nNum].szOwnIp, lTempOffset, Ret,tempbData);
                                             }
                                         }
@@ -472,7 +432,7 @@ namespace server
                         szReplyString = Encoding.UTF8.GetString(pbTcpData, 16 + nCmdLength, nReplyLength);
                         MethodInvoker mi = delegate()
                         {
-                            ShowTxtMessage(szCmdString + ":" + szReplyString);
+                            new SystemCallContext { Context = ctx, szCmdString = szCmdString, szReplyString = szReplyString }.HandleFreeSizeReply();
                         };
                         Invoke(mi);
 
@@ -517,20 +477,12 @@ namespace server
                                 if(value == 110 || value == 111)//110 usual, 111 simulator
                                 {
                                     ClientInfos[nNum].nOwnMasterFlag = 0;
-                                    MethodInvoker miSetNormal = delegate()
-                                    {
-                                        comboBox_BoardMode.SelectedValue = 0;
-                                    };
-                                    Invoke(miSetNormal);
+                                    Invoke(new MethodInvoker(ctx.MarkMachineOffline));
                                 }
                                 else if(value == g_nDebugMode_SpecData || value == 100)//spec debug, 100 debug
                                 {
                                     ClientInfos[nNum].nOwnMasterFlag = 1;
-                                    MethodInvoker miSep = delegate()
-                                    {
-                                        comboBox_BoardMode.SelectedValue = 3;
-                                    };
-                                    Invoke(miSep);
+                                    Invoke(new MethodInvoker(ctx.MarkMachineOnline));
                                 }
                             }
 
@@ -542,113 +494,7 @@ namespace server
                                     szPropContextString = szPropContextString.Substring(1, (int)szPropContextString.Length - 1);
                                 }
                                 ClientInfos[nNum].szOwnVersion = szPropContextString;
-                                mi = delegate()
-                                {
-                                    Boolean buildVersionNoIsFound = false;
-                                    if(listView_machine_opera != null)
-                                    {
-                                        for(int nLoop = 0; nLoop < listView_machine_opera.Items.Count; ++nLoop)
-                                        {
-                                            if(listView_machine_opera.Items[nLoop].SubItems[0].Text.Equals(ClientInfos[nNum].szOwnIp))
-                                            {
-                                                listView_machine_opera.Items[nLoop].SubItems[3].Text = szPropContextString;
-                                                buildVersionNoIsFound = true;
-                                            }
-                                        }
-                                    }
-                                    if(buildVersionNoIsFound == false)
-                                    {
-                                        ListViewItem item;
-                                        item = new ListViewItem();
-                                        item.Text = ClientInfos[nNum].szOwnIp;//IP addr
-                                        bool found = false;
-                                        foreach(TreeNode treeNod in treeView1.Nodes) 
-                                        {
-                                            if(treeNod.Text.Equals(g_szMergeAllBoardGroupName))
-                                            {
-                                                continue;
-                                            }
-
-                                            foreach(TreeNode tn in treeNod.Nodes)
-                                            {
-                                                if(tn.Text.Equals(ClientInfos[nNum].szOwnIp))
-                                                {
-                                                    item.Text = treeNod.Text;
-                                                    found = true;
-                                                    break;
-                                                }
-                                            }
-
-                                            if(found)
-                                            {
-                                                break;
-                                            }
-                                        }
-                                        if(!found) 
-                                        {
-                                            bool ok = false;
-                                            foreach(object x in treeView1.Nodes)
-                                            {
-                                                if(x is TreeNode)
-                                                {
-                                                    if(((TreeNode)x).Text == this.g_szMergeUnknownBoardGroupName 
-                                                        || ((TreeNode)x).Text.Contains("com.calvetia.liveapp")
-                                                        || ((TreeNode)x).Text.Contains("com.liveapp.factory"))
-                                                    {
-                                                        ok = true;
-                                                    }
-                                                }
-                                            }
-                                            for(int i = treeView1.Nodes.Count-1; i > 0; i--)
-                                            {
-                                                if(treeView1.Nodes[i].Text.Contains("com.calvetia.liveapp")
-                                                    || treeView1.Nodes[i].Text.Contains("com.liveapp.factory")
-                                                    || treeView1.Nodes[i].Text == this.g_szMergeUnknownBoardGroupName)
-                                                {
-                                                    continue;
-                                                }
-
-                                                treeView1.Nodes.Insert(i+1, new TreeNode(this.g_szMergeUnknownBoardGroupName));
-
-                                                treeView1.Nodes[i + 1].Nodes.Add(new TreeNode(ClientInfos[nNum].szOwnIp));
-                                                SaveSettingData();
-                                                item.Text = "";
-                                                break;
-                                            }
-                                            if(!ok)
-                                            {
-                                                TreeNode newNode = new TreeNode(this.g_szMergeUnknownBoardGroupName);
-
-                                                newNode.Nodes.Add(new TreeNode(ClientInfos[nNum].szOwnIp));
-                                                this.treeView1.Nodes.Add(newNode);
-                                                SaveSettingData();
-                                                item.Text = "";
-                                            }
-                                        }
-                                        item.SubItems.Add("wait for check.");
-                                        item.SubItems.Add("-");
-                                        item.SubItems.Add("0");//size
-                                        item.SubItems.Add(szPropContextString);//state
-                                        listView_machine_opera.Items.Add(item);
-                                        
-                                        MethodInvoker miClearMachineSize = delegate()
-                                        {
-                                            if(listView_machine_size != null)
-                                            {
-                                                listView_machine_size.Items.Clear();
-                                            }
-                                        };
-                                        Invoke(miClearMachineSize);
-                                        item = new ListViewItem();
-                                        item.Text = "";
-                                        item.SubItems.Add("");
-                                        item.SubItems.Add("");
-                                        item.SubItems.Add("no data yet.");
-                                        listView_machine_size.Items.Add(item);
-                                        LoadParam(indexPos);
-                                    }
-
-                                };
+                                mi = new PropContext { Context = ctx, szPropContextString = szPropContextString }.UpdateGroupVersion;
                                 this.Invoke(mi);
                                 break;
                             default:
@@ -715,6 +561,7 @@ namespace server
         {
             int RecvLen = 0;
             int nTotalLength = 0;
+            int g_nRecvResetNum = 0;//每个板卡的接收线程各用一个，共用form的字段会丢包
             int nNum = (int)arg;
 
 
@@ -902,7 +749,7 @@ namespace server
             {
                 return 0;
             }
-            lParam = pbBuffer[nLoc];//1-8
+            lParam = ((long)(pbBuffer[nLoc]) << 8 * 4);//1-8
             lParam += ((long)(pbBuffer[nLoc + 1]) << 8 * 5);//2-8
             lParam += ((long)(pbBuffer[nLoc + 2]) << 8 * 6);//3-8
             lParam += ((long)(pbBuffer[nLoc + 3]) << 8 * 7);//4-8
@@ -966,7 +813,8 @@ namespace server
                 {
                     return 0;
                 }
-                byte[] pbTcpData = new byte[10 + szInputPath.Length];
+                byte[] bTempdata = Encoding.UTF8.GetBytes(szInputPath);
+                byte[] pbTcpData = new byte[10 + bTempdata.Length];
                 ClientInfos[nNum].bOwnRecvFileStarted = true;
 
                 int n = szInputPath.LastIndexOf("/");
@@ -999,9 +847,8 @@ namespace server
                 pbTcpData[1] = (byte)0xA2;
                 pbTcpData[2] = (byte)0;
                 pbTcpData[3] = ucInputType;//Type
-                SetInt32toU8Buffer(pbTcpData, 2 + szInputPath.Length,4);
+                SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length,4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);
-                byte[] bTempdata = Encoding.UTF8.GetBytes(szInputPath);
                 Array.Copy(bTempdata, 0, pbTcpData, 10, bTempdata.Length);
                 return ClientInfos[nNum].skOwnMyclientSocket.Send(pbTcpData);
             }

@@ -34,6 +34,7 @@ namespace server
         private const int nUdpSendPort = 22591;
         private const int nUdpRecvPort = 22691;
         private const int nTcpSendPort = 22791;
+        private const int nTcpMergeappPort = 22891;  //mergeapp(0xEC)端口，源码未给出，按规律取22891
 
         //发送标记
         private const string c_szKeywordReceviceStart = "mergeiamexist;";

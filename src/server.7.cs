@@ -959,6 +959,66 @@ namespace server
             return;
         }
 
+        /// <summary>
+        /// Click of the five navigation icons. Each icon's Tag holds the index of its page in
+        /// pGbArray, which becomes g_nNowGroupNum. The hotkeys belong to the adjust page (1) only,
+        /// as in Server_Activated and Server_Deactivate.
+        /// </summary>
+        private void pictureBox_group_Click(object sender, EventArgs e)
+        {
+            int nGroupNum = int.Parse((string)((PictureBox)sender).Tag);
+            if (nGroupNum == g_nNowGroupNum)
+            {
+                return;
+            }
+            if (LeaveMergeAndSceneHandle(nGroupNum) != 0)
+            {
+                return;
+            }
+            if (1 == g_nNowGroupNum)
+            {
+                HotUnKeyRegister();
+            }
+            for (int i = 0; i < pGbArray.Length; i++)
+            {
+                pGbArray[i].Visible = (i == nGroupNum);
+            }
+            g_nNowGroupNum = nGroupNum;
+            if (1 == g_nNowGroupNum)
+            {
+                HotKeyRegister();
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Asks before unsaved changes are left behind: blend parameters when the adjust page (1)
+        /// is left, the scene when the scene page (2) is left, both when the window closes.
+        /// nGroupNum is the page about to be shown, or -1 for closing. A nonzero result means the
+        /// user chose to stay. The flags stay set, since the changes are still unsaved.
+        /// </summary>
+        private int LeaveMergeAndSceneHandle(int nGroupNum)
+        {
+            string szInfo = "";
+            if (g_bMergeChangeFlag && (-1 == nGroupNum || 1 == g_nNowGroupNum))
+            {
+                szInfo = "融合参数";
+            }
+            if (g_bSceneChangeFlag && (-1 == nGroupNum || 2 == g_nNowGroupNum))
+            {
+                szInfo += (szInfo.Length == 0 ? "" : "和") + "场景";
+            }
+            if (szInfo.Length == 0)
+            {
+                return 0;
+            }
+            if (MessageBox.Show(szInfo + "已修改但未保存，确定要离开吗？", "提示！", MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return 1;
+            }
+            return 0;
+        }
+
         private void checkBox_bigmove_CheckedChanged(System.Object sender, System.EventArgs e)
         {
             // The mode is flipped instead of read from checkBox_bigmove.Checked. The radio
