@@ -155,11 +155,10 @@ static class Boxes
         if (proc != null) return;
         Directory.CreateDirectory(Root);
         string exe = Path.GetFullPath(Path.Combine(new Uri(typeof(Boxes).Assembly.CodeBase).LocalPath, "../../../../../stubs/box/bin/Debug/net48/box.exe"));
-        proc = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --boxes 3 --restart-seconds 3 --root \"" + Root + "\" --log \"" + Log + "\"")
+        proc = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --boxes 3 --restart-seconds 3 --root \"" + Root + "\" --log \"" + Log + "\" --parent " + Process.GetCurrentProcess().Id)
         { UseShellExecute = false, RedirectStandardOutput = true });
         proc.OutputDataReceived += (s, e) => { };
         proc.BeginOutputReadLine();
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { proc.Kill(); } catch (Exception) { } };
         Ui.Wait(() => System.IO.File.Exists(Log) || Directory.Exists(Path.Combine(Root, "box3")), 20000, "box stand-in");
     }
 

@@ -9,7 +9,7 @@
 // "mergeareuexist" discovery request with one datagram per box.
 //
 //   mono box.exe [--boxes 3] [--root ./boxroot] [--udp 127.0.0.1] [--log FILE]
-//                [--restart-seconds 5] [--volume sd0] [--packet-size 65536] [--mergeapp-port 22891]
+//                [--restart-seconds 5] [--volume sd0] [--packet-size 65536] [--mergeapp-port 22891] [--parent PID]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +32,7 @@ namespace BoxStub
         {
             int boxes = 3;
             string root = "./boxroot", udpIp = "127.0.0.1", logFile = null;
+            int parentPid = 0;
             for (int i = 0; i < args.Length; i++)
             {
                 string v = i + 1 < args.Length ? args[i + 1] : null;
@@ -45,8 +46,9 @@ namespace BoxStub
                     case "--volume": Volume = v; i++; break;
                     case "--packet-size": PacketSize = int.Parse(v); i++; break;
                     case "--mergeapp-port": MergeappPort = int.Parse(v); i++; break;
+                    case "--parent": parentPid = int.Parse(v); i++; break;    // exit when that process (a test run) is gone
                     default:
-                        Console.Error.WriteLine("usage: box.exe [--boxes N(1-254)] [--root DIR] [--udp IP] [--log FILE] [--restart-seconds S] [--volume NAME] [--packet-size BYTES] [--mergeapp-port PORT]");
+                        Console.Error.WriteLine("usage: box.exe [--boxes N(1-254)] [--root DIR] [--udp IP] [--log FILE] [--restart-seconds S] [--volume NAME] [--packet-size BYTES] [--mergeapp-port PORT] [--parent PID]");
                         return 2;
                 }
             }
@@ -55,6 +57,8 @@ namespace BoxStub
                 Console.Error.WriteLine("box: bad --boxes, --packet-size or --volume");
                 return 2;
             }
+            if (parentPid != 0)
+                new System.Threading.Thread(() => { while (Directory.Exists("/proc/" + parentPid)) System.Threading.Thread.Sleep(500); Environment.Exit(0); }) { IsBackground = true }.Start();
             Log.Open(logFile);
             root = Path.GetFullPath(root).TrimEnd('/');
             Log.Line("box stand-in: " + boxes + " boxes under " + root + ", udp " + udpIp + ":" + UdpPort + ", tcp " + TcpPort + "/" + MergeappPort);
