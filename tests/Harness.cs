@@ -36,8 +36,24 @@ static class Ui
         pump = p;
     }
 
-    public static T Run<T>(Func<T> f) { return (T)pump.Invoke(f); }
-    public static void Run(Action a) { pump.Invoke(a); }
+    /// <summary>Runs f on the UI thread. A window left open blocks it: after 30 s every modal box
+    /// is closed and the test fails with their texts instead of hanging the run.</summary>
+    public static T Run<T>(Func<T> f)
+    {
+        var r = pump.BeginInvoke(f);
+        if (!r.AsyncWaitHandle.WaitOne(30000))
+        {
+            var texts = new List<string>();
+            pump.BeginInvoke(new Action(() =>
+            {
+                foreach (var box in Application.OpenForms.OfType<Form>().Where(m => m.Modal).ToList()) { texts.Add(box.GetType().Name == "MessageBoxForm" ? Text(box) : box.Text); box.DialogResult = DialogResult.Cancel; }
+            }));
+            r.AsyncWaitHandle.WaitOne(5000);
+            throw new TimeoutException("UI thread blocked by: " + string.Join(" | ", texts));
+        }
+        return (T)pump.EndInvoke(r);
+    }
+    public static void Run(Action a) { Run<object>(() => { a(); return null; }); }
 
     static Form Box() { return Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible); }
     public static string Text(Form box) { return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box); }
