@@ -560,7 +560,7 @@ namespace server
 						if(nPos2 != -1) {
 							if(!int.TryParse(e.Node.Name.Substring(0, nPos2), out nVersionFlag))
 								nVersionFlag = -1;
-							if(nVersionFlag != 8) {
+							if(nVersionFlag != 8 && nVersionFlag <= 16) {
 								nPos ++;
 								lt = new ListViewItem();
 								lt.Text = c_szNotAssignedMachineStr;
@@ -606,7 +606,7 @@ namespace server
 									AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, e.Node.Text + "-4", "255", nPos, e.Node.Name);
 								}
 								if(nVersionFlag == 0x02) {
-									MessageBox.Show("警告", e.Node.Text + "-3硬件有问题，属于不存在状态！");
+									MessageBox.Show(e.Node.Text + "-3硬件有问题，属于不存在状态！", "警告");
 								}
 							}
 						}

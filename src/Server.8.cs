@@ -378,7 +378,7 @@ namespace server
 
 
                     string szdispFormat0 = ReadConfigString(szReadStr, "base", "dispFormat0", "");
-                    if (szdispFormat0.Equals("720P"))
+                    if (szdispFormat0.Equals("720p"))
                     {
                         comboBox_screensize.SelectedIndex = 1;
                     }

@@ -384,9 +384,9 @@ namespace server
                                         }
                                         else
                                         {
-                                            // In the capture form, two more characters after "ix"
-                                            // are skipped before the device text starts.
-                                            compareGroupTempStr = sGroupStr.Substring(compareCPos + compareStr.Length + 2, compareDPos - compareCPos - compareStr.Length - 2);
+                                            // In the capture form "ixc," the device text starts
+                                            // after the comma.
+                                            compareGroupTempStr = sGroupStr.Substring(sGroupStr.IndexOf(",") + 1, compareDPos - sGroupStr.IndexOf(",") - 1);
                                         }
                                         TreeNode treemachinegroupnodeassigned = new TreeNode();
                                         if (!isTcpClientMerge)
@@ -395,11 +395,11 @@ namespace server
                                         }
                                         else
                                         {
-                                            // A capture line keeps its first three characters as
+                                            // A capture line keeps the text before the comma as
                                             // the tag, for example "3x1" from "3x1,...".
                                             // AfterSelect splits that tag on 'x' into screen and
                                             // capture numbers.
-                                            treemachinegroupnodeassigned.Tag = sGroupStr.Substring(0, 3);
+                                            treemachinegroupnodeassigned.Tag = sGroupStr.Substring(0, sGroupStr.IndexOf(","));
                                         }
                                         // Device text is lower-cased so that matches against the
                                         // MAC column in listView_machinelist_back are not case

@@ -30,12 +30,13 @@ public class MachinePageTests
     {
         var icons = new[] { "pictureBox_machine", "pictureBox_adjust", "pictureBox_mode", "pictureBox_file", "pictureBox_extendcontrol" };
         var pages = new[] { "groupBox_machinelist_group", "groupBox_Adjust", "groupBox_scene", "groupBox_file", "groupBox_extracontrol" };
+        User32BesideServer();
         using (var app = new App())
         {
             foreach (int i in new[] { 1, 2, 3, 4, 0, 3 })
             {
                 Assert.Empty(app.Click(icons[i]));
-                var shown = pages.Where(p => Ui.Run(() => app.C<GroupBox>(p).Visible)).ToList();
+                var shown = pages.Where(p => Vis(app, p)).ToList();
                 Assert.Equal(new[] { pages[i] }, shown);
             }
         }
@@ -48,7 +49,7 @@ public class MachinePageTests
         {
             string mac = FakeMac();
             Feed(app, "mergeiamexist;mac=" + mac.ToUpper() + ";ip=127.0.0.201;system=x\0");
-            var node = Ui.Run(() => Tree(app).Nodes[0].Nodes.Cast<TreeNode>().SingleOrDefault(n => n.Text == mac));
+            var node = Unassigned(app, mac);
             Assert.NotNull(node);
             Assert.Equal(System.Drawing.Color.Green, Ui.Run(() => node.ForeColor));
             Ui.Wait(() => Ui.Run(() => node.TreeView == null), 20000, "silent box to drop out");
@@ -71,12 +72,13 @@ public class MachinePageTests
                 new[] { "通道01", "抓取屏幕01", Box2 + "-1", "在线", "127.0.0.3", v },
                 new[] { "通道02", "抓取屏幕02", Box2 + "-2", "在线", "127.0.0.3", v },
             }, Rows(app));
-            Assert.Equal(g + "：", Ui.Run(() => app.C<GroupBox>("groupBox_group").Text));
+            Assert.Equal(g + "：", Txt(app, "groupBox_group"));
             var size = app.C<ListView>("listView_machine_size");
             Ui.Wait(() => Ui.Run(() => size.Items.Count) == 2, 20000, "free space rows");
-            var df = Regex.Matches(Boxes.LogText(), @"box1 SystemCall df \| grep /data\\0 => .*?output: /data\s+(\S+)").Cast<Match>().Last();
+            var df = new Regex(@"box1 SystemCall df \| grep /data => .*?output: /data\s+(\S+)");
+            Ui.Wait(() => df.IsMatch(Boxes.LogText()), 20000, "df in the stand-in log");
             Assert.Equal(new[] { "内部存贮", "外部存贮" }, Ui.Run(() => size.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
-            Assert.Equal(df.Groups[1].Value, Ui.Run(() => size.Items[0].SubItems[1].Text));
+            Assert.Equal(df.Matches(Boxes.LogText()).Cast<Match>().Last().Groups[1].Value, Ui.Run(() => size.Items[0].SubItems[1].Text));
         }
     }
 
@@ -87,20 +89,20 @@ public class MachinePageTests
         using (var app = new App())
         {
             Assert.Empty(app.Click("button_machinelist_newgroup"));
-            Assert.Equal("新建组：", Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Text));
+            Assert.Equal("新建组：", Txt(app, "groupBox_AddGroup"));
             foreach (var bad in new[] { "  ", "待分配", "a[b", "c]" })
                 Assert.Empty(Enter(app, bad));
             Assert.Equal(new[] { "待分配" }, Groups(app));
-            Assert.True(Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Visible));
+            Assert.True(Vis(app, "groupBox_AddGroup"));
             Assert.Empty(Enter(app, " " + g + " "));
             Assert.Equal(new[] { "待分配", g }, Groups(app));
-            Assert.False(Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Visible));
+            Assert.False(Vis(app, "groupBox_AddGroup"));
             app.Click("button_machinelist_newgroup");
             Assert.Empty(Enter(app, g));
             Assert.Equal(new[] { "待分配", g }, Groups(app));
-            Assert.True(Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Visible));
+            Assert.True(Vis(app, "groupBox_AddGroup"));
             app.Click("button_AddGroupCancel");
-            Assert.False(Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Visible));
+            Assert.False(Vis(app, "groupBox_AddGroup"));
         }
     }
 
@@ -111,26 +113,26 @@ public class MachinePageTests
         using (var app = new App(Machines("[," + g + "]", "[," + other + "]")))
         {
             Directory.CreateDirectory(app.Local(@"mergeuser\" + g));
-            File.WriteAllText(app.Local(@"mergeuser\" + g + @"\merge_scene.txt"), "");
+            File.WriteAllText(app.Local(@"mergeuser\" + g + @"\notes.txt"), g);
             Select(app, g);
             app.Click("button_machinelist_renamegroup");
-            Assert.Equal("改名：", Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Text));
+            Assert.Equal("改名：", Txt(app, "groupBox_AddGroup"));
             Enter(app, other);
             Assert.Equal(new[] { "待分配", g, other }, Groups(app));
             Enter(app, h);
             Assert.Equal(new[] { "待分配", h, other }, Groups(app));
             Assert.False(Directory.Exists(app.Local(@"mergeuser\" + g)));
-            Assert.True(File.Exists(app.Local(@"mergeuser\" + h + @"\merge_scene.txt")));
+            Assert.Equal(g, File.ReadAllText(app.Local(@"mergeuser\" + h + @"\notes.txt")));
             Assert.Equal(new[] { h + "：", "[" + h + "]屏幕调试：", "[" + h + "]板卡文件：" },
-                new[] { "groupBox_group", "groupBox_debug", "groupBox_boardfile" }.Select(n => Ui.Run(() => app.C<GroupBox>(n).Text)));
+                new[] { "groupBox_group", "groupBox_debug", "groupBox_boardfile" }.Select(n => Txt(app, n)));
 
             var title = app.C<Label>("label_ProjectName");
-            app.Click("pictureBox_adjust");
+            app.Click("pictureBox_file");
             Ui.Run(() => App.Raise(title, "OnDoubleClick", EventArgs.Empty));
             app.Click("pictureBox_machine");
-            Assert.False(Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Visible));
+            Assert.False(Vis(app, "groupBox_AddGroup"));
             Ui.Run(() => App.Raise(title, "OnDoubleClick", EventArgs.Empty));
-            Assert.Equal("输入名称：", Ui.Run(() => app.C<GroupBox>("groupBox_AddGroup").Text));
+            Assert.Equal("输入名称：", Txt(app, "groupBox_AddGroup"));
             Enter(app, p);
             Assert.StartsWith(p + "-", Ui.Run(() => title.Text));
         }
@@ -150,7 +152,7 @@ public class MachinePageTests
             Assert.Equal(new[] { "待分配" }, Groups(app));
             Assert.False(Directory.Exists(app.Local(@"mergeuser\" + g)));
             Assert.Empty(Rows(app));
-            Assert.Equal("待分配：", Ui.Run(() => app.C<GroupBox>("groupBox_group").Text));
+            Assert.Equal("待分配：", Txt(app, "groupBox_group"));
         }
     }
 
@@ -188,7 +190,7 @@ public class MachinePageTests
             DoubleClick(app, Box2);
             Assert.Empty(Assign(app, Box1 + "-1", 0));
             Assert.Empty(Assign(app, Box2 + "-1", 1));
-            Assert.Empty(Assign(app, Box2 + "-2", 2, 3));
+            Assert.Empty(Assign(app, Box2 + "-2", 2, 2));
             Assert.Equal(new[] { "主控 " + Box1, "通道01 抓取屏幕01 " + Box2 + "-1", "通道02 抓取屏幕03 " + Box2 + "-2" },
                 Rows(app).Select(r => string.Join(" ", r.Take(3).Where(s => s != ""))));
             Assert.Equal(new[] { "0 " + Box1, "1x1 " + Box2 + "-1", "2x3 " + Box2 + "-2" }, Nodes(app, g));
@@ -209,7 +211,8 @@ public class MachinePageTests
             Assert.Empty(app.Click("button_machinelist_clear"));
             Assert.Empty(Nodes(app, g));
             Assert.Empty(Rows(app));
-            Assert.Equal(1, Ui.Run(() => Tree(app).Nodes[0].Nodes.Cast<TreeNode>().Count(n => n.Text == Box3)));
+            var tree = Tree(app);
+            Assert.Equal(1, Ui.Run(() => tree.Nodes[0].Nodes.Cast<TreeNode>().Count(n => n.Text == Box3)));
             Assert.Null(Unassigned(app, off));
             Assert.False(File.Exists(app.Local(@"mergeuser\" + g + @"\merge_setup.txt")));
         }
@@ -225,20 +228,26 @@ public class MachinePageTests
             var count = app.C<TextBox>("textBox_screennum");
             var sort = app.C<ComboBox>("comboBox_sorttype");
             var res = app.C<Label>("label_screensize");
-            Ui.Run(() => { app.C<ComboBox>("comboBox_buju01").SelectedIndex = 1; app.C<ComboBox>("comboBox_buju02").SelectedIndex = 2; });
+            var node = Node(app, g);
+            var rows = app.C<ComboBox>("comboBox_buju01");
+            var cols = app.C<ComboBox>("comboBox_buju02");
+            Ui.Run(() => { rows.SelectedIndex = 1; cols.SelectedIndex = 2; });
             Assert.Equal("6", Ui.Run(() => count.Text));
             Assert.Equal("总分辨率为 5760 x 2160", Ui.Run(() => res.Text));
-            Assert.Equal("2x3x0x6x0", Ui.Run(() => Node(app, g).Name));
+            Assert.Equal("2x3x0x6x0", Ui.Run(() => node.Name));
             Ui.Run(() => count.Text = "5");
             Assert.Equal(1, Ui.Run(() => sort.SelectedIndex));
             Assert.Equal("总分辨率为 9600 x 1080", Ui.Run(() => res.Text));
-            Assert.Equal(4, Ui.Run(() => app.C<ListView>("listView_hideronghe").Items.Count));
-            Assert.Equal(new[] { "主控", "通道01", "通道02", "通道03", "通道04", "通道05" }, Ui.Run(() => app.C<ComboBox>("comboBox_channel").Items.Cast<object>().Select(o => o.ToString()).ToArray()));
-            Assert.Equal(5, Ui.Run(() => app.C<ComboBox>("comboBox_capture").Items.Count));
+            var bands = app.C<ListView>("listView_hideronghe");
+            var channel = app.C<ComboBox>("comboBox_channel");
+            var capture = app.C<ComboBox>("comboBox_capture");
+            Assert.Equal(4, Ui.Run(() => bands.Items.Count));
+            Assert.Equal(new[] { "主控", "通道01", "通道02", "通道03", "通道04", "通道05" }, Ui.Run(() => channel.Items.Cast<object>().Select(o => o.ToString()).ToArray()));
+            Assert.Equal(5, Ui.Run(() => capture.Items.Count));
             Ui.Run(() => sort.SelectedIndex = 0);
             Assert.Equal("总分辨率为 5760 x 2160", Ui.Run(() => res.Text));
-            Assert.Equal("2x3x0x5x0", Ui.Run(() => Node(app, g).Name));
-            Ui.Run(() => app.C<ComboBox>("comboBox_buju01").SelectedIndex = 0);
+            Assert.Equal("2x3x0x5x0", Ui.Run(() => node.Name));
+            Ui.Run(() => rows.SelectedIndex = 0);
             Assert.False(Ui.Run(() => sort.Visible));
             Assert.Equal("总分辨率为 5760 x 1080", Ui.Run(() => res.Text));
         }
@@ -297,7 +306,7 @@ public class MachinePageTests
         Assert.Equal(text, written);
         using (var app = new App(written))
         {
-            Assert.StartsWith(p + "-", Ui.Run(() => app.C<Label>("label_ProjectName").Text));
+            Assert.StartsWith(p + "-", Txt(app, "label_ProjectName"));
             Assert.Equal(new[] { "待分配", a, b }, Groups(app));
             Assert.Equal(new[] { "255 " + n + "-2", "0 " + m, "1x1 " + n + "-1", "10x2 " + m + "-1" }, Nodes(app, a));
             Assert.Single(Nodes(app, b));
@@ -320,14 +329,15 @@ public class MachinePageTests
             var info = app.C<Label>("label_info");
             Func<string> shown = () => Ui.Run(() => info.Visible ? info.Text : "");
             Assert.Equal("请选择一个包厢！", shown());
-            Ui.Run(() => app.C<TextBox>("textBox_screennum").Text = "3");
+            var count = app.C<TextBox>("textBox_screennum");
+            Ui.Run(() => count.Text = "3");
             var expected = new[] { "请至少添加一台机器！", "如果只有一台机器，请直接设为主控！", "", "还有未分配的机器，请确认！", "没有分配主控，请确认！", "" };
             for (int i = 0; i < g.Length; i++)
             {
                 Select(app, g[i]);
                 Assert.Equal(expected[i], shown());
             }
-            Ui.Run(() => app.C<TextBox>("textBox_screennum").Text = "x");
+            Ui.Run(() => count.Text = "x");
             Select(app, g[3]);
             Select(app, g[5]);
             Assert.Equal("还有未分配的机器，请确认！", shown());
@@ -384,25 +394,35 @@ public class MachinePageTests
             Ui.Run(() => { c1.SelectedIndex = 2; c2.SelectedIndex = 2; size.SelectedIndex = 0; });
             Select(app, g);
             Assert.Equal(new[] { 0, 1, 1 }, Ui.Run(() => new[] { c1.SelectedIndex, c2.SelectedIndex, size.SelectedIndex }));
-            Assert.Equal("2", Ui.Run(() => app.C<TextBox>("textBox_screennum").Text));
+            Assert.Equal("2", Txt(app, "textBox_screennum"));
         }
     }
 
     // ---- helpers ----
 
+    // The test host shadow-copies server.exe away from libuser32.so (the hotkey stand-in the build puts in src/bin).
+    static void User32BesideServer()
+    {
+        string dir = Path.GetDirectoryName(typeof(server.Server).Assembly.Location), so = Path.Combine(dir, "libuser32.so");
+        if (!File.Exists(so)) File.Copy(Path.Combine(new Uri(typeof(server.Server).Assembly.CodeBase).LocalPath, "../../../../../src/bin/Debug/net48/libuser32.so"), so);
+    }
+
     static string Name() { return "g" + Guid.NewGuid().ToString("N").Substring(0, 8); }
     static string FakeMac() { var b = Guid.NewGuid().ToByteArray(); return "0a:" + string.Join(":", b.Take(5).Select(x => x.ToString("x2"))); }
     static string Machines(params string[] lines) { return "[P]\r\n" + string.Join("\r\n", lines) + "\r\n"; }
     static TreeView Tree(App app) { return app.C<TreeView>("TreeView_machinegroup"); }
-    static TreeNode Node(App app, string group) { return Ui.Run(() => Tree(app).Nodes.Cast<TreeNode>().Single(n => n.Text == group)); }
-    static string[] Groups(App app) { return Ui.Run(() => Tree(app).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()); }
+    static TreeNode Node(App app, string group) { var t = Tree(app); return Ui.Run(() => t.Nodes.Cast<TreeNode>().Single(n => n.Text == group)); }
+    static string[] Groups(App app) { var t = Tree(app); return Ui.Run(() => t.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()); }
     static string[] Nodes(App app, string group) { var g = Node(app, group); return Ui.Run(() => g.Nodes.Cast<TreeNode>().Select(n => n.Tag + " " + n.Text).ToArray()); }
-    static TreeNode Unassigned(App app, string mac) { return Ui.Run(() => Tree(app).Nodes[0].Nodes.Cast<TreeNode>().SingleOrDefault(n => n.Text == mac)); }
-    static void Select(App app, string group) { var n = Node(app, group); Ui.Run(() => Tree(app).SelectedNode = n); }
+    static TreeNode Unassigned(App app, string mac) { var t = Tree(app); return Ui.Run(() => t.Nodes[0].Nodes.Cast<TreeNode>().SingleOrDefault(n => n.Text == mac)); }
+    static void Select(App app, string group) { var n = Node(app, group); var t = Tree(app); Ui.Run(() => t.SelectedNode = n); }
+    static bool Vis(App app, string name) { var c = app.C<Control>(name); return Ui.Run(() => c.Visible); }
+    static string Txt(App app, string name) { var c = app.C<Control>(name); return Ui.Run(() => c.Text); }
 
     static List<string[]> Rows(App app)
     {
-        return Ui.Run(() => app.C<ListView>("listView_group").Items.Cast<ListViewItem>()
+        var lv = app.C<ListView>("listView_group");
+        return Ui.Run(() => lv.Items.Cast<ListViewItem>()
             .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList());
     }
 
@@ -416,7 +436,8 @@ public class MachinePageTests
 
     static List<string> Enter(App app, string text)
     {
-        Ui.Run(() => app.C<TextBox>("textBox_AddGroup").Text = text);
+        var box = app.C<TextBox>("textBox_AddGroup");
+        Ui.Run(() => box.Text = text);
         return app.Click("button_AddGroupEnter");
     }
 
