@@ -334,7 +334,7 @@ namespace server
                                         compareCPos = sGroupStr.IndexOf(compareStr);
                                         compareDPos = sGroupStr.IndexOf(compareLineStr);
 
-                                        if ((compareCPos == -1) || (compareDPos == -1) || (compareCPos >= compareBPos))
+                                        if ((compareCPos == -1) || (compareDPos == -1) || (compareCPos != 0))
                                         {
                                             break;
                                         }

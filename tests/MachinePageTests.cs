@@ -293,9 +293,9 @@ public class MachinePageTests
     [Fact]
     public void MachineTxt_WrittenAtClose_ReadsBackAsTheSameProjectGroupsAndBoxes()
     {
-        string p = Name(), a = Name() + "-hall-with-a-long-name", b = Name(), m = FakeMac(), n = FakeMac();
+        string p = Name(), a = Name(), b = Name() + "-hall-with-a-long-name", c = Name(), m = FakeMac(), n = FakeMac(), k = FakeMac();
         string text = Machines("[2x3x0x6x0," + a + "]", "255," + n + "-2", "0," + m, "1x1," + n + "-1", "10x2," + m + "-1",
-            "[," + b + "]", "255," + FakeMac() + "-1").Replace("[P]", "[" + p + "]");
+            "[2x2x0x4x0," + b + "]", "0," + k, "[," + c + "]", "255," + FakeMac() + "-1").Replace("[P]", "[" + p + "]");
         string dir;
         using (var app = new App(text))
         {
@@ -307,9 +307,10 @@ public class MachinePageTests
         using (var app = new App(written))
         {
             Assert.StartsWith(p + "-", Txt(app, "label_ProjectName"));
-            Assert.Equal(new[] { "待分配", a, b }, Groups(app));
+            Assert.Equal(new[] { "待分配", a, b, c }, Groups(app));
             Assert.Equal(new[] { "255 " + n + "-2", "0 " + m, "1x1 " + n + "-1", "10x2 " + m + "-1" }, Nodes(app, a));
-            Assert.Single(Nodes(app, b));
+            Assert.Equal(new[] { "0 " + k }, Nodes(app, b));
+            Assert.Single(Nodes(app, c));
         }
     }
 
