@@ -193,7 +193,7 @@ namespace server
             // 检查掉线的板卡
             for (int i2 = 0; i2 < 100; i2++)
             {
-                if (ClientInfos[i2].bOwnState && ClientInfos[i2].bOwnRestartState)
+                if (ClientInfos[i2].bOwnRestartState)
                 {
                     CloseInfo(ClientInfos[i2].szOwnIp, i2);
                     g_nNotSearchMachineFlag = 100;

@@ -345,7 +345,6 @@ namespace server
                     // left half-built by a failed check.
                     sw.Write(szContent); //写入Text
                     sw.Flush();
-                    fs.Close();
                 }
 
                 // The length and MD5 are read back from the file on disk, after the writer has
