@@ -184,7 +184,8 @@ namespace server
                             listView_setupfile.Items.Clear();
                             if (MessageBox.Show("获取配置成功，按“确定”可以打开该配置文件夹！", "提示！", MessageBoxButtons.OKCancel) == DialogResult.OK)
                             {
-                                Process.Start("explorer.exe", szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\");
+                                try { Process.Start("explorer.exe", szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\"); }
+                                catch (System.ComponentModel.Win32Exception) { }   // no explorer.exe (Mono/Linux): an exception here would end the UI thread
                             }
                         }
                     }

@@ -378,7 +378,7 @@ namespace server
 
 
                     string szdispFormat0 = ReadConfigString(szReadStr, "base", "dispFormat0", "");
-                    if (szdispFormat0.Equals("720P"))
+                    if (szdispFormat0.Equals("720P", StringComparison.OrdinalIgnoreCase))
                     {
                         comboBox_screensize.SelectedIndex = 1;
                     }
@@ -639,7 +639,7 @@ namespace server
                                     // The text after "-CAPTURE:" is a 0-based capture number that
                                     // is displayed 1-based. For example, "-CAPTURE:2" shows as
                                     // capture 3, and negative or non-numeric values are dropped.
-                                    n = szFileMachineName.IndexOf("-CAPTURE:");
+                                    n = szFileMachineName.IndexOf("-CAPTURE:", StringComparison.OrdinalIgnoreCase);
                                     szFileScreenNum = "";
                                     if (n != -1)
                                     {
