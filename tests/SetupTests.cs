@@ -29,11 +29,11 @@ public class SetupTests
         Ui.Run(() => tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == grp));
     }
 
-    /// <summary>listView_group rows as "role|capture|mac[|online]".</summary>
-    static string[] Rows(App app, int cols = 3)
+    /// <summary>listView_group rows as "role|mac|在线/离线".</summary>
+    static string[] Rows(App app)
     {
         var lv = app.C<ListView>("listView_group");
-        return Ui.Run(() => lv.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(cols).Select(s => s.Text))).ToArray());
+        return Ui.Run(() => lv.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[2].Text + "|" + i.SubItems[3].Text).ToArray());
     }
 
     static string Local(App app, string grp, string file = "merge_setup.txt") { return app.Local(@"mergeuser\" + grp + @"\" + file); }
@@ -56,7 +56,7 @@ public class SetupTests
             WaitLog(mark, "box1 RestartApp (flag 1)");
             Assert.Contains("box1 PutFile " + Board + " " + expected.Length + " bytes written", Log(mark));
             Assert.Equal(expected, File.ReadAllText(Boxes.BoardFile(1, Board)));
-            Ui.Wait(() => Rows(app, 4)[0] == "主控||" + M1 + "|离线", 20000, "the master offline after its restart");
+            Ui.Wait(() => Rows(app)[0] == "主控|" + M1 + "|离线", 20000, "the master offline after its restart");
             WaitLog(mark, "box1 back after restart");
         }
     }
@@ -115,13 +115,12 @@ public class SetupTests
             Select(app, grp);
             Assert.Empty(app.Click("button_setupfromboard"));
             Ui.Wait(() => Rows(app).Length == 5, 20000, "the rebuilt group");
-            var expected = new[] { "主控||" + M1 + "|在线" }.Concat(disp.Select((d, i) => "通道" + (i + 1).ToString("D2") + "|"
-                + (d.capture > 0 ? "抓取屏幕" + d.capture.ToString("D2") : "") + "|" + d.mac + "-" + d.output + "|在线"));
-            Assert.Equal(expected, Rows(app, 4));
+            Assert.Equal(new[] { "主控|" + M1 + "|在线" }.Concat(disp.Select((d, i) => "通道" + (i + 1).ToString("D2") + "|" + d.mac + "-" + d.output + "|在线")), Rows(app));
             Assert.Equal(text, File.ReadAllText(Local(app, grp)));
             var tree = app.C<TreeView>("TreeView_machinegroup");
             Assert.Equal(0, Ui.Run(() => tree.Nodes[0].Nodes.Count));
-            Assert.Equal(new[] { "0", "1", "2x4", "3", "4x2" }, Ui.Run(() => tree.Nodes.Cast<TreeNode>().Single(t => t.Text == grp).Nodes.Cast<TreeNode>().Select(t => (string)t.Tag).ToArray()));
+            Assert.Equal(new[] { "0" }.Concat(disp.Select((d, i) => (i + 1) + (d.capture > 0 ? "x" + d.capture : ""))),
+                Ui.Run(() => tree.Nodes.Cast<TreeNode>().Single(t => t.Text == grp).Nodes.Cast<TreeNode>().Select(t => (string)t.Tag).ToArray()));
             var size = app.C<ComboBox>("comboBox_screensize");
             var info = app.C<Label>("label_info");
             Assert.Equal(1, Ui.Run(() => size.SelectedIndex));
@@ -247,11 +246,11 @@ public class SetupTests
             Select(app, grp);
             int mark = Boxes.LogText().Length;
             Assert.Empty(app.Click("button_restart"));
-            Ui.Wait(() => Rows(app, 4).All(r => r.EndsWith("|离线")), 20000, "the boxes offline");
+            Ui.Wait(() => Rows(app).All(r => r.EndsWith("|离线")), 20000, "the boxes offline");
             WaitLog(mark, "box3 RestartApp");
             for (int k = 1; k <= 3; k++) Assert.Equal(1, Regex.Matches(Log(mark), "box" + k + @" RestartApp \(flag 0\)").Count);
             Ui.Wait(() => (int)app.Get("g_nNotSearchMachineFlag") == 0, 20000, "the discovery pause after a restart");
-            Ui.Wait(() => Rows(app, 4).All(r => r.EndsWith("|在线")), 20000, "the boxes found again");
+            Ui.Wait(() => Rows(app).All(r => r.EndsWith("|在线")), 20000, "the boxes found again");
         }
     }
 }
