@@ -184,7 +184,8 @@ namespace server
                             listView_setupfile.Items.Clear();
                             if (MessageBox.Show("获取配置成功，按“确定”可以打开该配置文件夹！", "提示！", MessageBoxButtons.OKCancel) == DialogResult.OK)
                             {
-                                Process.Start("explorer.exe", szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\");
+                                try { Process.Start("explorer.exe", szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\"); }
+                                catch (System.ComponentModel.Win32Exception) { }   // no explorer.exe (Mono/Linux): an exception here would end the UI thread
                             }
                         }
                     }
@@ -193,7 +194,7 @@ namespace server
             // 检查掉线的板卡
             for (int i2 = 0; i2 < 100; i2++)
             {
-                if (ClientInfos[i2].bOwnState && ClientInfos[i2].bOwnRestartState)
+                if (ClientInfos[i2].bOwnRestartState)
                 {
                     CloseInfo(ClientInfos[i2].szOwnIp, i2);
                     g_nNotSearchMachineFlag = 100;

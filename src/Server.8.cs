@@ -639,7 +639,7 @@ namespace server
                                     // The text after "-CAPTURE:" is a 0-based capture number that
                                     // is displayed 1-based. For example, "-CAPTURE:2" shows as
                                     // capture 3, and negative or non-numeric values are dropped.
-                                    n = szFileMachineName.IndexOf("-CAPTURE:");
+                                    n = szFileMachineName.IndexOf("-CAPTURE:", StringComparison.OrdinalIgnoreCase);
                                     szFileScreenNum = "";
                                     if (n != -1)
                                     {
