@@ -788,7 +788,7 @@ namespace server
             button_density_hor_add.Visible = true;
             button_density_hor_dec.Text = "减少左边Alpha";
             button_density_hor_dec.Visible = true;
-            button_density_ver_add.Text = "增加左边Alpha";
+            button_density_ver_add.Text = "增加右边Alpha";
             button_density_ver_add.Visible = true;
             button_density_ver_dec.Text = "减少右边Alpha";
             button_density_ver_dec.Visible = true;
