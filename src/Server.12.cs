@@ -822,6 +822,7 @@ namespace server
 								SocketFilePut(g_szMasterIp, info.length, info.md5, ofd.FileName, 0, "/data/picture/" + str + "\0");
 							}
 							VideoShapePathArray[tem_type, index] = textBox_upanddown.Text;
+							Directory.CreateDirectory(szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr);
 							File.Copy(ofd.FileName, szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\" + str, true);
 							g_nSendMergeSceneFlag = 5;
 							bChangeShapePathFlag = true;

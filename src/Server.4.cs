@@ -161,7 +161,7 @@ namespace server
                                 ClientInfos[nNum].szOwnRecvFileMd5Str = Encoding.UTF8.GetString(pbTcpData, 26,32);
                                 if(ClientInfos[nNum].lOwnRecvFileLength > 0)
                                 {
-                                    rfnFile = GetInfoFromFile(ClientInfos[nNum].szOwnRecvFileName);
+                                    rfnFile = GetInfoFromFile(szDirectory + ClientInfos[nNum].szOwnRecvFileName);
                                     if((rfnFile != null) && (rfnFile.md5.Equals(ClientInfos[nNum].szOwnRecvFileMd5Str)) && (rfnFile.length == ClientInfos[nNum].lOwnRecvFileLength))
                                     {
                                         Console.WriteLine("Send Transfer File exist "+nNum);

@@ -104,12 +104,12 @@ namespace server
 
                             szTempStringSplit1 = szTempStringSplit;
                             // Only the first token starting with "i" is used. Its number is the
-                            // loop time and must parse and be greater than 10, so "i15" is
-                            // accepted and "i10" is rejected.
+                            // loop time and must parse and be at least 10, the limit the save
+                            // button checks, so "i10" is accepted and "i9" is rejected.
                             if (szTempStringSplit1.StartsWith("i"))
                             {
                                 if (int.TryParse(szTempStringSplit1.Substring(1), out nStaticTime) == false
-                                    || nStaticTime <= 10)
+                                    || nStaticTime < 10)
                                 {
                                     MessageBox.Show("上一次生成的merge_scene.txt文件有误！", "提示！");
                                     return;
@@ -378,7 +378,7 @@ namespace server
                                     }
                                     else if (szSubItemContntString.StartsWith("random,"))
                                     {
-                                        itemsContnt.SubItems[2].Text = "随机播发";
+                                        itemsContnt.SubItems[2].Text = "随机播放";
                                         szSubItemContntString = szSubItemContntString.Substring(7);
                                     }
                                     else
@@ -414,7 +414,7 @@ namespace server
                             }
                             else if (szSubItemContntString.StartsWith("random,"))
                             {
-                                itemsContnt.SubItems[2].Text = "随机播发";
+                                itemsContnt.SubItems[2].Text = "随机播放";
                                 szSubItemContntString = szSubItemContntString.Substring(7);
                             }
                             else

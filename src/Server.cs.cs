@@ -291,7 +291,7 @@ namespace server
                             }
                             else if (temppath.StartsWith("random,"))
                             {
-                                eachString.SubItems[2].Text = "随机播发";
+                                eachString.SubItems[2].Text = "随机播放";
                                 temppath = temppath.Substring(7);
 
                             }
@@ -490,6 +490,7 @@ comboBox_mode.SelectedIndex = queneCount;
                         {
                             PictureBoxQueneLoopArray[j, i] = PictureBoxQueneLoopArray[j + 1, i];
                         }
+                        for (i = 0; i < 10; i++) { PictureBoxPlayPathArray[j, i] = PictureBoxPlayPathArray[j + 1, i]; }
                     }
                 }
                 j = this.comboBox_playlist.SelectedIndex;
@@ -1102,9 +1103,9 @@ comboBox_mode.SelectedIndex = queneCount;
 
                             szSceneString += "HdmiIn" + ":z" + nZIndexFlag + ",";
 
-                            // The HDMI path is read from the scene selected in the combo box, not
-                            // from nInputIndex.
-                            if (!String.IsNullOrEmpty(VideoShapePathArray[comboBox_playlist.SelectedIndex, 2]))
+                            // The HDMI path is read like the video paths above: from scene 0 when
+                            // scenes are not kept apart, otherwise from the selected scene.
+                            if (!String.IsNullOrEmpty(VideoShapePathArray[bDifferentiateSceneFlag ? comboBox_playlist.SelectedIndex : 0, 2]))
                             {
                                 szSceneString += "f" + 2 + ",";
                             }

@@ -43,9 +43,12 @@ public class ScenePageTests
     /// <summary>Waits for a stand-in log line after mark that contains text and returns it.</summary>
     static string Log(int mark, string text)
     {
-        string line = null;
-        Ui.Wait(() => (line = Boxes.LogText().Substring(mark).Split('\n').FirstOrDefault(l => l.Contains(text))) != null, 20000, text);
-        return line.TrimEnd('\r');
+        for (var end = DateTime.Now.AddSeconds(20); ; Thread.Sleep(100))
+        {
+            string log = Boxes.LogText().Substring(mark), line = log.Split('\n').FirstOrDefault(l => l.Contains(text));
+            if (line != null) return line.TrimEnd('\r');
+            Assert.True(DateTime.Now < end, "no \"" + text + "\" in the box log:\n" + log);
+        }
     }
 
     /// <summary>The next live preview the timer sends to the master (SceneSetup 65533, then SceneUse 65533).</summary>
