@@ -470,7 +470,6 @@ namespace server
 				}
 				textBox_boardfile_path.Text = "/storage/" + g_szStorageName + "/picture";
 			}
-			button_path.Text = "向上";
             listView_boardfile.Items.Clear();
 			SocketFileLoadList(g_szMasterIp, 0, textBox_boardfile_path.Text, 0);
 		}

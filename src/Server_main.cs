@@ -505,8 +505,8 @@ namespace server
                     return i;
                 }
             }
-            if (textBox_boardfile_path.Text.IndexOf("/video/") != 0 ||
-                textBox_boardfile_path.Text.IndexOf("/picture/") != 0)
+            if (textBox_boardfile_path.Text.IndexOf("/video/") != -1 ||
+                textBox_boardfile_path.Text.IndexOf("/picture/") != -1)
             {
                 return 6; //差是视频的通配符/video/或视频的通配符/picture/
             }

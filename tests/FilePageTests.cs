@@ -56,17 +56,18 @@ public class FilePageTests
         return Ui.Answer(() => combo.SelectedIndex = index);
     }
 
-    /// <summary>Clicks a button that opens the file dialog, types the file's full path into it and presses Open; returns the message boxes shown.</summary>
-    internal static List<string> Pick(App app, string button, string file)
+    /// <summary>Clicks the button that opens the file (or folder) dialog, picks the path there and presses Open (OK); returns the message boxes shown.</summary>
+    internal static List<string> Pick(App app, string button, string path)
     {
-        var dialog = (FileDialog)app.Get("ofd");
+        var dialog = (CommonDialog)app.Get(button == "Button_openfolder" ? "fbd" : "ofd");
         Func<string, object> field = n => typeof(FileDialog).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+        if (dialog is FolderBrowserDialog) Ui.Run(() => ((FolderBrowserDialog)dialog).SelectedPath = path);
         var filler = Task.Run(() => Ui.Wait(() => Ui.Run(() =>
         {
-            var name = (ComboBox)field("fileNameComboBox");
-            if (name.FindForm() == null || !name.FindForm().Visible) return false;
-            name.Text = file;
-            ((Button)field("openSaveButton")).PerformClick();
+            var form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            if (form == null || !form.Visible) return false;
+            if (dialog is FileDialog) ((ComboBox)field("fileNameComboBox")).Text = path;
+            (dialog is FileDialog ? (Button)field("openSaveButton") : form.Controls.OfType<Button>().Single(b => b.Text == "OK")).PerformClick();
             return true;
         }), 20000, "file dialog"));
         var texts = app.Click(button);
@@ -107,9 +108,11 @@ public class FilePageTests
         using (var app = Open(out group))
         {
             Assert.Equal("[" + group + "]板卡文件：", TextOf(app, "groupBox_boardfile"));
+            string playlistButton = TextOf(app, "button_path");
             Assert.Empty(Preset(app, 1));
             Assert.Equal("/data/video", PathBox(app));
             WaitRows(app, r => r.Contains("目录 " + u + " "), "the preset folder");
+            Assert.Equal(playlistButton, TextOf(app, "button_path"));
             PathBox(app, dir);
             Assert.Empty(app.Click("button_refresh"));
             WaitRows(app, r => r.SequenceEqual(new[] { "文件 clip.mp4 " + (1500 >> 10) + "k", "目录 sub " }), "the typed folder, without the .md5 file");
@@ -151,6 +154,11 @@ public class FilePageTests
             Ui.Run(() => App.Raise(tb, "OnDoubleClick", EventArgs.Empty));
             Assert.Equal("/data", PathBox(app));
             WaitRows(app, r => r.SequenceEqual(DataFolders), "/data after the hidden jump");
+            Assert.Equal(new[] { "硬盘盘符未知，请选中一次类似/storage/XXXX/video的路径！" }, Preset(app, 4));
+            Assert.Equal("/data", PathBox(app));
+            PathBox(app, "/storage/sd0/video");
+            Assert.Empty(Preset(app, 5));
+            Assert.Equal("/storage/sd0/picture", PathBox(app));
         }
     }
 
@@ -221,12 +229,12 @@ public class FilePageTests
 
             var del = (ToolStripMenuItem)app.Get("toolStripMenuItem_del");
             Assert.True(Ui.Run(() => del.Enabled));
-            foreach (var locked in new[] { "/storage", "/data/merge", "/data/upgrade" })
+            foreach (var locked in new[] { "/storage/sd0", "/data/upgrade", "/storage", "/data/merge" })
             {
                 PathBox(app, locked);
                 Assert.Equal("删除(禁止)", Ui.Run(() => del.Text));
                 Assert.False(Ui.Run(() => del.Enabled));
-                if (locked == "/data/upgrade") continue;
+                if (!locked.StartsWith("/data/m") && locked != "/storage") continue;
                 RightClick(app, 300, 600);
                 Assert.False(MenuOpen(app), "no menu in " + locked);
             }
@@ -270,6 +278,9 @@ public class FilePageTests
             Assert.Equal(new[] { "请把路径设成U盘的video目录，以/storage/开头，或设成/data/video！" }, app.Click("button_selectfile"));
             Assert.Equal("/storage", PathBox(app));
             WaitRows(app, r => r.Contains("目录 sd0 "), "/storage listed");
+            PathBox(app, "/storage/sd0");
+            Assert.Equal(new[] { "请把路径设成U盘的video目录，以/storage/开头，或设成/data/video！" }, app.Click("button_selectfile"));
+            Assert.Equal("/storage/sd0", PathBox(app));
             Assert.Empty(Preset(app, 2));
             Func<string, string> local = n => { string p = Path.Combine(app.Dir, n); File.WriteAllText(p, n); return p; };
             Assert.Equal(new[] { "上传文件请以数字命名，比如000001.jpg、300001.txt！" }, Pick(app, "button_selectfile", local("a1.jpg")));
@@ -283,6 +294,12 @@ public class FilePageTests
             Ui.Run(() => pending.Items[1].Checked = true);
             Assert.Empty(app.Click("Button_uploaddel"));
             Assert.Equal(new[] { local("000123.jpg") }, Ui.Run(() => pending.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+            string dir = Path.Combine(app.Dir, "pics");
+            Directory.CreateDirectory(dir);
+            foreach (var n in new[] { "000001.jpg", "000002.txt", "000003.gif", "x.png", "y.bmp" }) File.WriteAllText(Path.Combine(dir, n), n);
+            Assert.Equal(new[] { "上传文件请以数字命名，比如000001.jpg、300001.txt！", "上传文件请以数字命名，比如000001.jpg、300001.txt！" }, Pick(app, "Button_openfolder", dir));
+            Assert.Equal(new[] { local("000123.jpg"), Path.Combine(dir, "000001.jpg"), Path.Combine(dir, "000002.txt") },
+                Ui.Run(() => pending.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal).ToArray()));
         }
     }
 
