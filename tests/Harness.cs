@@ -40,6 +40,7 @@ static class Ui
     /// is closed and the test fails with their texts instead of hanging the run.</summary>
     public static T Run<T>(Func<T> f)
     {
+        if (!pump.InvokeRequired) return f();
         var r = pump.BeginInvoke(f);
         if (!r.AsyncWaitHandle.WaitOne(30000))
         {
