@@ -129,37 +129,46 @@ public class FilePageTests
     }
 
     [Fact]
-    public void Browse_Rules_MasterOfflineMessage_StorageDefault_HiddenFiveDoubleClicksOpenData()
+    public void FilePage_WithoutAnOnlineMaster_EveryBoardActionSaysSo()
     {
         using (var app = new App())
         {
             Assert.Empty(app.Click("pictureBox_file"));
-            Assert.Equal(new[] { "主控不在线！" }, app.Click("button_refresh"));
-            Assert.Equal(new[] { "主控不在线！" }, app.Click("button_boardfile_up"));
+            foreach (var button in new[] { "button_refresh", "button_boardfile_up", "button_selectfile", "Button_openfolder", "button_upload" })
+                Assert.Equal(new[] { "主控不在线！" }, app.Click(button));
             Assert.Equal(new[] { "主控不在线！" }, Preset(app, 1));
             Assert.Equal("", PathBox(app));
         }
+    }
+
+    [Fact]
+    public void Browse_Rules_StorageByDefault_HiddenFiveDoubleClicksOpenData_StoragePresetsNeedTheDiskName()
+    {
         Boxes.Start();
-        Directory.CreateDirectory(Boxes.BoardFile(1, "/storage/emulated"));
-        string group;
-        using (var app = Open(out group))
+        string hidden = Boxes.BoardFile(1, "/storage/emulated"), group;
+        Directory.CreateDirectory(hidden);
+        try
         {
-            Assert.Empty(app.Click("button_refresh"));
-            Assert.Equal("/storage", PathBox(app));
-            WaitRows(app, r => r.Contains("目录 sd0 "), "/storage");
-            Assert.DoesNotContain("目录 emulated ", Rows(app));
-            var tb = app.C<TextBox>("textBox_boardfile_path");
-            for (int i = 0; i < 4; i++) Ui.Run(() => App.Raise(tb, "OnDoubleClick", EventArgs.Empty));
-            Assert.Equal("/storage", PathBox(app));
-            Ui.Run(() => App.Raise(tb, "OnDoubleClick", EventArgs.Empty));
-            Assert.Equal("/data", PathBox(app));
-            WaitRows(app, r => r.SequenceEqual(DataFolders), "/data after the hidden jump");
-            Assert.Equal(new[] { "硬盘盘符未知，请选中一次类似/storage/XXXX/video的路径！" }, Preset(app, 4));
-            Assert.Equal("/data", PathBox(app));
-            PathBox(app, "/storage/sd0/video");
-            Assert.Empty(Preset(app, 5));
-            Assert.Equal("/storage/sd0/picture", PathBox(app));
+            using (var app = Open(out group))
+            {
+                Assert.Empty(app.Click("button_refresh"));
+                Assert.Equal("/storage", PathBox(app));
+                WaitRows(app, r => r.Contains("目录 sd0 "), "/storage");
+                Assert.DoesNotContain("目录 emulated ", Rows(app));
+                var tb = app.C<TextBox>("textBox_boardfile_path");
+                for (int i = 0; i < 4; i++) Ui.Run(() => App.Raise(tb, "OnDoubleClick", EventArgs.Empty));
+                Assert.Equal("/storage", PathBox(app));
+                Ui.Run(() => App.Raise(tb, "OnDoubleClick", EventArgs.Empty));
+                Assert.Equal("/data", PathBox(app));
+                WaitRows(app, r => r.SequenceEqual(DataFolders), "/data after the hidden jump");
+                Assert.Equal(new[] { "硬盘盘符未知，请选中一次类似/storage/XXXX/video的路径！" }, Preset(app, 4));
+                Assert.Equal("/data", PathBox(app));
+                PathBox(app, "/storage/sd0/video");
+                Assert.Empty(Preset(app, 5));
+                Assert.Equal("/storage/sd0/picture", PathBox(app));
+            }
         }
+        finally { Directory.Delete(hidden); }
     }
 
     [Fact]
