@@ -614,6 +614,8 @@ namespace server
                     {
                         Array.Copy(nRecvBuffer, 0, tempTotalBuff, ClientInfos[nNum].nMyclientRecvOffsetNum, RecvLen);
                         ClientInfos[nNum].nMyclientRecvOffsetNum += RecvLen;
+                        if(ClientInfos[nNum].nMyclientRecvOffsetNum >= 8)
+                            nTotalLength = SetU8toInt32Buffer(tempTotalBuff, 4, false);     //帧头可能分几次收到
                         if(ClientInfos[nNum].nMyclientRecvOffsetNum >= (nTotalLength + 8))
                         {
                             ClientInfos[nNum].bOwnMylientSocketRecvOverFlag = true;
@@ -629,7 +631,7 @@ namespace server
                             ClientInfos[nNum].bOwnMylientSocketRecvOverFlag = true;
 
                             Array.Copy(tempTotalBuff, (nTotalLength + 8), tempTotalBuff, 0, g_nRecvResetNum);
-                            nTotalLength = SetU8toInt32Buffer(tempTotalBuff, 4, false);
+                            nTotalLength = g_nRecvResetNum < 8 ? 0 : SetU8toInt32Buffer(tempTotalBuff, 4, false);
                             if((nTotalLength < 0) || (nTotalLength + 8 > tempTotalBuff.Length))
                             {
                                 Console.WriteLine("Receive length error " + nNum);

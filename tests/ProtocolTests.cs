@@ -170,8 +170,8 @@ public class ProtocolTests
             var data = SystemCallReply("df | grep /data\0", "/data   100.0M 40.0M 60.0M 4096");
             var media = SystemCallReply("df | grep /mnt/media_rw/\0", "/mnt/media_rw/sd0 8.0G 1.0G 7.0G 4096");
             var b = List("b.mp4", 2048);
-            peer.Write(data.Concat(media).Concat(b.Take(10)).ToArray(), b.Skip(10).ToArray());
-            Ui.Wait(() => Board(app) == "文件 b.mp4 " + (2048 >> 10) + "k", 20000, "the reply that ends in the next write");
+            peer.Write(data.Concat(media).Concat(b.Take(3)).ToArray(), b.Skip(3).ToArray());
+            Ui.Wait(() => Board(app) == "文件 b.mp4 " + (2048 >> 10) + "k", 20000, "the reply whose header ends in the next write");
             Assert.Equal("内部存贮 100.0M 40.0M | 外部存贮 8.0G 1.0G", Board(app, "listView_machine_size"));
         }
     }
