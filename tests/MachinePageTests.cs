@@ -30,7 +30,6 @@ public class MachinePageTests
     {
         var icons = new[] { "pictureBox_machine", "pictureBox_adjust", "pictureBox_mode", "pictureBox_file", "pictureBox_extendcontrol" };
         var pages = new[] { "groupBox_machinelist_group", "groupBox_Adjust", "groupBox_scene", "groupBox_file", "groupBox_extracontrol" };
-        User32BesideServer();
         using (var app = new App())
         {
             foreach (int i in new[] { 1, 2, 3, 4, 0, 3 })
@@ -400,13 +399,6 @@ public class MachinePageTests
     }
 
     // ---- helpers ----
-
-    // The test host shadow-copies server.exe away from libuser32.so (the hotkey stand-in the build puts in src/bin).
-    static void User32BesideServer()
-    {
-        string dir = Path.GetDirectoryName(typeof(server.Server).Assembly.Location), so = Path.Combine(dir, "libuser32.so");
-        if (!File.Exists(so)) File.Copy(Path.Combine(new Uri(typeof(server.Server).Assembly.CodeBase).LocalPath, "../../../../../src/bin/Debug/net48/libuser32.so"), so);
-    }
 
     static string Name() { return "g" + Guid.NewGuid().ToString("N").Substring(0, 8); }
     static string FakeMac() { var b = Guid.NewGuid().ToByteArray(); return "0a:" + string.Join(":", b.Take(5).Select(x => x.ToString("x2"))); }
