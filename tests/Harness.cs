@@ -151,6 +151,15 @@ sealed class App : IDisposable
 
     public void Dispose()
     {
+        // Close does not wake a receive thread blocked on its box socket under Mono, and such a thread would
+        // later read from the next console's socket that reuses the descriptor: end the connections first,
+        // as a box that goes away does.
+        var slots = ((Array)Get("ClientInfos")).Cast<object>().Where(s => s != null).ToList();
+        Func<object, string, object> f = (s, n) => s.GetType().GetField(n).GetValue(s);
+        foreach (var s in slots)
+            foreach (var n in new[] { "skOwnMyclientSocket", "skOwnMergeappSocket" })
+                try { ((System.Net.Sockets.Socket)f(s, n))?.Shutdown(System.Net.Sockets.SocketShutdown.Both); } catch (Exception) { }
+        Ui.Wait(() => slots.All(s => !(f(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
         Ui.Run(() =>
         {
             F.Close();
