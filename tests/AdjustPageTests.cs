@@ -225,9 +225,11 @@ public class AdjustPageTests
     {
         Boxes.Start();
         string grp = "adj-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        int mark = Mark();
         var app = new App("[p]\r\n[," + grp + "]\r\n0," + MasterMac + "\r\n");
         var found = app.C<ListView>("listView_machinelist_back");
         Ui.Wait(() => Ui.Run(() => found.Items.Cast<ListViewItem>().Any(i => i.Text == MasterIp && i.SubItems[2].Text == "0")), 20000, "master found");
+        Ui.Wait(() => Boxes.LogText().Substring(mark).Split('\n').Any(l => l.Contains("box1 connected") && l.Contains("port 22891")), 5000, "the master's adjust port connected (no other box stand-in on the ports?)");
         Select(app, grp);
         app.Click("pictureBox_adjust");
         return app;
@@ -284,10 +286,10 @@ public class AdjustPageTests
             .Select(l => l.Substring(l.IndexOf("box1 Adjust")).Trim()).ToList();
     }
 
-    /// <summary>The adjust frames box1 logged since from, once at least count are there (and a moment for strays).</summary>
+    /// <summary>The adjust frames box1 logged since from, once at least count are there (or 20 s passed), and a moment for strays.</summary>
     static List<string> Frames(int from, int count)
     {
-        Ui.Wait(() => Adjust(from).Count >= count, 20000, count + " adjust frames");
+        for (int ms = 0; Adjust(from).Count < count && ms < 20000; ms += 100) Thread.Sleep(100);
         Thread.Sleep(300);
         return Adjust(from);
     }
