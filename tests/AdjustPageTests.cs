@@ -184,7 +184,9 @@ public class AdjustPageTests
         {
             int mark = Mark();
             var slot = ((Array)app.Get("ClientInfos")).Cast<object>().First(c => MasterIp.Equals(Field(c, "szOwnIp").GetValue(c)));
+            var socket = (IDisposable)Field(slot, "skOwnMergeappSocket").GetValue(slot);
             Ui.Run(() => Field(slot, "skOwnMergeappSocket").SetValue(slot, null));   // as when the box refuses its adjust port
+            socket.Dispose();
             const string failed = "连接失败，请重启PC控制台或者重启板卡！";
             Assert.Equal(new[] { failed }, app.Click("radioButton_Full"));
             Assert.Equal(new[] { failed, failed }, app.Click("button_move_up").Concat(Hotkey(app, 112)));
@@ -196,9 +198,8 @@ public class AdjustPageTests
     [Fact]
     public void SceneEditorKeys_MoveAndDeleteTheSelectedWindow()
     {
-        Boxes.Start();
         string grp = "scene-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        using (var app = new App("[p]\r\n[," + grp + "]\r\n0," + MasterMac + "\r\n"))
+        using (var app = new App("[p]\r\n[," + grp + "]\r\n"))
         {
             Select(app, grp);
             app.Click("pictureBox_mode");
