@@ -18,6 +18,16 @@ public class AdjustPageTests
         string so = Path.Combine(Path.GetDirectoryName(typeof(server.Server).Assembly.Location), "libuser32.so");
         string bin = Path.GetDirectoryName(new Uri(typeof(AdjustPageTests).Assembly.CodeBase).LocalPath);
         if (!File.Exists(so)) File.Copy(Path.GetFullPath(Path.Combine(bin, "../../../../src/bin/Debug/net48/libuser32.so")), so);
+        // A stand-in left by the previous run lives on for seconds and shares the boxes' ports (Mono's ReuseAddress): wait for it to go.
+        for (int ms = 0; ms < 15000 && ForeignStandIn(); ms += 100) Thread.Sleep(100);
+    }
+
+    static bool ForeignStandIn()
+    {
+        return Directory.GetDirectories("/proc").Select(d => Path.Combine(d, "cmdline")).Any(f =>
+        {
+            try { string c = File.ReadAllText(f); return c.Contains("box.exe") && !c.Contains(Boxes.Root); } catch (Exception) { return false; }
+        });
     }
 
     [Fact]
@@ -184,7 +194,9 @@ public class AdjustPageTests
         {
             int mark = Mark();
             var slot = ((Array)app.Get("ClientInfos")).Cast<object>().First(c => MasterIp.Equals(Field(c, "szOwnIp").GetValue(c)));
+            var socket = (IDisposable)Field(slot, "skOwnMergeappSocket").GetValue(slot);
             Ui.Run(() => Field(slot, "skOwnMergeappSocket").SetValue(slot, null));   // as when the box refuses its adjust port
+            socket.Dispose();
             const string failed = "连接失败，请重启PC控制台或者重启板卡！";
             Assert.Equal(new[] { failed }, app.Click("radioButton_Full"));
             Assert.Equal(new[] { failed, failed }, app.Click("button_move_up").Concat(Hotkey(app, 112)));
@@ -196,9 +208,8 @@ public class AdjustPageTests
     [Fact]
     public void SceneEditorKeys_MoveAndDeleteTheSelectedWindow()
     {
-        Boxes.Start();
         string grp = "scene-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        using (var app = new App("[p]\r\n[," + grp + "]\r\n0," + MasterMac + "\r\n"))
+        using (var app = new App("[p]\r\n[," + grp + "]\r\n"))
         {
             Select(app, grp);
             app.Click("pictureBox_mode");
@@ -225,9 +236,11 @@ public class AdjustPageTests
     {
         Boxes.Start();
         string grp = "adj-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        int mark = Mark();
         var app = new App("[p]\r\n[," + grp + "]\r\n0," + MasterMac + "\r\n");
         var found = app.C<ListView>("listView_machinelist_back");
         Ui.Wait(() => Ui.Run(() => found.Items.Cast<ListViewItem>().Any(i => i.Text == MasterIp && i.SubItems[2].Text == "0")), 20000, "master found");
+        Ui.Wait(() => Boxes.LogText().Substring(mark).Split('\n').Any(l => l.Contains("box1 connected") && l.Contains("port 22891")), 5000, "the master's adjust port connected (no other box stand-in on the ports?)");
         Select(app, grp);
         app.Click("pictureBox_adjust");
         return app;
@@ -284,10 +297,10 @@ public class AdjustPageTests
             .Select(l => l.Substring(l.IndexOf("box1 Adjust")).Trim()).ToList();
     }
 
-    /// <summary>The adjust frames box1 logged since from, once at least count are there (and a moment for strays).</summary>
+    /// <summary>The adjust frames box1 logged since from, once at least count are there (or 20 s passed), and a moment for strays.</summary>
     static List<string> Frames(int from, int count)
     {
-        Ui.Wait(() => Adjust(from).Count >= count, 20000, count + " adjust frames");
+        for (int ms = 0; Adjust(from).Count < count && ms < 20000; ms += 100) Thread.Sleep(100);
         Thread.Sleep(300);
         return Adjust(from);
     }
