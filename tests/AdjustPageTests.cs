@@ -11,25 +11,6 @@ public class AdjustPageTests
 {
     const string MasterMac = "02:00:00:00:00:01", MasterIp = "127.0.0.2";
 
-    // The hotkey calls need the user32 stand-in beside server.exe; the build leaves it in src's output only
-    // and the test run loads server.exe from a shadow copy.
-    static AdjustPageTests()
-    {
-        string so = Path.Combine(Path.GetDirectoryName(typeof(server.Server).Assembly.Location), "libuser32.so");
-        string bin = Path.GetDirectoryName(new Uri(typeof(AdjustPageTests).Assembly.CodeBase).LocalPath);
-        if (!File.Exists(so)) File.Copy(Path.GetFullPath(Path.Combine(bin, "../../../../src/bin/Debug/net48/libuser32.so")), so);
-        // A stand-in left by the previous run lives on for seconds and shares the boxes' ports (Mono's ReuseAddress): wait for it to go.
-        for (int ms = 0; ms < 15000 && ForeignStandIn(); ms += 100) Thread.Sleep(100);
-    }
-
-    static bool ForeignStandIn()
-    {
-        return Directory.GetDirectories("/proc").Select(d => Path.Combine(d, "cmdline")).Any(f =>
-        {
-            try { string c = File.ReadAllText(f); return c.Contains("box.exe") && !c.Contains(Boxes.Root); } catch (Exception) { return false; }
-        });
-    }
-
     [Fact]
     public void ModeRadios_SendTheirModeToTheMaster()
     {

@@ -179,6 +179,9 @@ static class Boxes
     public static void Start()
     {
         if (proc != null) return;
+        // A stand-in of an earlier run lives on for a moment and shares the boxes' ports (Mono's listeners reuse
+        // addresses): wait for it to go.
+        for (int ms = 0; ms < 15000 && Directory.GetDirectories("/proc").Any(d => Cmdline(d).Contains("box.exe")); ms += 100) Thread.Sleep(100);
         Directory.CreateDirectory(Root);
         string exe = Path.GetFullPath(Path.Combine(new Uri(typeof(Boxes).Assembly.CodeBase).LocalPath, "../../../../../stubs/box/bin/Debug/net48/box.exe"));
         proc = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --boxes 3 --restart-seconds 3 --root \"" + Root + "\" --log \"" + Log + "\" --parent " + Process.GetCurrentProcess().Id)
@@ -188,6 +191,7 @@ static class Boxes
         Ui.Wait(() => System.IO.File.Exists(Log) || Directory.Exists(Path.Combine(Root, "box3")), 20000, "box stand-in");
     }
 
+    static string Cmdline(string proc) { try { return System.IO.File.ReadAllText(Path.Combine(proc, "cmdline")); } catch (Exception) { return ""; } }
     public static string BoardFile(int box, string boardPath) { return Path.Combine(Root, "box" + box) + boardPath; }
     public static string LogText() { using (var s = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) return new StreamReader(s).ReadToEnd(); }
 }
