@@ -399,7 +399,7 @@ namespace server
         private int ServerReadFile(string pInputFileName, long tInputOffset, int tInputPacketSize, byte[] pInputBuffer)
         {
             int nRetValue = 0;
-            using (FileStream ifs = new FileStream(pInputFileName, FileMode.Open))
+            using (FileStream ifs = new FileStream(pInputFileName, FileMode.Open, FileAccess.Read))
             {
                 ifs.Position = tInputOffset;
                 nRetValue = ifs.Read(pInputBuffer, 0, tInputPacketSize);

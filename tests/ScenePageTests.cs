@@ -15,11 +15,11 @@ public class ScenePageTests
 
     /// <summary>The console with a group holding the stand-in's master (MAC 02:..:01, or another) and an
     /// empty second group; the first group selected once its master is online; the scene page shown.</summary>
-    static IDisposable Open(out string grp, out App console, Action<App, string> beforeSelect = null, string mac = "02:00:00:00:00:01")
+    static App Open(out string grp, Action<App, string> beforeSelect = null, string mac = "02:00:00:00:00:01")
     {
         Boxes.Start();
         string g = grp = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        var app = console = new App("[p]\r\n[2x2x0x4x0," + g + "]\r\n0," + mac + "\r\n[2x2x0x4x0,o" + g + "]\r\n");
+        var app = new App("[p]\r\n[2x2x0x4x0," + g + "]\r\n0," + mac + "\r\n[2x2x0x4x0,o" + g + "]\r\n");
         beforeSelect?.Invoke(app, g);
         var tree = app.C<TreeView>("TreeView_machinegroup");
         bool online = mac.EndsWith(":01");
@@ -28,26 +28,7 @@ public class ScenePageTests
         var rows = app.C<ListView>("listView_group");
         if (online) Ui.Wait(() => Ui.Run(() => rows.Items[0].SubItems[4].Text == "127.0.0.2"), 20000, "master row");
         app.Click("pictureBox_mode");
-        return new Closing(app);
-    }
-
-    /// <summary>Closes the console after ending its box connections the way a box that goes away does, so
-    /// that their receive threads see the end and stop. Closing a socket under a blocked Receive does not
-    /// wake it under Mono, and such a thread of a closed console later reads another console's replies.</summary>
-    sealed class Closing : IDisposable
-    {
-        readonly App app;
-        public Closing(App a) { app = a; }
-        public void Dispose()
-        {
-            var slots = ((Array)app.Get("ClientInfos")).Cast<object>().Where(s => s != null).ToList();
-            Func<object, string, object> f = (s, n) => s.GetType().GetField(n).GetValue(s);
-            foreach (var s in slots)
-                foreach (var n in new[] { "skOwnMyclientSocket", "skOwnMergeappSocket" })
-                    try { ((System.Net.Sockets.Socket)f(s, n))?.Shutdown(System.Net.Sockets.SocketShutdown.Both); } catch (Exception) { }
-            Ui.Wait(() => slots.All(s => !(f(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
-            app.Dispose();
-        }
+        return app;
     }
 
     static void Folder(App app, string g, string sceneTxt)
@@ -157,8 +138,8 @@ public class ScenePageTests
     [Fact]
     public void Scenes_NewSwitchDelete_SwitchShowsTheSceneOnTheMaster()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var combo = app.C<ComboBox>("comboBox_playlist");
             var v0 = app.C<PictureBox>("pictureBox_video0");
@@ -194,8 +175,8 @@ public class ScenePageTests
     [Fact]
     public void DeleteScene_TheLaterScenesKeepTheirMedia()
     {
-        string g; App app;
-        using (Open(out g, out app, (a, grp) => Folder(a, grp, "[scene]\r\nscene0=player0:z0,(0,0,0,0)\r\nscene1=picture0:z0,(800,300,400,300)\r\n\r\n[first]\r\nscene=0\r\n"
+        string g;
+        using (var app = Open(out g, (a, grp) => Folder(a, grp, "[scene]\r\nscene0=player0:z0,(0,0,0,0)\r\nscene1=picture0:z0,(800,300,400,300)\r\n\r\n[first]\r\nscene=0\r\n"
             + "\r\n[scene0]\r\nplayer0=loop,a\r\n\r\n[scene1]\r\npicture0=400001.jpg\r\n")))
         {
             var content = app.C<ListView>("listView_content");
@@ -211,8 +192,8 @@ public class ScenePageTests
     [Fact]
     public void Windows_NewDragResizeExactDelete_PreviewGoesToTheMaster()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var v0 = app.C<PictureBox>("pictureBox_video0");
             var lb = app.C<ListBox>("listBox_mode");
@@ -248,8 +229,8 @@ public class ScenePageTests
     [Fact]
     public void StackingOrder_UpAndDown_ReordersThePreviewAndTheScene()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var v0 = app.C<PictureBox>("pictureBox_video0");
             var p1 = app.C<PictureBox>("pictureBox_pic1");
@@ -281,8 +262,8 @@ public class ScenePageTests
     [Fact]
     public void Overlay_PngForVideoAndHdmi_GoesToTheBoardAndFlagsTheWindow()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var lb = app.C<ListBox>("listBox_mode");
             var label = app.C<Label>("label_upanddown");
@@ -325,8 +306,8 @@ public class ScenePageTests
     [Fact]
     public void LoopAndColour_OfSubtitleAndPicture_ReachTheScene()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var f0 = app.C<PictureBox>("pictureBox_float0");
             var p1 = app.C<PictureBox>("pictureBox_pic1");
@@ -374,8 +355,8 @@ public class ScenePageTests
     [Fact]
     public void QrCode_SetPlaceHideShowClear_FollowsInThePreview()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var q = app.C<PictureBox>("pictureBox_erweima");
             var v0 = app.C<PictureBox>("pictureBox_video0");
@@ -407,11 +388,11 @@ public class ScenePageTests
     [Fact]
     public void Media_FromTheBoxAssignedToAWindow_AndPlayedOnTheBox()
     {
-        string d = "v" + Guid.NewGuid().ToString("N").Substring(0, 8), g; App app;
+        string d = "v" + Guid.NewGuid().ToString("N").Substring(0, 8), g;
         Boxes.Start();
         Directory.CreateDirectory(Board("/data/video/" + d));
         File.WriteAllBytes(Board("/data/video/" + d + "/800004.mp4"), new byte[1234]);
-        using (Open(out g, out app))
+        using (var app = Open(out g))
         {
             var content = app.C<ListView>("listView_content");
             var pl = app.C<ListView>("listView_playlist");
@@ -440,12 +421,12 @@ public class ScenePageTests
     [Fact]
     public void RandomMode_ReadFromTheFile_SurvivesReassigningThePath()
     {
-        string d = "r" + Guid.NewGuid().ToString("N").Substring(0, 8), g; App app;
+        string d = "r" + Guid.NewGuid().ToString("N").Substring(0, 8), g;
         string txt = "[scene]\r\nscene0=player0:z0,(0,0,0,0)\r\n\r\n[first]\r\nscene=0\r\n\r\n[scene0]\r\nplayer0=random," + d + "\r\n";
         Boxes.Start();
         Directory.CreateDirectory(Board("/data/video/" + d));
         File.WriteAllText(Board("/data/merge/merge_scene.txt"), txt);
-        using (Open(out g, out app, (a, grp) => Folder(a, grp, txt)))
+        using (var app = Open(out g, (a, grp) => Folder(a, grp, txt)))
         {
             var content = app.C<ListView>("listView_content");
             var modes = app.C<ComboBox>("comboBox_content");
@@ -464,8 +445,8 @@ public class ScenePageTests
     [Fact]
     public void SaveAndSend_WritesMergeSceneAndTheMasterRestartsWithIt()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             NewWindow(app, "video");
             NewWindow(app, "float");
@@ -487,8 +468,8 @@ public class ScenePageTests
     [Fact]
     public void FetchFromBoard_UpdatedSameAndMissing()
     {
-        string g, txt = "[scene]\r\nscene0=player0:z0,(0,0,0,0)\r\nscene1=picture0:z0,(800,300,400,300)\r\n\r\n[first]\r\nscene=1\r\n"; App app;
-        using (Open(out g, out app))
+        string g, txt = "[scene]\r\nscene0=player0:z0,(0,0,0,0)\r\nscene1=picture0:z0,(800,300,400,300)\r\n\r\n[first]\r\nscene=1\r\n";
+        using (var app = Open(out g))
         {
             File.WriteAllText(Board("/data/merge/merge_scene.txt"), txt);
             var combo = app.C<ComboBox>("comboBox_playlist");
@@ -509,7 +490,7 @@ public class ScenePageTests
     [Fact]
     public void SceneFile_RoundTrip_ThreadedAndInlineReadBackToTheSameFile()
     {
-        string g; App app;
+        string g;
         string longTxt = "[scene]\r\n" + string.Concat(Enumerable.Range(0, 12).Select(k => "scene" + k + "=player0:z0,(0,0,0,0);picture0:z1,(800,300,400,300)\r\n"))
             + "\r\n[first]\r\nscene=3\r\n" + string.Concat(Enumerable.Range(0, 12).Select(k => "\r\n[scene" + k + "]\r\nplayer0=loop,d" + k + "\r\npicture0=4000" + k.ToString("00") + ".jpg\r\n"));
         string blue = (255).ToString("x6");
@@ -522,7 +503,7 @@ public class ScenePageTests
         Assert.True(longTxt.Length >= 1000 && shortTxt.Length < 1000);
         Boxes.Start();
         File.WriteAllText(Board("/data/merge/merge_scene.txt"), longTxt);
-        using (Open(out g, out app, (a, grp) => Folder(a, grp, longTxt)))
+        using (var app = Open(out g, (a, grp) => Folder(a, grp, longTxt)))
         {
             var combo = app.C<ComboBox>("comboBox_playlist");
             var content = app.C<ListView>("listView_content");
@@ -556,8 +537,8 @@ public class ScenePageTests
     [Fact]
     public void Guards_WithoutAnOnlineMaster_AndLeavingAnUnsavedScene()
     {
-        string g; App app;
-        using (Open(out g, out app, null, "02:00:00:00:00:09"))
+        string g;
+        using (var app = Open(out g, null, "02:00:00:00:00:09"))
         {
             var offline = new[] { "主控不在线！" };
             Assert.Equal(offline, app.Click("button_path_save"));
@@ -577,8 +558,8 @@ public class ScenePageTests
     [Fact]
     public void Guards_SceneAndWindowLimits_AndSaveChecks()
     {
-        string g; App app;
-        using (Open(out g, out app))
+        string g;
+        using (var app = Open(out g))
         {
             var combo = app.C<ComboBox>("comboBox_playlist");
             Assert.Equal(new[] { "当前还没有场景！" }, app.Click("button_delp"));
