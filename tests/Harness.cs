@@ -124,8 +124,22 @@ sealed class App : IDisposable
             Environment.CurrentDirectory = Dir;
             F = new server.Server();
             F.Show();
+            F.FormClosing += (s, e) => EndConnections();
         });
     }
+
+    /// <summary>Close and Thread.Abort do not wake a receive thread blocked on its box socket under Mono, and
+    /// such a thread would later read from the next console's socket that reuses the descriptor: a closing
+    /// console's connections are ended first, as a box that goes away ends them.</summary>
+    List<object> EndConnections()
+    {
+        var slots = ((Array)Member("ClientInfos").GetValue(F)).Cast<object>().Where(s => s != null).ToList();
+        foreach (var s in slots)
+            foreach (var n in new[] { "skOwnMyclientSocket", "skOwnMergeappSocket" })
+                try { ((System.Net.Sockets.Socket)Slot(s, n))?.Shutdown(System.Net.Sockets.SocketShutdown.Both); } catch (Exception) { }
+        return slots;
+    }
+    static object Slot(object slot, string field) { return slot.GetType().GetField(field).GetValue(slot); }
 
     public T C<T>(string name) where T : Control { return Ui.Run(() => (T)F.Controls.Find(name, true).Single()); }
     public object Get(string field) { return Ui.Run(() => Member(field).GetValue(F)); }
@@ -151,15 +165,8 @@ sealed class App : IDisposable
 
     public void Dispose()
     {
-        // Close does not wake a receive thread blocked on its box socket under Mono, and such a thread would
-        // later read from the next console's socket that reuses the descriptor: end the connections first,
-        // as a box that goes away does.
-        var slots = ((Array)Get("ClientInfos")).Cast<object>().Where(s => s != null).ToList();
-        Func<object, string, object> f = (s, n) => s.GetType().GetField(n).GetValue(s);
-        foreach (var s in slots)
-            foreach (var n in new[] { "skOwnMyclientSocket", "skOwnMergeappSocket" })
-                try { ((System.Net.Sockets.Socket)f(s, n))?.Shutdown(System.Net.Sockets.SocketShutdown.Both); } catch (Exception) { }
-        Ui.Wait(() => slots.All(s => !(f(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
+        var slots = EndConnections();
+        Ui.Wait(() => slots.All(s => !(Slot(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
         Ui.Run(() =>
         {
             F.Close();
