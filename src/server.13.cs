@@ -50,22 +50,23 @@ namespace server
 				// Instructionss is read by the same index as Functions, so it must be at least as
 				// long as Functions.
 				liv.SubItems.Add(Instructionss[i]);	
-				// The same item is cloned into each list. An edit made for one port stays in place
-				// for the clones that follow unless it is overwritten again.
-				listView_Udp.Items.Add((ListViewItem)liv.Clone());		//执行命令
+				// Each list gets a new item with the same item's texts (Mono draws no sub-item of a
+				// cloned item). An edit made for one port stays in place for the lists that follow
+				// unless it is overwritten again.
+				listView_Udp.Items.Add(new ListViewItem(new[]{liv.Text,liv.SubItems[1].Text,liv.SubItems[2].Text}));		//执行命令
 				if(0==i)
 				{
 					liv.SubItems[1].Text = "波特率";						//com1,com2,com3不同
 					liv.SubItems[2].Text = "tty1,9600";
 				}
-				listView_com1.Items.Add((ListViewItem)liv.Clone());
+				listView_com1.Items.Add(new ListViewItem(new[]{liv.Text,liv.SubItems[1].Text,liv.SubItems[2].Text}));
 				
 				if(0==i)
 				{
 					liv.SubItems[1].Text = "波特率";
 					liv.SubItems[2].Text = "tty2,9600";
 				}
-				listView_com2.Items.Add((ListViewItem)liv.Clone());
+				listView_com2.Items.Add(new ListViewItem(new[]{liv.Text,liv.SubItems[1].Text,liv.SubItems[2].Text}));
 				if(0==i)
 				{
 					liv.SubItems[1].Text = "波特率";
@@ -74,11 +75,11 @@ namespace server
 				else if(i==2)
 				{
 					// Only com3 gets "1" in row 3. The com lists before it have already been
-					// cloned.
+					// filled.
 					liv.SubItems[2].Text = "1";
 				}
 				
-				listView_com3.Items.Add((ListViewItem)liv.Clone());
+				listView_com3.Items.Add(new ListViewItem(new[]{liv.Text,liv.SubItems[1].Text,liv.SubItems[2].Text}));
 				i++;
 			}
 			
