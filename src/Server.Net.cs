@@ -186,7 +186,11 @@ namespace server
                 info.skOwnMergeappSocket.Close();
                 info.skOwnMergeappSocket = null;
             }
-            info.tdOwnThreadReceive = null;
+            //旧的接收线程醒来后还会按槽位号改bOwnState和socket，等它退出后槽位才能再用；它可能正在Invoke里等UI线程，所以只等有限时间
+            if (info.tdOwnThreadReceive != null && info.tdOwnThreadReceive.Join(1000))
+            {
+                info.tdOwnThreadReceive = null;
+            }
         }
 
         void DisconnectIp(string ip)

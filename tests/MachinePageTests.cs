@@ -56,6 +56,22 @@ public class MachinePageTests
     }
 
     [Fact]
+    public void Discovery_AMasterDroppedAndFoundAgainAtOnce_StaysOnlineAndAnswers()
+    {
+        using (var app = new App())
+        {
+            WaitBoxes(app);
+            var files = app.C<ListView>("listView_boardfile");
+            app.Call("DisconnectIp", "127.0.0.2");
+            app.Call("ConnectInfoHandle", "127.0.0.2", Box1, 3);
+            System.Threading.Thread.Sleep(1000);
+            Assert.Equal(3, app.Call("GetIpMasterFlag", "127.0.0.2"));
+            app.Call("SocketFileLoadList", "127.0.0.2", (byte)0, "/data", 0);
+            Ui.Wait(() => Ui.Run(() => files.Items.Count) > 0, 10000, "the master's /data listing");
+        }
+    }
+
+    [Fact]
     public void SelectGroup_ListsItsBoxesWithRoleMacStateAddressVersion_AndTheMastersFreeSpace()
     {
         string g = Name(), off = FakeMac();

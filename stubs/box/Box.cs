@@ -6,7 +6,7 @@
 // Box k (k = 1..N) listens on 127.0.0.(k+1): TCP 22791 (0xEA commands) and 22891 (0xEC adjust
 // frames, read and logged only). Its board paths "/x/y" map onto <root>/box<k>/x/y, and it never
 // touches anything outside that folder. One UDP socket on <udp-ip>:22591 answers the console's
-// "mergeareuexist" discovery request with one datagram per box.
+// "mergeareuexist" discovery request with one datagram per box, 50 ms after the request.
 //
 //   mono box.exe [--boxes 3] [--root ./boxroot] [--udp 127.0.0.1] [--log FILE]
 //                [--restart-seconds 5] [--volume sd0] [--packet-size 65536] [--mergeapp-port 22891] [--parent PID]
@@ -85,6 +85,8 @@ namespace BoxStub
                     Log.Line("udp " + n + " bytes from " + from + " ignored (not mergeareuexist)");
                     continue;
                 }
+                // A box on a LAN answers some tens of milliseconds later: after the console's countdown step that follows its request.
+                Thread.Sleep(50);
                 var said = new List<string>();
                 foreach (var b in all)
                 {
