@@ -402,7 +402,8 @@ namespace server
                             if (nAtPos != -1)
                             {
                                 szTempPath = szTemp.Substring(0, nAtPos);
-                                int.TryParse(szTempPath, out nSceneIndex);
+                                if (!int.TryParse(szTempPath, out nSceneIndex))
+                                    nSceneIndex = -1;
                                 if (nSceneIndex != -1)
                                 {
                                     szTemp = szTempPath;
@@ -454,7 +455,8 @@ namespace server
                     if (nAtPos1 != -1)
                     {
                         szTempPath1 = szTemp.Substring(0, nAtPos1);
-                        int.TryParse(szTempPath1, out nSceneIndex1);
+                        if (!int.TryParse(szTempPath1, out nSceneIndex1))
+                            nSceneIndex1 = -1;
                         if (nSceneIndex1 != -1)
                         {
                             szTemp = szTempPath1;

@@ -243,8 +243,9 @@ namespace server
             }
         }
         /// <summary>
-        /// Receive loop for g_skOwnMyclientSocket; it only logs byte counts and ends when Receive
-        /// throws, for example when the socket is closed.
+        /// Receive loop for g_skOwnMyclientSocket; it only logs byte counts and ends when the other
+        /// end closes the connection, when the field is cleared, or when Receive throws, for
+        /// example when the socket is closed.
         /// </summary>
         private void g_Receive()
         {
@@ -262,6 +263,14 @@ namespace server
                         {
                             Console.WriteLine("r=" + ret);
                         }
+                        else
+                        {
+                            break;
+                        }
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
@@ -275,14 +284,19 @@ namespace server
             IPAddress cur_addr = IPAddress.Parse("203.0.113.10");
             try
             {
+                if (g_skOwnMyclientSocket != null)
+                {
+                    g_skOwnMyclientSocket.Close();
+                }
                 g_skOwnMyclientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 g_skOwnMyclientSocket.Connect(cur_addr, 8888);
                 g_threadReceive = new Thread(new ThreadStart(g_Receive));
                 g_threadReceive.IsBackground = true;
                 g_threadReceive.Start();
             }
-            catch
+            catch (Exception exc)
             {
+                MessageBox.Show("连接失败：" + exc.Message, "提示！");
                 if (g_skOwnMyclientSocket != null)
                 {
                     g_skOwnMyclientSocket.Dispose();
@@ -487,6 +501,11 @@ namespace server
         {
             byte[] temp;
             temp = Encoding.UTF8.GetBytes("123");
+            if (g_skOwnMyclientSocket == null)
+            {
+                MessageBox.Show("还没有连接！", "提示！");
+                return;
+            }
             g_skOwnMyclientSocket.Send(temp);
             return;
         }
@@ -829,15 +848,18 @@ namespace server
             {
                 // The move limits are in output pixels, so the preview edge is scaled before it is
                 // compared. Up and Left stop at 0.
-                int scenewidth = 1920 * (comboBox_buju02.SelectedIndex + 1);
-                int sceneheight = 1080 * (comboBox_buju01.SelectedIndex + 1);
+                // Outputs are 1280x720 when 1-to-4 channels are present, as in SetScaleValue.
+                int iTtlWidth = (g_nTotal1tuo4ChannelNum != 0) ? 1280 : 1920;
+                int iTtlHeight = (g_nTotal1tuo4ChannelNum != 0) ? 720 : 1080;
+                int scenewidth = iTtlWidth * (comboBox_buju02.SelectedIndex + 1);
+                int sceneheight = iTtlHeight * (comboBox_buju01.SelectedIndex + 1);
                 if (comboBox_sorttype.SelectedIndex == 1)
                 {
                     int nScreenNum;
                     if (int.TryParse(textBox_screennum.Text, out nScreenNum) == false)
                         return;
-                    scenewidth = nScreenNum * 1920;
-                    sceneheight = 1080;
+                    scenewidth = nScreenNum * iTtlWidth;
+                    sceneheight = iTtlHeight;
                 }
                 if (Keys.Up == e.KeyCode)
                 {

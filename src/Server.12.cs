@@ -164,7 +164,7 @@ namespace server
 				TreeNode tn = TreeView_machinegroup.SelectedNode;
 				// Only top-level group nodes can be deleted, and never the unassigned group. The
 				// saved folder named by the last selected group is removed with everything in it.
-				if ((tn.Level == 0) && (!tn.Text.Equals(c_szNotAssignedMachineStr)))
+				if ((tn != null) && (tn.Level == 0) && (!tn.Text.Equals(c_szNotAssignedMachineStr)))
 				{
 					TreeView_machinegroup.Nodes.Remove(tn);
 					if (Directory.Exists(szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr))
@@ -559,7 +559,7 @@ namespace server
 						if (textBox_playlist_path.Text.EndsWith(str02))
 						{
 							s = textBox_playlist_path.Text.IndexOf(storageHeadStr);
-							end = textBox_playlist_path.Text.IndexOf(str02);
+							end = textBox_playlist_path.Text.LastIndexOf(str02);
 							string str01 = textBox_playlist_path.Text.Substring(s + storageHeadStr.Length, end - s - storageHeadStr.Length);
 							if (str01.IndexOf("/") != -1)
 							{
@@ -580,8 +580,8 @@ namespace server
 		#region 背景设置下载线程
 		/// <summary>
 		/// A background loop polls every 100 ms for a pending URL and size. It downloads the data,
-		/// discards the bytes, and clears the request whether the download worked or failed. The
-		/// client timeout is 10000.
+		/// discards the bytes, and clears the request whether the download worked or failed,
+		/// unless a new one was set meanwhile. The client timeout is 10000.
 		/// </summary>
 		private void VisitWebHandle()
 		{
@@ -591,6 +591,7 @@ namespace server
 				
 				string errStr = null;
 				int errNum = 0;
+				string szUrl = null;
 
 				while (true)
 				{
@@ -601,7 +602,8 @@ namespace server
 							int length = 0;
 							Console.WriteLine("Galdenex Download length1 is " + length + " " + g_nDownloadFileSize);
 							client.Credentials = CredentialCache.DefaultCredentials;
-							byte[] result = client.DownloadData(g_szDownloadFileUrl);
+							szUrl = g_szDownloadFileUrl;
+							byte[] result = client.DownloadData(szUrl);
 							length = result.Length;
 							Console.WriteLine("Galdenex Download length2 is " + length + " " + g_nDownloadFileSize);
 						}
@@ -615,8 +617,11 @@ namespace server
 								errNum++;
 							}
 						}
-						g_nDownloadFileSize = 0;
-						g_szDownloadFileUrl = "";
+						if (szUrl == g_szDownloadFileUrl)
+						{
+							g_nDownloadFileSize = 0;
+							g_szDownloadFileUrl = "";
+						}
 					}
 					Thread.Sleep(100);
 				}
@@ -788,9 +793,12 @@ namespace server
 				if (!textBox_upanddown.Text.Equals(ofd.FileName))
 				{
 					textBox_upanddown.Text = ofd.FileName;
-					using (FileStream fs = new FileStream(ofd.FileName, FileMode.Open))
+					using (FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read))
 					{
-						pictureBox_upanddown.Image = System.Drawing.Image.FromStream(fs);
+						// The image is read from a copy in memory, which it may use for as long as it is shown.
+						MemoryStream ms = new MemoryStream();
+						fs.CopyTo(ms);
+						pictureBox_upanddown.Image = System.Drawing.Image.FromStream(ms);
 						fs.Close();
 						fs.Dispose();
 					}
@@ -798,7 +806,7 @@ namespace server
 					try
 					{
 						// Labels "视频1".."视频3" map to index 0..2. Any other label, such as the HDMI
-						// input, uses index 2. A parse failure throws into the empty catch, which
+						// input, uses index 2. A parse failure or a failed copy is reported and
 						// skips the rest.
 						int index = 2;
 						if (szLabel.StartsWith("视频"))
@@ -828,8 +836,9 @@ namespace server
 						}
 						
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessageBox.Show("设置失败：" + ex.Message, "提示！");
 					}
 				}
 			}
@@ -899,9 +908,11 @@ namespace server
 								if (!tem_str.Equals(textBox_upanddown.Text))
 								{
 									textBox_upanddown.Text = tem_str;
-									using (FileStream fs = new FileStream(textBox_upanddown.Text, FileMode.Open))
+									using (FileStream fs = new FileStream(textBox_upanddown.Text, FileMode.Open, FileAccess.Read))
 									{
-										pictureBox_upanddown.Image = System.Drawing.Image.FromStream(fs);
+										MemoryStream ms = new MemoryStream();
+										fs.CopyTo(ms);
+										pictureBox_upanddown.Image = System.Drawing.Image.FromStream(ms);
 										fs.Close();
 										fs.Dispose();
 									}
@@ -949,7 +960,7 @@ namespace server
 		{
 			try
 			{
-				using (FileStream file = new FileStream(fileName, FileMode.Open))
+				using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				{
 					System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
 					byte[] retVal = md5.ComputeHash(file);

@@ -458,7 +458,7 @@ namespace server
             try
             {
                 RecvFileArray tempFile = new RecvFileArray();
-                using (FileStream fs = new FileStream(fileName, FileMode.Open))
+                using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     MD5 md5 = new MD5CryptoServiceProvider();
                     Byte[] retval = md5.ComputeHash(fs);

@@ -207,7 +207,7 @@ namespace server
                                     Console.WriteLine("Get File is 0, Transfer Over.");
                                 }
                             }
-                            SocketInterSendTransferEnd(ClientInfos[nNum].szOwnIp, nVresion,0);
+                            SocketInterSendTransferEnd(ClientInfos[nNum].szOwnIp, SetU8toShort16Buffer(pbTcpData, 12),0);
                             ClientInfos[nNum].bOwnRecvFileStarted = false;
                         }
                         else
@@ -800,9 +800,10 @@ namespace server
 
         int SocketFileGet(string ip, Byte ucInputType, String szInputPath, string szFolder = null)
         {
+            int nNum = 100;
             try
             {
-                int nNum = GetClientConnectInfo(ip, false);
+                nNum = GetClientConnectInfo(ip, false);
                 if(nNum == 100)
                 {
                     return 0;
@@ -857,6 +858,10 @@ namespace server
             catch
             {
                 Console.WriteLine("SocketFileGet error");
+                if(nNum != 100)
+                {
+                    ClientInfos[nNum].bOwnRecvFileStarted = false;
+                }
             }
             return 0;
 

@@ -14,13 +14,14 @@ namespace server
     {
         /// <summary>
         /// Parses a floating text area of the form "...:opts(left,top,width,height)". It returns 0
-        /// when the area is rejected and 1 when it is accepted; a failure while reading the style
-        /// options still returns 1. The geometry is scaled into panel coordinates and clamped to
-        /// Panel_designmode.
+        /// when the area is rejected, also when its geometry is not numeric, and 1 when it is
+        /// accepted; a failure while reading the style options still returns 1. The geometry is
+        /// scaled into panel coordinates and clamped to Panel_designmode.
         /// </summary>
         private int SpriteArea(string str)
         {
             string[] keystrarray = null;
+            bool bGeometryRead = false;
 
             try
             {
@@ -57,6 +58,7 @@ namespace server
                 nSpriteTop = (int)(int.Parse(keystrarray[1]) / fhScale);
                 nSpriteWidth = (int)(int.Parse(keystrarray[2]) / fwScale);
                 nSpriteHeight = (int)(int.Parse(keystrarray[3]) / fhScale);
+                bGeometryRead = true;
 
                 
 
@@ -231,7 +233,7 @@ namespace server
             catch
             {
             }
-            return 1;
+            return bGeometryRead ? 1 : 0;
         }
 
 
@@ -440,7 +442,8 @@ namespace server
                     {
                         // The current rows (column 2 text and the item Name) are snapshotted
                         // before the list is cleared, so devices can be matched back to their
-                        // previous address data after the rebuild.
+                        // previous address data after the rebuild. A row whose text is shorter
+                        // than a 17-character MAC matches nothing.
                         int nGroupDataLen = this.listView_group.Items.Count;
                         string[,] szGroupDataArray = null;
                         if (nGroupDataLen != 0)
@@ -503,7 +506,7 @@ namespace server
 
                         if (string.IsNullOrEmpty(szdisp0) == true)
                         {
-                            if (nGroupDataLen != 0 && !string.IsNullOrEmpty(szGroupDataArray[0, 0]))
+                            if (nGroupDataLen != 0 && szGroupDataArray[0, 0].Length >= 17)
                             {
                                 szdisp0 = szGroupDataArray[0, 0].Substring(0, 17);
                                 szIpAddrStr = szGroupDataArray[0, 1];
@@ -551,7 +554,7 @@ namespace server
 
                             for (i = 0; i < nGroupDataLen; i++)
                             {
-                                if (!string.IsNullOrEmpty(szGroupDataArray[i, 0]) && szGroupDataArray[i, 0].Substring(0, 17).Equals(szdisp0))
+                                if (szGroupDataArray[i, 0].Length >= 17 && szGroupDataArray[i, 0].Substring(0, 17).Equals(szdisp0))
                                 {
                                     szIpAddrStr = szGroupDataArray[i, 1];
                                     nFindState = 1;
@@ -604,199 +607,199 @@ namespace server
                             }
 
                             g_szMasterIp = szMachineName;
+                        }
 
 
-                            szFileMachineName = "";
-                            szFileScreenNum = "";
-                            szOutMachineName = "";
-                            n = 0;
-                            nloc = -1;
-                            bcheck = false;
+                        szFileMachineName = "";
+                        szFileScreenNum = "";
+                        szOutMachineName = "";
+                        n = 0;
+                        nloc = -1;
+                        bcheck = false;
 
 
 
-                            // Each dispN entry must end its first 17 characters with "-0" or "-1",
-                            // which is shown as "-1" or "-2". Any other suffix shows an error and
-                            // stops reading the remaining displays.
-                            for (i = 0; i < screen_num; i++)
+                        // Each dispN entry must end its first 17 characters with "-0" or "-1",
+                        // which is shown as "-1" or "-2". Any other suffix shows an error and
+                        // stops reading the remaining displays.
+                        for (i = 0; i < screen_num; i++)
+                        {
+                            szFileMachineName = ReadConfigString(szReadStr, "capture", "disp" + i, "");
+                            if (!string.IsNullOrEmpty(szFileMachineName) && szFileMachineName.Length >= 19)
                             {
-                                szFileMachineName = ReadConfigString(szReadStr, "capture", "disp" + i, "");
-                                if (!string.IsNullOrEmpty(szFileMachineName) && szFileMachineName.Length >= 19)
+                                if (szFileMachineName.Substring(17, 2).Equals("-0") == true)
                                 {
-                                    if (szFileMachineName.Substring(17, 2).Equals("-0") == true)
+                                    szOutMachineName = szFileMachineName.Substring(0, 17) + "-1";
+                                }
+                                else if (szFileMachineName.Substring(17, 2).Equals("-1") == true)
+                                {
+                                    szOutMachineName = szFileMachineName.Substring(0, 17) + "-2";
+                                }
+                                else
+                                {
+                                    System.Windows.Forms.MessageBox.Show("板卡上的merge_setup.txt文件有误，请重新配置或联系工程人员！", "提示！");
+                                    break;
+                                }
+                                // The text after "-CAPTURE:" is a 0-based capture number that
+                                // is displayed 1-based. For example, "-CAPTURE:2" shows as
+                                // capture 3, and negative or non-numeric values are dropped.
+                                n = szFileMachineName.IndexOf("-CAPTURE:", StringComparison.OrdinalIgnoreCase);
+                                szFileScreenNum = "";
+                                if (n != -1)
+                                {
+                                    szFileScreenNum = szFileMachineName.Substring(n + 9);
+                                }
+                                if (!string.IsNullOrEmpty(szFileScreenNum))
+                                {
+                                    nloc = -1;
+                                    bcheck = int.TryParse(szFileScreenNum, out nloc);
+                                    if (bcheck == false || nloc < 0)
                                     {
-                                        szOutMachineName = szFileMachineName.Substring(0, 17) + "-1";
-                                    }
-                                    else if (szFileMachineName.Substring(17, 2).Equals("-1") == true)
-                                    {
-                                        szOutMachineName = szFileMachineName.Substring(0, 17) + "-2";
+                                        szFileScreenNum = "";
                                     }
                                     else
                                     {
-                                        System.Windows.Forms.MessageBox.Show("板卡上的merge_setup.txt文件有误，请重新配置或联系工程人员！", "提示！");
+                                        szFileScreenNum = (nloc + 1).ToString();
+                                    }
+                                }
+
+
+                                szIpAddrStr = "";
+                                szMachineName = "";
+
+                                nFindState = 0;
+                                _treenode = null;
+
+
+                                _listitem = new ListViewItem();
+                                _listitem.Text = c_szScreenMachineStr + (i + 1).ToString("D2");
+                                if (string.IsNullOrEmpty(szFileScreenNum))
+                                {
+                                    _listitem.SubItems.Add(szFileScreenNum);
+                                }
+                                else
+                                {
+                                    _listitem.SubItems.Add(c_szCaptureMachineStr + szFileScreenNum);
+                                }
+                                _listitem.SubItems.Add(szOutMachineName);
+
+                                // The address is looked up in three places in order: the
+                                // snapshot, then the first tree node (which is then removed),
+                                // and finally rows already added in this pass, so a device
+                                // reused for several displays shares one address.
+                                for (j = 0; j < nGroupDataLen; j++)
+                                {
+                                    if (szGroupDataArray[j, 0].Length >= 17 && szGroupDataArray[j, 0].Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
+                                    {
+                                        szIpAddrStr = szGroupDataArray[j, 1];
+                                        nFindState = 1;
                                         break;
                                     }
-                                    // The text after "-CAPTURE:" is a 0-based capture number that
-                                    // is displayed 1-based. For example, "-CAPTURE:2" shows as
-                                    // capture 3, and negative or non-numeric values are dropped.
-                                    n = szFileMachineName.IndexOf("-CAPTURE:", StringComparison.OrdinalIgnoreCase);
-                                    szFileScreenNum = "";
-                                    if (n != -1)
+                                }
+                                if (nFindState == 0)
+                                {
+                                    foreach (TreeNode _child_node in this.TreeView_machinegroup.Nodes[0].Nodes)
                                     {
-                                        szFileScreenNum = szFileMachineName.Substring(n + 9);
-                                    }
-                                    if (!string.IsNullOrEmpty(szFileScreenNum))
-                                    {
-                                        nloc = -1;
-                                        bcheck = int.TryParse(szFileScreenNum, out nloc);
-                                        if (bcheck == false || nloc < 0)
+                                        if (_child_node.Text.Equals(szOutMachineName.Substring(0, 17)))
                                         {
-                                            szFileScreenNum = "";
-                                        }
-                                        else
-                                        {
-                                            szFileScreenNum = (nloc + 1).ToString();
-                                        }
-                                    }
-
-
-                                    szIpAddrStr = "";
-                                    szMachineName = "";
-
-                                    nFindState = 0;
-                                    _treenode = null;
-
-
-                                    _listitem = new ListViewItem();
-                                    _listitem.Text = c_szScreenMachineStr + (i + 1).ToString("D2");
-                                    if (string.IsNullOrEmpty(szFileScreenNum))
-                                    {
-                                        _listitem.SubItems.Add(szFileScreenNum);
-                                    }
-                                    else
-                                    {
-                                        _listitem.SubItems.Add(c_szCaptureMachineStr + szFileScreenNum);
-                                    }
-                                    _listitem.SubItems.Add(szOutMachineName);
-
-                                    // The address is looked up in three places in order: the
-                                    // snapshot, then the first tree node (which is then removed),
-                                    // and finally rows already added in this pass, so a device
-                                    // reused for several displays shares one address.
-                                    for (j = 0; j < nGroupDataLen; j++)
-                                    {
-                                        if (szGroupDataArray[j, 0].Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
-                                        {
-                                            szIpAddrStr = szGroupDataArray[j, 1];
-                                            nFindState = 1;
+                                            szIpAddrStr = _child_node.Name;
+                                            _treenode = _child_node;
+                                            nFindState = 2;
                                             break;
                                         }
                                     }
-                                    if (nFindState == 0)
+                                }
+                                if (nFindState == 0)
+                                {
+                                    foreach (ListViewItem _child_item in this.listView_group.Items)
                                     {
-                                        foreach (TreeNode _child_node in this.TreeView_machinegroup.Nodes[0].Nodes)
+                                        if (_child_item.SubItems[2].Text.Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
                                         {
-                                            if (_child_node.Text.Equals(szOutMachineName.Substring(0, 17)))
-                                            {
-                                                szIpAddrStr = _child_node.Name;
-                                                _treenode = _child_node;
-                                                nFindState = 2;
-                                                break;
-                                            }
+                                            szIpAddrStr = _child_item.Name;
+                                            break;
                                         }
-                                    }
-                                    if (nFindState == 0)
-                                    {
-                                        foreach (ListViewItem _child_item in this.listView_group.Items)
-                                        {
-                                            if (_child_item.SubItems[2].Text.Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
-                                            {
-                                                szIpAddrStr = _child_item.Name;
-                                                break;
-                                            }
-                                        }
-                                    }
-
-                                    nloc = szIpAddrStr.IndexOf(",");
-                                    if (nloc != -1)
-                                    {
-                                        szMachineName = szIpAddrStr.Substring(nloc + 1);
-                                    }
-
-                                    if (string.IsNullOrEmpty(szMachineName))
-                                    {
-                                        _listitem.SubItems.Add("离线");
-                                        _listitem.SubItems.Add("");
-                                        _listitem.SubItems.Add("");
-                                    }
-                                    else
-                                    {
-                                        _listitem.SubItems.Add("在线");
-                                        _listitem.SubItems.Add(szMachineName);
-                                        _listitem.SubItems.Add(GetIpVersion(szMachineName));
-                                    }
-
-                                    _listitem.Name = szIpAddrStr;
-                                    this.listView_group.Items.Add(_listitem);
-
-                                    // The tree label is the 1-based display number, extended to
-                                    // "NxC" when a capture number is present.
-                                    if (string.IsNullOrEmpty(szFileScreenNum))
-                                    {
-                                        AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szOutMachineName, (i + 1).ToString(), i + 1, szIpAddrStr);
-                                    }
-                                    else
-                                    {
-                                        AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szOutMachineName, (i + 1).ToString() + "x" + szFileScreenNum, i + 1, szIpAddrStr);
-                                    }
-
-                                    if (nFindState == 2 && _treenode != null)
-                                    {
-                                        this.TreeView_machinegroup.Nodes[0].Nodes.Remove(_treenode);
                                     }
                                 }
-                            }
 
-
-
-
-                            // Former devices not placed by the file are handed to
-                            // ComputeTreeViewMachinegroup. Only entries exactly 17 characters long
-                            // or ending in "-1" are considered, so each device is handled once,
-                            // and the lookup in listView_machinelist_back supplies its back-list
-                            // name when one exists.
-                            for (i = 0; i < nGroupDataLen; i++)
-                            {
-                                if (!string.IsNullOrEmpty(szGroupDataArray[i, 0]))
+                                nloc = szIpAddrStr.IndexOf(",");
+                                if (nloc != -1)
                                 {
-                                    if (szGroupDataArray[i, 0].Length == 17 || szGroupDataArray[i, 0].EndsWith("-1") == true)
+                                    szMachineName = szIpAddrStr.Substring(nloc + 1);
+                                }
+
+                                if (string.IsNullOrEmpty(szMachineName))
+                                {
+                                    _listitem.SubItems.Add("离线");
+                                    _listitem.SubItems.Add("");
+                                    _listitem.SubItems.Add("");
+                                }
+                                else
+                                {
+                                    _listitem.SubItems.Add("在线");
+                                    _listitem.SubItems.Add(szMachineName);
+                                    _listitem.SubItems.Add(GetIpVersion(szMachineName));
+                                }
+
+                                _listitem.Name = szIpAddrStr;
+                                this.listView_group.Items.Add(_listitem);
+
+                                // The tree label is the 1-based display number, extended to
+                                // "NxC" when a capture number is present.
+                                if (string.IsNullOrEmpty(szFileScreenNum))
+                                {
+                                    AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szOutMachineName, (i + 1).ToString(), i + 1, szIpAddrStr);
+                                }
+                                else
+                                {
+                                    AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szOutMachineName, (i + 1).ToString() + "x" + szFileScreenNum, i + 1, szIpAddrStr);
+                                }
+
+                                if (nFindState == 2 && _treenode != null)
+                                {
+                                    this.TreeView_machinegroup.Nodes[0].Nodes.Remove(_treenode);
+                                }
+                            }
+                        }
+
+
+
+
+                        // Former devices not placed by the file are handed to
+                        // ComputeTreeViewMachinegroup. Only entries exactly 17 characters long
+                        // or ending in "-1" are considered, so each device is handled once,
+                        // and the lookup in listView_machinelist_back supplies its back-list
+                        // name when one exists.
+                        for (i = 0; i < nGroupDataLen; i++)
+                        {
+                            if (szGroupDataArray[i, 0].Length >= 17)
+                            {
+                                if (szGroupDataArray[i, 0].Length == 17 || szGroupDataArray[i, 0].EndsWith("-1") == true)
+                                {
+                                    bfilterflag = false;
+                                    szFileMachineName = szGroupDataArray[i, 0].Substring(0, 17);
+                                    foreach (ListViewItem _child_item in this.listView_group.Items)
                                     {
-                                        bfilterflag = false;
-                                        szFileMachineName = szGroupDataArray[i, 0].Substring(0, 17);
-                                        foreach (ListViewItem _child_item in this.listView_group.Items)
+                                        if (szFileMachineName.Equals(_child_item.SubItems[2].Text.Substring(0, 17)))
                                         {
-                                            if (szFileMachineName.Equals(_child_item.SubItems[2].Text.Substring(0, 17)))
+                                            bfilterflag = true;
+                                            break;
+                                        }
+                                    }
+                                    if (bfilterflag == false)
+                                    {
+                                        
+                                        szbackMachineName = "";
+                                        bcheck = false;
+                                        foreach (ListViewItem liback in this.listView_machinelist_back.Items)
+                                        {
+                                            if (liback.SubItems[1].Text.Equals(szFileMachineName))
                                             {
-                                                bfilterflag = true;
+                                                bcheck = true;
+                                                szbackMachineName = liback.Name;
                                                 break;
                                             }
                                         }
-                                        if (bfilterflag == false)
-                                        {
-                                            
-                                            szbackMachineName = "";
-                                            bcheck = false;
-                                            foreach (ListViewItem liback in this.listView_machinelist_back.Items)
-                                            {
-                                                if (liback.SubItems[1].Text.Equals(szFileMachineName))
-                                                {
-                                                    bcheck = true;
-                                                    szbackMachineName = liback.Name;
-                                                    break;
-                                                }
-                                            }
-                                            ComputeTreeViewMachinegroup(szFileMachineName, bcheck, szbackMachineName);
-                                        }
+                                        ComputeTreeViewMachinegroup(szFileMachineName, bcheck, szbackMachineName);
                                     }
                                 }
                             }

@@ -481,16 +481,16 @@ comboBox_mode.SelectedIndex = queneCount;
                     {
                         for (i = 0; i < 56; i++)
                         {
-                            PictureBoxQueneListArray[j, i] = PictureBoxQueneListArray[j + 1, i];
+                            PictureBoxQueneListArray[j, i] = (j + 1 < c_nMaxSceneNum) ? PictureBoxQueneListArray[j + 1, i] : 0;
                         }
                     }
                     for (j = this.comboBox_playlist.SelectedIndex; j < nComboBoxPlaylistCount; j++)
                     {
                         for (i = 0; i < 28; i++)
                         {
-                            PictureBoxQueneLoopArray[j, i] = PictureBoxQueneLoopArray[j + 1, i];
+                            PictureBoxQueneLoopArray[j, i] = (j + 1 < c_nMaxSceneNum) ? PictureBoxQueneLoopArray[j + 1, i] : 0;
                         }
-                        for (i = 0; i < 10; i++) { PictureBoxPlayPathArray[j, i] = PictureBoxPlayPathArray[j + 1, i]; }
+                        for (i = 0; i < 10; i++) { PictureBoxPlayPathArray[j, i] = (j + 1 < c_nMaxSceneNum) ? PictureBoxPlayPathArray[j + 1, i] : null; }
                     }
                 }
                 j = this.comboBox_playlist.SelectedIndex;

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Net.NetworkInformation;
 using System.Reflection;
+using System.Linq;
 
 namespace server
 {
@@ -681,8 +682,14 @@ namespace server
                     }
 
                     {
+                        // The count above is read off the UI thread and a finish report can
+                        // empty the queue after it, so the head is read with its own check.
                         ListViewItem item = null;
-                        this.Invoke((Delegate)new MethodInvoker(() => item = this.listView_uploadfile.Items[0]));
+                        this.Invoke((Delegate)new MethodInvoker(() => item = this.listView_uploadfile.Items.Count == 0 ? null : this.listView_uploadfile.Items[0]));
+                        if (item == null)
+                        {
+                            continue;
+                        }
                         szFileName = item.Text;
                         szFileState = item.SubItems[1].Text;
                         szTargetFolder = item.Name;
@@ -701,7 +708,7 @@ namespace server
                         else
                         {
                             // Marks the client as busy uploading. RemoveListViewComputer clears
-                            // the mark when this client's queue empties.
+                            // the mark when no queued item is left for this client.
                             this.ClientInfos[i].bOwnUploadFlag = true;
                         }
 
@@ -755,6 +762,12 @@ namespace server
                 if (this.listView_uploadfile.Items[0].Text.Equals(this.ClientInfos[nNum].szOwnSendComputeFileName))
                 {
                     this.listView_uploadfile.Items.RemoveAt(0);
+
+                    // The client is marked idle once no queued item is for it.
+                    if (!this.listView_uploadfile.Items.Cast<ListViewItem>().Any(it => it.Tag.ToString().Equals(this.ClientInfos[nNum].szOwnIp)))
+                    {
+                        this.ClientInfos[nNum].bOwnUploadFlag = false;
+                    }
 
                     // When the queue is empty, the client is marked idle and the box listing for
                     // the current path is requested again, showing the new files.

@@ -1101,16 +1101,25 @@ namespace server
                     }
                 }
 
-                TreeNodeOld.Text = szNewGroupName;
                 // The folder move and caption updates run only when the name actually changed.
                 // They key off g_szLastTreeViewMachineGroupSelectStr, not off the old node text.
                 if (false == g_szLastTreeViewMachineGroupSelectStr.Equals(szNewGroupName))
                 {
                     // The per-group folder is moved only if it exists, so a group that never saved
-                    // files can still be renamed.
+                    // files can still be renamed. A folder that cannot be moved, for example
+                    // because one of the new name is already there, keeps the old name and the
+                    // dialog open.
                     if (Directory.Exists(szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr))
                     {
-                        Directory.Move(szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr, szDirectory + g_szMergeUserDirectoryName + szNewGroupName);
+                        try
+                        {
+                            Directory.Move(szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr, szDirectory + g_szMergeUserDirectoryName + szNewGroupName);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show("改名失败：" + ex.Message, "提示！");
+                            return;
+                        }
                     }
 
                     g_szLastTreeViewMachineGroupSelectStr = szNewGroupName;
@@ -1118,6 +1127,7 @@ namespace server
                     groupBox_debug.Text = "[" + g_szLastTreeViewMachineGroupSelectStr + "]屏幕调试：";
                     groupBox_boardfile.Text = "[" + g_szLastTreeViewMachineGroupSelectStr + "]板卡文件：";
                 }
+                TreeNodeOld.Text = szNewGroupName;
             }
             else if (groupBox_AddGroup.Text.Equals("输入名称："))
             {

@@ -525,7 +525,7 @@ namespace server
                             {
                                 int.TryParse(temstrarray[2], out sorttype);
                             }
-                            if (sorttype < 0 || sorttype > comboBox_sorttype.Items.Count)
+                            if (sorttype < 0 || sorttype >= comboBox_sorttype.Items.Count)
                             {
                                 sorttype = 0;
                             }

@@ -274,6 +274,17 @@ public class FilePageTests
             WaitRows(app, r => r.Contains("文件 " + name + " " + (data.Length >> 10) + "k"), "the listing after the upload");
             Assert.Empty(Rows(app, "listView_uploadfile"));
             Assert.Equal(data, File.ReadAllBytes(Boxes.BoardFile(1, "/data/video/" + name)));
+
+            // A file that another program has open for reading goes up all the same.
+            string held = Unique() + ".mp4";
+            File.WriteAllBytes(Path.Combine(app.Dir, held), data);
+            using (new FileStream(Path.Combine(app.Dir, held), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Empty(Pick(app, "button_selectfile", Path.Combine(app.Dir, held)));
+                Assert.Empty(app.Click("button_upload"));
+                WaitRows(app, r => r.Contains("文件 " + held + " " + (data.Length >> 10) + "k"), "the listing after the upload of the open file");
+            }
+            Assert.Equal(data, File.ReadAllBytes(Boxes.BoardFile(1, "/data/video/" + held)));
         }
     }
 

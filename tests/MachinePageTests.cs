@@ -140,6 +140,16 @@ public class MachinePageTests
             Assert.Equal(g, File.ReadAllText(app.Local(@"mergeuser\" + h + @"\notes.txt")));
             Assert.Equal(new[] { h + "：", "[" + h + "]屏幕调试：", "[" + h + "]板卡文件：" },
                 new[] { "groupBox_group", "groupBox_debug", "groupBox_boardfile" }.Select(n => Txt(app, n)));
+            // A name whose folder is already there: the folder cannot be moved, so the group keeps its name and folder.
+            string taken = Name();
+            Directory.CreateDirectory(app.Local(@"mergeuser\" + taken));
+            File.WriteAllText(app.Local(@"mergeuser\" + taken + @"\notes.txt"), taken);
+            app.Click("button_machinelist_renamegroup");
+            Assert.StartsWith("改名失败：", Enter(app, taken).Single());
+            Assert.Equal(new[] { "待分配", h, other }, Groups(app));
+            Assert.Equal(g, File.ReadAllText(app.Local(@"mergeuser\" + h + @"\notes.txt")));
+            Assert.Equal(h + "：", Txt(app, "groupBox_group"));
+            app.Click("button_AddGroupCancel");
 
             var title = app.C<Label>("label_ProjectName");
             app.Click("pictureBox_file");

@@ -187,6 +187,21 @@ public class ScenePageTests
             Assert.Equal(new[] { "", "" }, Row(content, 0));
             Assert.Equal(new[] { "400001.jpg", "" }, Row(content, 6));
         }
+        // With as many scenes as there can be, deleting the first moves every later one down.
+        var all = Enumerable.Range(0, 300);
+        using (var app = Open(out g, (a, grp) => Folder(a, grp, "[scene]\r\n" + string.Concat(all.Select(i => "scene" + i + "=picture0:z0,(800,300,400,300)\r\n"))
+            + "\r\n[first]\r\nscene=0\r\n" + string.Concat(all.Select(i => "\r\n[scene" + i + "]\r\npicture0=" + (400001 + i) + ".jpg\r\n")))))
+        {
+            var content = app.C<ListView>("listView_content");
+            var combo = app.C<ComboBox>("comboBox_playlist");
+            Ui.Wait(() => ((string[,])app.Get("PictureBoxPlayPathArray"))[299, 6] == "400300.jpg", 20000, "the long scene file read");
+            Assert.Equal(300, Ui.Run(() => combo.Items.Count));
+            app.Click("button_delp");
+            Assert.Equal(299, Ui.Run(() => combo.Items.Count));
+            Assert.Equal(new[] { "400002.jpg", "" }, Row(content, 6));
+            Ui.Run(() => combo.SelectedIndex = 298);
+            Assert.Equal(new[] { "400300.jpg", "" }, Row(content, 6));
+        }
     }
 
     [Fact]

@@ -106,16 +106,23 @@ public class SetupTests
     {
         Boxes.Start();
         var disp = new[] { (mac: M2, output: 1, capture: 0), (mac: M3, output: 2, capture: 4), (mac: M3, output: 1, capture: 0), (mac: M2, output: 2, capture: 2) };
-        string text = "[base]\r\nusetype=101\r\ndispFormat0=720p\r\ndispFormat1=720p\r\n\r\n[capture]\r\nLayout_XCnt=2\r\nLayout_YCnt=2\r\nTotalNum=4\r\nSortType=0\r\nmaster=" + M1 + "\r\n"
-            + string.Concat(disp.Select((d, i) => "disp" + i + "=" + d.mac + "-" + (d.output - 1) + (d.capture > 0 ? "-capture:" + (d.capture - 1) : "") + "\r\n")) + "\r\n";
+        Func<string> lines = () => string.Concat(disp.Select((d, i) => "disp" + i + "=" + d.mac + "-" + (d.output - 1) + (d.capture > 0 ? "-capture:" + (d.capture - 1) : "") + "\r\n")) + "\r\n";
+        Func<string[]> rows = () => new[] { "主控|" + M1 + "|在线" }.Concat(disp.Select((d, i) => "通道" + (i + 1).ToString("D2") + "|" + d.mac + "-" + d.output + "|在线")).ToArray();
+        string head = "[base]\r\nusetype=101\r\ndispFormat0=720p\r\ndispFormat1=720p\r\n\r\n[capture]\r\nLayout_XCnt=2\r\nLayout_YCnt=2\r\nTotalNum=4\r\nSortType=0\r\n", text = head + "master=" + M1 + "\r\n" + lines();
         File.WriteAllText(Boxes.BoardFile(1, Board), text);
         string grp = Name();
         using (var app = Open(G(grp, "0," + M1)))
         {
             Select(app, grp);
+            // A request that fails before it is sent (a file stands where the group's folder goes) does not block the next one.
+            string folder = app.Local(@"mergeuser\" + grp);
+            Directory.CreateDirectory(Path.GetDirectoryName(folder));
+            File.WriteAllText(folder, "");
+            Assert.Empty(app.Click("button_setupfromboard"));
+            File.Delete(folder);
             Assert.Empty(app.Click("button_setupfromboard"));
             Ui.Wait(() => Rows(app).Length == 5, 20000, "the rebuilt group");
-            Assert.Equal(new[] { "主控|" + M1 + "|在线" }.Concat(disp.Select((d, i) => "通道" + (i + 1).ToString("D2") + "|" + d.mac + "-" + d.output + "|在线")), Rows(app));
+            Assert.Equal(rows(), Rows(app));
             Assert.Equal(text, File.ReadAllText(Local(app, grp)));
             var tree = app.C<TreeView>("TreeView_machinegroup");
             Assert.Equal(0, Ui.Run(() => tree.Nodes[0].Nodes.Count));
@@ -125,6 +132,13 @@ public class SetupTests
             var info = app.C<Label>("label_info");
             Assert.Equal(1, Ui.Run(() => size.SelectedIndex));
             Assert.False(Ui.Run(() => info.Visible));
+
+            // A board file without a master line: the group's first box stays the master and the displays are read all the same.
+            disp = disp.Reverse().ToArray();
+            File.WriteAllText(Boxes.BoardFile(1, Board), head + lines());
+            Assert.Empty(app.Click("button_setupfromboard"));
+            Ui.Wait(() => Rows(app).Skip(1).FirstOrDefault() == "通道01|" + M2 + "-2|在线", 20000, "the group rebuilt from the file without a master");
+            Assert.Equal(rows(), Rows(app));
         }
     }
 
