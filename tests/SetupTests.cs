@@ -230,7 +230,7 @@ public class SetupTests
     public void GetSetup_CopiesEveryBoxsPlayerAndMergeFilesIntoTheGroupFolder()
     {
         Boxes.Start();
-        string grp = Name(), mine = "t" + grp + ".txt";
+        string grp = Name(), mine = "t" + grp + "场景.txt";
         for (int k = 1; k <= 3; k++) File.WriteAllText(Boxes.BoardFile(k, "/data/merge/" + mine), "merge file of box" + k);
         try
         {
