@@ -165,8 +165,8 @@ sealed class App : IDisposable
 
     public void Dispose()
     {
-        var slots = EndConnections();
-        Ui.Wait(() => slots.All(s => !(Slot(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
+        // Ended again on each look: a box that answers discovery meanwhile gets a new connection.
+        Ui.Wait(() => EndConnections().All(s => !(Slot(s, "tdOwnThreadReceive") is Thread t) || !t.IsAlive), 10000, "receive threads to end");
         Ui.Run(() =>
         {
             F.Close();
