@@ -147,8 +147,6 @@ namespace server
                         }
                         if(pbTcpData[3] == 0)
                         {
-                            short nVresion;
-                            nVresion = SetU8toShort16Buffer(pbTcpData, 8);
                             if(pbTcpData[10] != 0)
                             {
                                 Console.WriteLine("Send Transfer not match");

@@ -769,11 +769,10 @@ namespace server
                         this.ClientInfos[nNum].bOwnUploadFlag = false;
                     }
 
-                    // When the queue is empty, the client is marked idle and the box listing for
-                    // the current path is requested again, showing the new files.
+                    // When the queue is empty, the box listing for the current path is requested
+                    // again, showing the new files.
                     if (this.listView_uploadfile.Items.Count == 0)
                     {
-                        this.ClientInfos[nNum].bOwnUploadFlag = false;
                         this.SocketFileLoadList(this.ClientInfos[nNum].szOwnIp, 0,
                             this.textBox_boardfile_path.Text, 0);
                     }
