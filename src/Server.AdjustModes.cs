@@ -357,14 +357,14 @@ namespace server
                     }
                     break;
                 // Layer keys send '5' for -1, '6' for -10, '7' for +1 and '8' for +10. They work
-                // in the chromatic, width, light, aberration and shade modes. A complex rotate
+                // in the chromatic, area, width, aberration and shade modes. A complex rotate
                 // type is first toggled through the rotate-type button handler, with a null
                 // EventArgs, so the layer step is never sent while the rotate type is still
                 // complex.
                 case "127":     //层-1
                 case "157":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_width
-                        || nDebugMode == (int)enumDebugMode.DebugMode_light || nDebugMode == (int)enumDebugMode.DebugMode_aberration
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_area
+                        || nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_aberration
                         || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         // This runs the button's click handler directly rather than through the
@@ -380,8 +380,8 @@ namespace server
                     break;
                 case "128":     //层-10
                 case "158":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_width
-                        || nDebugMode == (int)enumDebugMode.DebugMode_light || nDebugMode == (int)enumDebugMode.DebugMode_aberration
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_area
+                        || nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_aberration
                         || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         if (nRotateType == (int)enumRotateType.RotateType_complex)
@@ -395,8 +395,8 @@ namespace server
                     break;
                 case "129":     //层+1
                 case "159":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_width
-                        || nDebugMode == (int)enumDebugMode.DebugMode_light || nDebugMode == (int)enumDebugMode.DebugMode_aberration
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_area
+                        || nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_aberration
                         || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         if (nRotateType == (int)enumRotateType.RotateType_complex)
@@ -410,8 +410,8 @@ namespace server
                     break;
                 case "130":     //层+10
                 case "160":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_width
-                        || nDebugMode == (int)enumDebugMode.DebugMode_light || nDebugMode == (int)enumDebugMode.DebugMode_aberration
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_chromatic || nDebugMode == (int)enumDebugMode.DebugMode_area
+                        || nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_aberration
                         || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         if (nRotateType == (int)enumRotateType.RotateType_complex)
@@ -427,7 +427,7 @@ namespace server
                 // Unlike cases 127 to 130, chromatic mode is excluded and the rotate type is left
                 // unchanged.
                 case "161":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_light
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_area || nDebugMode == (int)enumDebugMode.DebugMode_width
                         || nDebugMode == (int)enumDebugMode.DebugMode_aberration || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'%', 0);  //机器K//-1
@@ -435,7 +435,7 @@ namespace server
                     }
                     break;
                 case "162":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_light
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_area || nDebugMode == (int)enumDebugMode.DebugMode_width
                         || nDebugMode == (int)enumDebugMode.DebugMode_aberration || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'^', 0);  //机器K//-10
@@ -443,7 +443,7 @@ namespace server
                     }
                     break;
                 case "163":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_light
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_area || nDebugMode == (int)enumDebugMode.DebugMode_width
                         || nDebugMode == (int)enumDebugMode.DebugMode_aberration || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'&', 0);  //机器K//+1
@@ -451,7 +451,7 @@ namespace server
                     }
                     break;
                 case "164":
-                    if (nDebugMode == (int)enumDebugMode.DebugMode_width || nDebugMode == (int)enumDebugMode.DebugMode_light
+                    if (nDebugMode == (int)enumDebugMode.DebugMode_area || nDebugMode == (int)enumDebugMode.DebugMode_width
                         || nDebugMode == (int)enumDebugMode.DebugMode_aberration || nDebugMode == (int)enumDebugMode.DebugMode_shade)
                     {
                         SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'*', 0);  //机器K//+10
@@ -1003,9 +1003,7 @@ namespace server
                 return;
             }
 
-            // The area button sets DebugMode_width, not a separate area mode. Hotkeys gated on
-            // DebugMode_width therefore act while area is checked.
-            nDebugMode = (int)enumDebugMode.DebugMode_width;
+            nDebugMode = (int)enumDebugMode.DebugMode_area;
             SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'m', 0);
 
             if (g_nShowInfoFlag != (int)enumShowInfoFlag.ShowInfo_Clear)
@@ -1110,9 +1108,7 @@ namespace server
                 return;
             }
 
-            // The width button sets DebugMode_light. Hotkeys gated on DebugMode_light therefore
-            // act while width is checked.
-            nDebugMode = (int)enumDebugMode.DebugMode_light;
+            nDebugMode = (int)enumDebugMode.DebugMode_width;
             SocketSendDebugCmd(g_szSelectedIp, nDebugMode, (int)'m', 0);
 
             panel_point_move_zhi.Visible = true;

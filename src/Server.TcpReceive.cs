@@ -13,7 +13,7 @@ namespace server
     {
         private void ComputeTcpData(byte[] pbTcpData, int nInputLen, int nNum)
         {
-            TcpCommandContext ctx = new TcpCommandContext { Host = this, pbTcpData = pbTcpData, nNum = nNum, nInputIp = ClientInfos[nNum].szOwnIp };
+            TcpCommandContext ctx = new TcpCommandContext { Host = this, pbTcpData = pbTcpData, nNum = nNum, szInputIp = ClientInfos[nNum].szOwnIp };
             switch(pbTcpData[0])
             {
                 case 234:
@@ -559,7 +559,7 @@ namespace server
         {
             int RecvLen = 0;
             int nTotalLength = 0;
-            int g_nRecvResetNum = 0;//每个板卡的接收线程各用一个，共用form的字段会丢包
+            int nRecvResetNum = 0;//每个板卡的接收线程各用一个
             int nNum = (int)arg;
 
 
@@ -604,7 +604,7 @@ namespace server
                         else
                         {
                             ClientInfos[nNum].nMyclientRecvOffsetNum = 0;
-                            g_nRecvResetNum = RecvLen - (nTotalLength + 8);
+                            nRecvResetNum = RecvLen - (nTotalLength + 8);
                         }
                         Array.Copy(nRecvBuffer, 0, tempTotalBuff, 0, RecvLen);
                     }
@@ -617,19 +617,19 @@ namespace server
                         if(ClientInfos[nNum].nMyclientRecvOffsetNum >= (nTotalLength + 8))
                         {
                             ClientInfos[nNum].bOwnMylientSocketRecvOverFlag = true;
-                            g_nRecvResetNum = ClientInfos[nNum].nMyclientRecvOffsetNum - (nTotalLength + 8);
+                            nRecvResetNum = ClientInfos[nNum].nMyclientRecvOffsetNum - (nTotalLength + 8);
                         }
                     }
 
                     if(ClientInfos[nNum].bOwnMylientSocketRecvOverFlag)
                     {
                         ComputeTcpData(tempTotalBuff, nTotalLength, nNum);
-                        while(g_nRecvResetNum != 0)
+                        while(nRecvResetNum != 0)
                         {
                             ClientInfos[nNum].bOwnMylientSocketRecvOverFlag = true;
 
-                            Array.Copy(tempTotalBuff, (nTotalLength + 8), tempTotalBuff, 0, g_nRecvResetNum);
-                            nTotalLength = g_nRecvResetNum < 8 ? 0 : SetU8toInt32Buffer(tempTotalBuff, 4, false);
+                            Array.Copy(tempTotalBuff, (nTotalLength + 8), tempTotalBuff, 0, nRecvResetNum);
+                            nTotalLength = nRecvResetNum < 8 ? 0 : SetU8toInt32Buffer(tempTotalBuff, 4, false);
                             if((nTotalLength < 0) || (nTotalLength + 8 > tempTotalBuff.Length))
                             {
                                 Console.WriteLine("Receive length error " + nNum);
@@ -637,15 +637,15 @@ namespace server
                                 break;
                             }
 
-                            if((nTotalLength + 8) > g_nRecvResetNum)
+                            if((nTotalLength + 8) > nRecvResetNum)
                             {
                                 ClientInfos[nNum].bOwnMylientSocketRecvOverFlag = false;
-                                ClientInfos[nNum].nMyclientRecvOffsetNum = g_nRecvResetNum;
+                                ClientInfos[nNum].nMyclientRecvOffsetNum = nRecvResetNum;
                             }
                             else
                             {
                                 ClientInfos[nNum].nMyclientRecvOffsetNum = 0;
-                                g_nRecvResetNum -= (nTotalLength + 8);
+                                nRecvResetNum -= (nTotalLength + 8);
                             }
                             if(ClientInfos[nNum].bOwnMylientSocketRecvOverFlag == false)
                             {

@@ -242,7 +242,7 @@ namespace server
         /// </summary>
         private sealed class TcpCommandContext
         {
-            public string nInputIp;
+            public string szInputIp;
             public Server Host;
             public byte[] pbTcpData;
             public int nNum;
@@ -362,7 +362,7 @@ namespace server
                             // Setup rows hold the full remote path, the board IP and the MAC with
                             // dashes, so aa:bb:cc becomes aa-bb-cc.
                             item.SubItems.Add(info.szOwnGetListPath + "/" + szFileString);
-                            item.SubItems.Add(Context.nInputIp);
+                            item.SubItems.Add(Context.szInputIp);
                             item.SubItems.Add(info.szOwnMac.Replace(':', '-'));
                         }
                         else

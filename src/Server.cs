@@ -34,7 +34,7 @@ namespace server
         private const int nUdpSendPort = 22591;
         private const int nUdpRecvPort = 22691;
         private const int nTcpSendPort = 22791;
-        private const int nTcpMergeappPort = 22891;  //mergeapp(0xEC)端口，源码未给出，按规律取22891
+        private const int nTcpMergeappPort = 22891;  //mergeapp(0xEC)端口
 
         //发送标记
         private const string c_szKeywordReceviceStart = "mergeiamexist;";
@@ -54,7 +54,6 @@ namespace server
         private const string c_szMergeCmdFileName = "/data/merge/merge_cmd.txt\0";
 
         private RecvFileArray rfnFile;
-        private int g_nRecvResetNum;
 
         /***********************界面*****************************///
         private GroupBox[] pGbArray;
@@ -154,7 +153,7 @@ namespace server
         const int c_nRoomStateMasterSonAssigned = 6;
         const int c_nRoomStateSync = 7;
         enum enumRoomMachineState { machinestate_unlink_noinfo = c_nRoomStateError, machinestate_link_noinfo = c_nRoomStateNoMachine, machinestate_read_but_notsetupfile = c_nRoomStateOneMasterAssigned, machinestate_master_ronghe = c_nRoomStateOneMasterAssigned, machinestate_master_interface_read_but_notsetupfile = c_nRoomStateMasterSonAssigned, machinestate_master_light_shade_read_but_notsetupfile = c_nRoomStateSync }
-        enum enumDebugMode { DebugMode_None = g_nDebugMode_None, DebugMode_full = g_nDebugMode_Full, DebugMode_line = g_nDebugMode_Line, DebugMode_point = g_nDebugMode_Point, DebugMode_width = g_nDebugMode_Area, DebugMode_aberration = g_nDebugMode_Aberration, DebugMode_light = g_nDebugMode_Width, DebugMode_chromatic = g_nDebugMode_Chromatic, DebugMode_shade = g_nDebugMode_Shade }
+        enum enumDebugMode { DebugMode_None = g_nDebugMode_None, DebugMode_full = g_nDebugMode_Full, DebugMode_line = g_nDebugMode_Line, DebugMode_point = g_nDebugMode_Point, DebugMode_area = g_nDebugMode_Area, DebugMode_aberration = g_nDebugMode_Aberration, DebugMode_width = g_nDebugMode_Width, DebugMode_chromatic = g_nDebugMode_Chromatic, DebugMode_shade = g_nDebugMode_Shade }
         enum enumShowInfoFlag { ShowInfo_Clear = 0, ShowInfo_Version = 1, ShowInfo_Data = 2, ShowInfo_Channel = 3 }
         enum enumBigMoveType { bigmove_nobigmove = 0, bigmove_01 = 1 }
         enum enumplus_minus { minus = 0, plus = 4 }
