@@ -94,7 +94,7 @@ namespace server
 
     public partial class Server : Form
     {
-        //bCheckState为true时只返回在线(bOwnState)的连接；没有找到返回100
+        //bCheckState为true时只返回在线(bOwnState)的连接；没有找到返回c_nMaxClientConnectNum
         int GetClientConnectInfo(string ip, bool bCheckState)
         {
             if (string.IsNullOrEmpty(ip))
@@ -232,7 +232,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -246,8 +246,8 @@ namespace server
                 byte[] pbTcpData = new byte[10 + bTempdata.Length];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA0;
-                pbTcpData[2] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_GetList;
+                pbTcpData[2] = 0;
                 pbTcpData[3] = ucInputType;//Type
                 SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length, 4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);
@@ -264,7 +264,7 @@ namespace server
         int SocketFilePut(string ip, long lFileLength, string szFileMd5, string szComputeFileName, Byte ucInputType, string szBoardFileName)
         {
             int nNum = GetClientConnectInfo(ip, false);
-            if (nNum == 100)
+            if (nNum == c_nMaxClientConnectNum)
             {
                 return 0;
             }
@@ -289,8 +289,8 @@ namespace server
                 ClientInfos[nNum].bOwnSendFileStarted = true;
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA1;
-                pbTcpData[2] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_PutFile;
+                pbTcpData[2] = 0;
                 pbTcpData[3] = ucInputType;//Type
                 SetInt32toU8Buffer(pbTcpData, 50 + bTempdata.Length, 4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);//version
@@ -315,7 +315,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -326,9 +326,9 @@ namespace server
                 byte[] pbTcpData = new byte[24 + nLength];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA3;
-                pbTcpData[2] = (byte)1;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_GetPacket;
+                pbTcpData[2] = 1;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 16 + nLength, 4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);
                 SetShort16toU8Buffer(pbTcpData, ClientInfos[nNum].sOwnSendFileHandler, 10);
@@ -350,7 +350,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return -1;
                 }
@@ -361,9 +361,9 @@ namespace server
                 byte[] pbTcpData = new byte[24];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA3;
-                pbTcpData[2] = (byte)0;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_GetPacket;
+                pbTcpData[2] = 0;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 16, 4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);
                 SetShort16toU8Buffer(pbTcpData, ClientInfos[nNum].sOwnRecvFileHandler, 10);
@@ -383,7 +383,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -394,7 +394,7 @@ namespace server
                 byte[] pbTcpData = new byte[12];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA4;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_GetPacketEnd;
                 //上传(本机发送)的句柄为1，下载为0
                 pbTcpData[2] = (byte)((ClientInfos[nNum].bOwnSendFileStarted && (sHandler == ClientInfos[nNum].sOwnSendFileHandler)) ? 1 : 0);
                 pbTcpData[3] = ucErrorCode;
@@ -415,7 +415,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -427,12 +427,12 @@ namespace server
                 byte[] pbTcpData = new byte[10 + bTempdata.Length];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA8;
-                pbTcpData[2] = (byte)0;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_Sys_GetProp;
+                pbTcpData[2] = 0;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length, 4);
                 pbTcpData[8] = (byte)bTempdata.Length;
-                pbTcpData[9] = (byte)0;
+                pbTcpData[9] = 0;
                 Array.Copy(bTempdata, 0, pbTcpData, 10, bTempdata.Length);
                 return ClientInfos[nNum].skOwnMyclientSocket.Send(pbTcpData);
             }
@@ -448,7 +448,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -460,9 +460,9 @@ namespace server
                 byte[] pbTcpData = new byte[16 + bTempdata.Length];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xAA;
-                pbTcpData[2] = (byte)0;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_Sys_SystemCall;
+                pbTcpData[2] = 0;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 8 + bTempdata.Length, 4);
                 SetInt32toU8Buffer(pbTcpData, 0, 8);
                 SetShort16toU8Buffer(pbTcpData, (short)bTempdata.Length, 12);
@@ -482,7 +482,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -493,8 +493,8 @@ namespace server
                 byte[] pbTcpData = new byte[8];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xAB;
-                pbTcpData[2] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_Sys_RestartApp;
+                pbTcpData[2] = 0;
                 pbTcpData[3] = (byte)(bFlag ? 1 : 0);
                 SetInt32toU8Buffer(pbTcpData, 0, 4);
                 return ClientInfos[nNum].skOwnMyclientSocket.Send(pbTcpData);
@@ -511,7 +511,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -523,9 +523,9 @@ namespace server
                 byte[] pbTcpData = new byte[10 + bTempdata.Length];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0x14;
-                pbTcpData[2] = (byte)0;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_Scene_Setup;
+                pbTcpData[2] = 0;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length, 4);
                 SetShort16toU8Buffer(pbTcpData, (short)usScene, 8);
                 Array.Copy(bTempdata, 0, pbTcpData, 10, bTempdata.Length);
@@ -543,7 +543,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -554,9 +554,9 @@ namespace server
                 byte[] pbTcpData = new byte[10];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0x15;
-                pbTcpData[2] = (byte)0;
-                pbTcpData[3] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_Scene_Use;
+                pbTcpData[2] = 0;
+                pbTcpData[3] = 0;
                 SetInt32toU8Buffer(pbTcpData, 2, 4);
                 SetShort16toU8Buffer(pbTcpData, (short)usScene, 8);
                 return ClientInfos[nNum].skOwnMyclientSocket.Send(pbTcpData);
@@ -573,7 +573,7 @@ namespace server
             try
             {
                 int nNum = GetClientConnectInfo(ip, false);
-                if (nNum == 100)
+                if (nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -585,8 +585,8 @@ namespace server
                 byte[] pbTcpData = new byte[10 + bTempdata.Length];
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0x01;
-                pbTcpData[2] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_PlayerStart;
+                pbTcpData[2] = 0;
                 pbTcpData[3] = ucPlayer;
                 SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length, 4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);

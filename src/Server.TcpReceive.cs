@@ -42,7 +42,7 @@ namespace server
                                 nFileLenLo = SetU8toInt32Buffer(pbTcpData, nPos + 8, false);
                                 byte[] tempstr = new byte[snFileInfoLen - 12];
                                 Array.Copy(pbTcpData, nPos + 12, tempstr, 0, snFileInfoLen - 12);
-                                int zero = Array.IndexOf<byte>(tempstr, (Byte)0);
+                                int zero = Array.IndexOf<byte>(tempstr, 0);
                                 if(zero == (-1))
                                 {
                                     szFileString = Encoding.UTF8.GetString(tempstr);
@@ -102,7 +102,6 @@ namespace server
                             RemoveListViewComputer(nNum);
                             break;
                         }
-                        short nVersion = SetU8toShort16Buffer(pbTcpData, 8);
                         if(pbTcpData[10] != 0)
                         {
                             Console.WriteLine("Put File Fail:Version Not Match! \n");
@@ -119,11 +118,11 @@ namespace server
                             {
                                 if(ClientInfos[nNum].szOwnSendComputeFileName.EndsWith(@"\merge_setup.txt"))
                                 {
-                                    nOwnRecvFlag = 7;
+                                    nOwnRecvFlag = c_nSendSameSetupFlag;
                                 }
                                 else if(ClientInfos[nNum].szOwnSendComputeFileName.EndsWith(@"\merge_scene.txt"))
                                 {
-                                    nOwnRecvFlag = 8;
+                                    nOwnRecvFlag = c_nSendSameSceneFlag;
                                 }
                             }
                             ClientInfos[nNum].bOwnSendFileStarted = false;
@@ -132,7 +131,7 @@ namespace server
                         }
                         if(ClientInfos[nNum].szOwnSendBoardFileName.StartsWith("/data/upgrade/permit."))
                         {
-                            nOwnRecvFlag = 9;
+                            nOwnRecvFlag = c_nSendPermitFlag;
                         }
 
                     }
@@ -170,11 +169,11 @@ namespace server
                                         {
                                             if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_scene.txt"))
                                             {
-                                                nOwnRecvFlag = 1;
+                                                nOwnRecvFlag = c_nRecvSameSceneFlag;
                                             }
                                             else if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_setup.txt"))
                                             {
-                                                nOwnRecvFlag = 4;
+                                                nOwnRecvFlag = c_nRecvSameSetupFlag;
                                             }
                                         }
                                         return;
@@ -216,11 +215,11 @@ namespace server
                             {
                                 if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_scene.txt"))
                                 {
-                                    nOwnRecvFlag = 3;
+                                    nOwnRecvFlag = c_nRecvNoneSceneFlag;
                                 }
                                 else if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_setup.txt"))
                                 {
-                                    nOwnRecvFlag = 6;
+                                    nOwnRecvFlag = c_nRecvNoneSetupFlag;
                                 }
                             }
                         }
@@ -331,18 +330,18 @@ namespace server
                                 ServerWriteFile(ClientInfos[nNum].szOwnRecvFileName, lOffset, nLength, pbTcpData, 24);
                                 if(ClientInfos[nNum].nOwnRecvFileOffset >= ClientInfos[nNum].lOwnRecvFileLength)
                                 {
-                                    SocketInterSendTransferEnd(ClientInfos[nNum].szOwnIp, (short)(ClientInfos[nNum].sOwnRecvFileHandler), 0);
+                                    SocketInterSendTransferEnd(ClientInfos[nNum].szOwnIp, ClientInfos[nNum].sOwnRecvFileHandler, 0);
                                     ClientInfos[nNum].bOwnRecvFileStarted = false;
 
                                     if(g_nGetSetupFileFileNum == 0 && ClientInfos[nNum].bOwnUploadFlag == false)
                                     {
                                         if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_scene.txt"))
                                         {
-                                             nOwnRecvFlag =  2;
+                                             nOwnRecvFlag =  c_nRecvDiffSceneFlag;
                                         }
                                         else if(ClientInfos[nNum].szOwnRecvFileName.EndsWith(@"\merge_setup.txt"))
                                         {
-                                            nOwnRecvFlag =  5; 
+                                            nOwnRecvFlag =  c_nRecvDiffSetupFlag; 
                                         }                                        
                                     }
                                     
@@ -477,7 +476,7 @@ namespace server
                                     ClientInfos[nNum].nOwnMasterFlag = 0;
                                     Invoke(new MethodInvoker(ctx.MarkMachineOffline));
                                 }
-                                else if(value == g_nDebugMode_SpecData || value == 100)//spec debug, 100 debug
+                                else if(value == 101 || value == 100)//spec debug, 100 debug
                                 {
                                     ClientInfos[nNum].nOwnMasterFlag = 1;
                                     Invoke(new MethodInvoker(ctx.MarkMachineOnline));
@@ -489,7 +488,7 @@ namespace server
                             case "persist.merge.build.myclient":
                                 if(szPropContextString.StartsWith("_"))
                                 {
-                                    szPropContextString = szPropContextString.Substring(1, (int)szPropContextString.Length - 1);
+                                    szPropContextString = szPropContextString.Substring(1, szPropContextString.Length - 1);
                                 }
                                 ClientInfos[nNum].szOwnVersion = szPropContextString;
                                 mi = new PropContext { Context = ctx, szPropContextString = szPropContextString }.UpdateGroupVersion;
@@ -563,19 +562,17 @@ namespace server
             int nNum = (int)arg;
 
 
-            if((nNum < 0) || (nNum >= 100))
+            if((nNum < 0) || (nNum >= c_nMaxClientConnectNum))
             {
                 return;
             }
 
-            string host = ClientInfos[nNum].szOwnIp;
             byte[] tempTotalBuff = new byte[4096 * 1024];
             try
             {
                 while(ClientInfos[nNum].bOwnState)
                 {
                     byte[] nRecvBuffer = new byte[1024 * 1024 * 2 + 24];
-                    RecvLen = 0;
 
                     RecvLen = ClientInfos[nNum].skOwnMyclientSocket.Receive(nRecvBuffer);
                     if(RecvLen == 0)
@@ -706,7 +703,7 @@ namespace server
                 return 0;
             }
             short nParam = pbBuffer[nLoc];
-            nParam += (short)((short)(pbBuffer[nLoc + 1]) << 8);
+            nParam += (short)(pbBuffer[nLoc + 1] << 8);
             return nParam;
         }
 
@@ -769,7 +766,7 @@ namespace server
                     return 0;
                 }
                 int nNum = GetClientConnectInfo(ip, false);
-                if(nNum == 100)
+                if(nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -782,7 +779,7 @@ namespace server
                 byte[] pbTcpData = new byte[8];
 
                 pbTcpData[0] = 236;
-                pbTcpData[1] = (byte)tInputCmd;
+                pbTcpData[1] = tInputCmd;
                 pbTcpData[2] = (byte)tInputMode;
                 pbTcpData[3] = (byte)tInputParam;
                 SetInt32toU8Buffer(pbTcpData, 0, 4);
@@ -798,11 +795,11 @@ namespace server
 
         int SocketFileGet(string ip, Byte ucInputType, String szInputPath, string szFolder = null)
         {
-            int nNum = 100;
+            int nNum = c_nMaxClientConnectNum;
             try
             {
                 nNum = GetClientConnectInfo(ip, false);
-                if(nNum == 100)
+                if(nNum == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -845,8 +842,8 @@ namespace server
                 }
 
                 pbTcpData[0] = 234;
-                pbTcpData[1] = (byte)0xA2;
-                pbTcpData[2] = (byte)0;
+                pbTcpData[1] = (byte)CMD_ARRAY.dMergeCmd_File_GetFile;
+                pbTcpData[2] = 0;
                 pbTcpData[3] = ucInputType;//Type
                 SetInt32toU8Buffer(pbTcpData, 2 + bTempdata.Length,4);
                 SetShort16toU8Buffer(pbTcpData, 0, 8);
@@ -856,7 +853,7 @@ namespace server
             catch
             {
                 Console.WriteLine("SocketFileGet error");
-                if(nNum != 100)
+                if(nNum != c_nMaxClientConnectNum)
                 {
                     ClientInfos[nNum].bOwnRecvFileStarted = false;
                 }
