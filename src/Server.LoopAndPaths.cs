@@ -51,16 +51,16 @@ namespace server
 			{
 				return;
 			}
-			if (g_nRoomMachineState == 0)
+			if (g_nRoomMachineState == c_nRoomStateError)
 			{
 				GetRoomMachineInfo();
 			}
-			if (g_nRoomMachineState <= 2)
+			if (g_nRoomMachineState <= c_nRoomStateNoMachine)
 			{
 				return;
 			}
-			g_nShowInfoFlag = 0;
-			nDebugMode = 0;
+			g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Clear;
+			nDebugMode = g_nDebugMode_None;
 			SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 103, 0);
 			panel_point_move_zhi.Visible = false;
 			panel_point_move_qu.Visible = false;
@@ -78,16 +78,16 @@ namespace server
 			{
 				return;
 			}
-			if (g_nRoomMachineState == 0)
+			if (g_nRoomMachineState == c_nRoomStateError)
 			{
 				GetRoomMachineInfo();
 			}
-			if (g_nRoomMachineState <= 2)
+			if (g_nRoomMachineState <= c_nRoomStateNoMachine)
 			{
 				return;
 			}
-			g_nShowInfoFlag = 1;
-			nDebugMode = 100;
+			g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Version;
+			nDebugMode = g_nDebugMode_SpecInfo;
 			SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 103, 0);
 			panel_point_move_zhi.Visible = false;
 			panel_point_move_qu.Visible = false;
@@ -105,15 +105,15 @@ namespace server
 			{
 				return;
 			}
-			if (g_nRoomMachineState == 0)
+			if (g_nRoomMachineState == c_nRoomStateError)
 			{
 				GetRoomMachineInfo();
 			}
-			if (g_nRoomMachineState <= 2)
+			if (g_nRoomMachineState <= c_nRoomStateNoMachine)
 			{
 				return;
 			}
-			g_nShowInfoFlag = 2;
+			g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Data;
 			nDebugMode = g_nDebugMode_SpecData;
 			SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 103, 0);
 			panel_point_move_zhi.Visible = false;
@@ -134,15 +134,15 @@ namespace server
 			{
 				return;
 			}
-			if (g_nRoomMachineState == 0)
+			if (g_nRoomMachineState == c_nRoomStateError)
 			{
 				GetRoomMachineInfo();
 			}
-			if (g_nRoomMachineState <= 2)
+			if (g_nRoomMachineState <= c_nRoomStateNoMachine)
 			{
 				return;
 			}
-			g_nShowInfoFlag = 3;
+			g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Channel;
 			nDebugMode = g_nDebugMode_SpecCapture;
 			SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 103, 0);
 			panel_point_move_zhi.Visible = false;
@@ -609,7 +609,7 @@ namespace server
 						}
 						catch (System.Net.WebException ex)
 						{
-							errStr = ex.Message.ToString();
+							errStr = ex.Message;
 							// Only this exact localized message, "cannot connect to remote
 							// server", is counted. Other web errors are not.
 							if (errStr.Equals("无法连接到远程服务器"))
@@ -658,10 +658,10 @@ namespace server
 					for (int i = 0; i < (listView_group.Items.Count); i++)
 					{
 						// Column 2 must be at least 17 characters long or Substring throws.
-						device_mac01 = listView_group.Items[i].SubItems[2].Text.Substring(0, 17);
+						device_mac01 = listView_group.Items[i].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
 						for (int j = (i +1); j < (listView_group.Items.Count); j++)
 						{
-							device_mac02 = listView_group.Items[j].SubItems[2].Text.Substring(0, 17);
+							device_mac02 = listView_group.Items[j].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
 							if (!device_mac01.Equals(device_mac02))
 							{
 								flag01 = true;
@@ -684,15 +684,15 @@ namespace server
 			{
 				foreach (ListViewItem lvi in listView_group.Items)
 				{
-					if (lvi.SubItems[2].Text.Substring(0, 17).Equals(g_szTrueMasterMacStr))
+					if (lvi.SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17).Equals(g_szTrueMasterMacStr))
 					{
-						ipaddress = lvi.SubItems[4].Text;
+						ipaddress = lvi.SubItems[c_nlistView_group_ip_loc].Text;
 					}
 				}
 			}
 			else
 			{
-				ipaddress = listView_group.Items[0].SubItems[4].Text;
+				ipaddress = listView_group.Items[0].SubItems[c_nlistView_group_ip_loc].Text;
 			}
 			if(String.IsNullOrEmpty(ipaddress))
 			{
@@ -986,7 +986,7 @@ namespace server
             try
             {
                 int device_num = GetClientConnectInfo(ip, true);
-                if (device_num == 100)
+                if (device_num == c_nMaxClientConnectNum)
                 {
                     return 0;
                 }
@@ -995,12 +995,12 @@ namespace server
                     return 0;
                 }
                 byte[] temp01 = System.Text.Encoding.UTF8.GetBytes(szCmd);
-                // The frame is two marker bytes, two zero bytes, a 4-byte payload length at offset
-                // 4, and then the UTF-8 payload. A return value of 0 means unknown device (100),
+                // The frame is marker 0xea, the command, two zero bytes, a 4-byte payload length at offset
+                // 4, and then the UTF-8 payload. A return value of 0 means unknown device,
                 // no socket, or failure.
                 byte[] temp02 = new byte[8 + temp01.Length];
                 temp02[0] = 0xea;
-                temp02[1] = 0xe6;
+                temp02[1] = (byte)CMD_ARRAY.dMergeCmd_RemoteCtrl;
                 temp02[2] = 0x00;
                 temp02[3] = 0x00;
                 SetInt32toU8Buffer(temp02, temp01.Length, 4);

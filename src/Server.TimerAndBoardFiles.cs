@@ -24,7 +24,7 @@ namespace server
                     comboBox_content.SendToBack();
                 }
             }
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < c_nTotalGroupNum; i++)
             {
                 if (nControlTextBoxFocusFlag[i] != 0)
                 {
@@ -54,27 +54,27 @@ namespace server
                 // nOwnRecvFlag is read once and cleared before the switch, so each result code set
                 // from elsewhere is handled on a single tick only; a new code written during the
                 // switch waits for the next tick.
-                int i2 = nOwnRecvFlag;
+                int nRecvFlag = nOwnRecvFlag;
                 nOwnRecvFlag = 0;
-                switch (i2)
+                switch (nRecvFlag)
                 {
-                case 1:
-                case 8:
+                case c_nRecvSameSceneFlag:
+                case c_nSendSameSceneFlag:
                     // Codes 1 and 8 share this branch; a restart of the master is only sent when
                     // bChangeShapePathFlag was set, otherwise the two files are reported as
                     // identical.
                     if (bChangeShapePathFlag)
                     {
-                        int nnn;
+                        int nMasterNum;
                         bChangeShapePathFlag = false;
                         if (SocketRestartApp(g_szMasterIp, true) != 0)
                         {
-                            nnn = GetClientConnectInfo(g_szMasterIp, false);
-                            // GetClientConnectInfo returns 100 when no slot matches, and 100 is
+                            nMasterNum = GetClientConnectInfo(g_szMasterIp, false);
+                            // GetClientConnectInfo returns c_nMaxClientConnectNum for no match, which is
                             // one past the last ClientInfos index, so it must be checked before
                             // indexing.
-                            if (nnn != 100)
-                                ClientInfos[nnn].bOwnRestartState = true;
+                            if (nMasterNum != c_nMaxClientConnectNum)
+                                ClientInfos[nMasterNum].bOwnRestartState = true;
                         }
                     }
                     else
@@ -82,38 +82,38 @@ namespace server
                         MessageBox.Show("本地模版文件和板卡模版文件一致！", "提示！");
                     }
                     break;
-                case 2:
+                case c_nRecvDiffSceneFlag:
                     MessageBox.Show("本地模版文件已更新！", "提示！");
                     ReadMergeSceneTxt();
                     break;
-                case 3:
+                case c_nRecvNoneSceneFlag:
                     MessageBox.Show("板卡不存在模版文件！", "提示！");
                     break;
-                case 4:
+                case c_nRecvSameSetupFlag:
                     MessageBox.Show("本地配置文件和板卡配置文件一致！如果认为配置有问题，可以点击“清空所有通道”，加入主控后，再点击“从板卡获取”！", "提示！");
                     break;
-                case 5:
+                case c_nRecvDiffSetupFlag:
                     ReadMergeSetupTxt(true);
                     GetRoomMachineInfo();
                     ShowMasterMachineInfo();
                     break;
-                case 6:
+                case c_nRecvNoneSetupFlag:
                     MessageBox.Show("板卡不存在配置文件！", "提示！");
                     break;
-                case 7:
+                case c_nSendSameSetupFlag:
                     MessageBox.Show("本地配置文件和板卡配置文件一致！", "提示！");
                     break;
-                case 9:
-                    int nnn1;
+                case c_nSendPermitFlag:
+                    int nNum;
                     if (SocketRestartApp(g_szMasterIp, true) != 0)
                     {
-                        nnn1 = GetClientConnectInfo(g_szMasterIp, false);
+                        nNum = GetClientConnectInfo(g_szMasterIp, false);
                         // The file named in szOwnSendComputeFileName is deleted only after the
                         // restart request returns nonzero and a client slot was found for the
                         // master.
-                        if (nnn1 != 100 && File.Exists(ClientInfos[nnn1].szOwnSendComputeFileName))
+                        if (nNum != c_nMaxClientConnectNum && File.Exists(ClientInfos[nNum].szOwnSendComputeFileName))
                         {
-                            File.Delete(ClientInfos[nnn1].szOwnSendComputeFileName);
+                            File.Delete(ClientInfos[nNum].szOwnSendComputeFileName);
                         }
                     }
                     break;
@@ -162,7 +162,7 @@ namespace server
             // 配置文件    
             if (g_nGetSetupFileFileNum != 0)
             {
-                string szTempPath, szTempShapePath, szTempIp;
+                string szTempPath, szTempFolder, szTempIp;
                 // With no master online the whole pending download is dropped by zeroing the
                 // counter.
                 if (string.IsNullOrEmpty(g_szMasterIp))
@@ -173,8 +173,8 @@ namespace server
                 {
                     szTempPath = listView_setupfile.Items[g_nGetSetupFileFileNum - 1].SubItems[1].Text;
                     szTempIp = listView_setupfile.Items[g_nGetSetupFileFileNum - 1].SubItems[2].Text;
-                    szTempShapePath = listView_setupfile.Items[g_nGetSetupFileFileNum - 1].SubItems[3].Text;
-                    if (SocketFileGet(szTempIp, 0, szTempPath + "\x00", szTempShapePath) != 0)
+                    szTempFolder = listView_setupfile.Items[g_nGetSetupFileFileNum - 1].SubItems[3].Text;
+                    if (SocketFileGet(szTempIp, 0, szTempPath + "\x00", szTempFolder) != 0)
                     {
                         g_nGetSetupFileFileNum--;
                         // The list is cleared and the folder is offered only after the last row
@@ -185,14 +185,14 @@ namespace server
                             if (MessageBox.Show("获取配置成功，按“确定”可以打开该配置文件夹！", "提示！", MessageBoxButtons.OKCancel) == DialogResult.OK)
                             {
                                 try { Process.Start("explorer.exe", szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\"); }
-                                catch (System.ComponentModel.Win32Exception) { }   // no explorer.exe (Mono/Linux): an exception here would end the UI thread
+                                catch (System.ComponentModel.Win32Exception) { }   // explorer.exe may be missing, and an exception here would end the UI thread
                             }
                         }
                     }
                 }
             }
             // 检查掉线的板卡
-            for (int i2 = 0; i2 < 100; i2++)
+            for (int i2 = 0; i2 < c_nMaxClientConnectNum; i2++)
             {
                 if (ClientInfos[i2].bOwnRestartState)
                 {
@@ -257,8 +257,7 @@ namespace server
                     {
                         // Buffer of 32 KB; any single Receive returns at most this many bytes.
                         byte[] buffer = new byte[32*1024];
-                        int ret = 0;
-                        ret = g_skOwnMyclientSocket.Receive(buffer);
+                        int ret = g_skOwnMyclientSocket.Receive(buffer);
                         if (ret != 0)
                         {
                             Console.WriteLine("r=" + ret);
@@ -479,12 +478,12 @@ namespace server
             // merge_mask.png.
             if (e.Button == MouseButtons.Right && listView_uploadfile.Items.Count == 0 && !string.IsNullOrEmpty(textBox_boardfile_path.Text))
             {
-                if (g_nBoardFilePathType == 1)
+                if (g_nBoardFilePathType == c_nPathTypeStorage)
                 {
                     if (!g_bOperateFlag)
                         return;
                 }
-                else if (g_nBoardFilePathType == 2)
+                else if (g_nBoardFilePathType == c_nPathTypeMerge)
                 {
                     ListViewItem item = listView_boardfile.GetItemAt(e.X, e.Y);
                     if (item == null)
@@ -516,9 +515,9 @@ namespace server
             g_bOperateFlag = false;
             g_nBoardFilePathType = ValidTextBoxBoardFile();
             // Delete is only enabled for path types 3, 4 and 6.
-            if (g_nBoardFilePathType == 3
-                || g_nBoardFilePathType == 4
-                || g_nBoardFilePathType == 6)
+            if (g_nBoardFilePathType == c_nPathTypeVideo
+                || g_nBoardFilePathType == c_nPathTypePic
+                || g_nBoardFilePathType == c_nPathTypeCustomerFile)
             {
                 toolStripMenuItem_del.Enabled = true;
                 toolStripMenuItem_del.Text = "删除";
@@ -530,22 +529,22 @@ namespace server
             }
             switch (g_nBoardFilePathType)
             {
-            case 0:
+            case c_nPathTypeError:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "请不要把文件放到该目录！");
                 break;
-            case 1:
+            case c_nPathTypeStorage:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "该目录无法操作！");
                 break;
-            case 2:
+            case c_nPathTypeMerge:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "该目录无法操作！");
                 break;
-            case 3:
+            case c_nPathTypeVideo:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "请将视频文件放到该目录！");
                 break;
-            case 4:
+            case c_nPathTypePic:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "请将图片文件放到该目录！");
                 break;
-            case 5:
+            case c_nPathTypeUpgrade:
                 toolTip_manager.SetToolTip(pictureBox_boardfile, "请将升级文件放到该目录，仅能以myclient、mergeapp、permit.lic、mergeweb、mergepad.apk开头！");
                 break;
             default:
@@ -746,7 +745,7 @@ namespace server
                 if (string.IsNullOrEmpty(item.Name))
                     continue;
                 bPut = false;
-                szIp = item.SubItems[2].Text;
+                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
                 // A 17-character address is a plain MAC; a "-1" suffix marks the first channel of
                 // a two-channel board. A "-2" entry is used only when its "-1" sibling is absent
                 // or unassigned, so each board is taken once.
@@ -759,7 +758,7 @@ namespace server
                     bool bHave1 = false;
                     foreach (ListViewItem item1 in listView_group.Items)
                     {
-                        if (item1.SubItems[2].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
                         {
                             if (item1.Text.Equals(c_szNotAssignedMachineStr))
                                 break;
@@ -777,10 +776,10 @@ namespace server
                     ListViewItem lvi = new ListViewItem();
                     lvi.Text = "文件";
                     lvi.SubItems.Add("/data/myclient");
-                    lvi.SubItems.Add(item.SubItems[4].Text);
+                    lvi.SubItems.Add(item.SubItems[c_nlistView_group_ip_loc].Text);
                     // The folder name is the 17-character MAC prefix with ':' replaced by '-',
                     // since ':' is not allowed in Windows file names.
-                    lvi.SubItems.Add(item.SubItems[2].Text.Substring(0, 17).Replace(':', '-'));
+                    lvi.SubItems.Add(item.SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17).Replace(':', '-'));
                     listView_setupfile.Items.Add(lvi);
                     g_nGetSetupFileMachineNum++;
                 }
@@ -795,7 +794,7 @@ namespace server
                 if (string.IsNullOrEmpty(item.Name))
                     continue;
                 bPut = false;
-                szIp = item.SubItems[2].Text;
+                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
                 if (szIp.Length == 17 || szIp.EndsWith("-1"))
                 {
                     bPut = true;
@@ -805,7 +804,7 @@ namespace server
                     bool bHave1 = false;
                     foreach (ListViewItem item1 in listView_group.Items)
                     {
-                        if (item1.SubItems[2].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
                         {
                             if (item1.Text.Equals(c_szNotAssignedMachineStr))
                                 break;
@@ -820,7 +819,7 @@ namespace server
                 }
                 if (bPut)
                 {
-                    SocketFileLoadList(item.SubItems[4].Text, 0, "/data/merge", 2);
+                    SocketFileLoadList(item.SubItems[c_nlistView_group_ip_loc].Text, 0, "/data/merge", 2);
                 }
             }
         }
@@ -899,8 +898,8 @@ namespace server
             {
                 string szIp;
                 bool bPut;
-                szIp = item.SubItems[2].Text;
-                if (!string.IsNullOrEmpty(item.SubItems[4].Text))
+                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
+                if (!string.IsNullOrEmpty(item.SubItems[c_nlistView_group_ip_loc].Text))
                 {
                     bPut = false;
                     if (szIp.Length == 17 || szIp.EndsWith("-1"))
@@ -914,7 +913,7 @@ namespace server
                         {
                             // Unlike in button_getsetup_Click, a "-1" sibling here excludes the
                             // "-2" entry even when it is unassigned.
-                            if (item1.SubItems[2].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                            if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
                             {
                                 bHave1 = true;
                                 break;
@@ -926,15 +925,14 @@ namespace server
                         }
                     }
                     if (bPut)
-                        if (SocketRestartApp(item.SubItems[4].Text, false) != 0)
+                        if (SocketRestartApp(item.SubItems[c_nlistView_group_ip_loc].Text, false) != 0)
                         {
-                            int ncci;
-                            ncci = GetClientConnectInfo(item.SubItems[4].Text, false);
+                            int nNum = GetClientConnectInfo(item.SubItems[c_nlistView_group_ip_loc].Text, false);
                             // The restart is marked for the timer, which closes the connection on
                             // its next tick.
-                            if (ncci != 100)
+                            if (nNum != c_nMaxClientConnectNum)
                             {
-                                ClientInfos[ncci].bOwnRestartState = true;
+                                ClientInfos[nNum].bOwnRestartState = true;
                             }
                         }
                 }
