@@ -18,11 +18,11 @@ namespace server
             // This guard appears in every command handler. State 0 means the machine info has not
             // been fetched yet, so it is fetched once here. Any state of 2 or below afterwards
             // aborts silently, with no message.
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -37,12 +37,12 @@ namespace server
 
             // nDebugMode is stored before sending. Every later command handler passes it along, so
             // the panel layout below must match this mode.
-            nDebugMode = 7;
+            nDebugMode = g_nDebugMode_Light;
             SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 109, 0);
 
-            if (0 != g_nShowInfoFlag)
+            if ((int)enumShowInfoFlag.ShowInfo_Clear != g_nShowInfoFlag)
             {
-                g_nShowInfoFlag = 0;
+                g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Clear;
             }
 
             panel_point_move_zhi.Visible = true;
@@ -84,16 +84,16 @@ namespace server
 
             // Unlike the light mode, the info flag is cleared here before the room-state guard, so
             // it is cleared even when the guard returns.
-            if (0 != g_nShowInfoFlag)
+            if ((int)enumShowInfoFlag.ShowInfo_Clear != g_nShowInfoFlag)
             {
-                g_nShowInfoFlag = 0;
+                g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Clear;
             }
 
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -104,7 +104,7 @@ namespace server
                 return;
             }
 
-            nDebugMode = 8;
+            nDebugMode = g_nDebugMode_Chromatic;
             SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 109, 0);
 
             panel_point_move_zhi.Visible = true;
@@ -145,16 +145,16 @@ namespace server
                 return;
             }
 
-            if (0 != g_nShowInfoFlag)
+            if ((int)enumShowInfoFlag.ShowInfo_Clear != g_nShowInfoFlag)
             {
-                g_nShowInfoFlag = 0;
+                g_nShowInfoFlag = (int)enumShowInfoFlag.ShowInfo_Clear;
             }
 
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -165,7 +165,7 @@ namespace server
                 return;
             }
 
-            nDebugMode = 9;
+            nDebugMode = g_nDebugMode_Shade;
             SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 109, 0);
 
             panel_point_move_zhi.Visible = true;
@@ -206,11 +206,11 @@ namespace server
 
         private void button_Save_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -223,7 +223,7 @@ namespace server
 
             // A save command goes out only in room states 4, 6 and 7. The merge-change flag is
             // still cleared in any state above 2.
-            if ((4 == g_nRoomMachineState) || (6 == g_nRoomMachineState) || (7 == g_nRoomMachineState))
+            if ((c_nRoomStateOneMasterAssigned == g_nRoomMachineState) || (c_nRoomStateMasterSonAssigned == g_nRoomMachineState) || (c_nRoomStateSync == g_nRoomMachineState))
             {
                 // The sub-argument depends on an exact match with the current button caption, so
                 // changing that caption text changes which save is sent.
@@ -244,11 +244,11 @@ namespace server
 
         private void button_Reset_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -259,15 +259,15 @@ namespace server
                 return;
             }
 
-            if (4 == g_nRoomMachineState)
+            if (c_nRoomStateOneMasterAssigned == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 122, 1);
             }
-            else if (6 == g_nRoomMachineState)
+            else if (c_nRoomStateMasterSonAssigned == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 122, 1);
             }
-            else if (7 == g_nRoomMachineState)
+            else if (c_nRoomStateSync == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 122, 1);
             }
@@ -281,11 +281,11 @@ namespace server
 
         private void button_Reload_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -298,15 +298,15 @@ namespace server
 
             // Every branch sends the same reload command. States other than 4, 6 and 7 send
             // nothing.
-            if (4 == g_nRoomMachineState)
+            if (c_nRoomStateOneMasterAssigned == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 98, 1);
             }
-            else if (6 == g_nRoomMachineState)
+            else if (c_nRoomStateMasterSonAssigned == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 98, 1);
             }
-            else if (7 == g_nRoomMachineState)
+            else if (c_nRoomStateSync == g_nRoomMachineState)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 98, 1);
             }
@@ -316,18 +316,18 @@ namespace server
 
         private void button_density_hor_add_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
             // In mode 0 the density buttons send their own codes and return. In other modes the
             // same button sends the shared code below.
-            if (0 == nDebugMode)
+            if (g_nDebugMode_None == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 50, 0);
                 return;
@@ -340,23 +340,23 @@ namespace server
 
         private void button_density_hor_dec_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
             // Mode 1 has its own code for this button. Mode 0 and all other modes fall through to
             // their own branches.
-            if (0 == nDebugMode)
+            if (g_nDebugMode_None == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 49, 0);
                 return;
             }
-            else if (1 == nDebugMode)
+            else if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 64, 0);
                 return;
@@ -369,21 +369,21 @@ namespace server
 
         private void button_density_ver_add_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if (0 == nDebugMode)
+            if (g_nDebugMode_None == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 52, 0);
                 return;
             }
-            else if (1 == nDebugMode)
+            else if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 33, 0);
                 return;
@@ -396,16 +396,16 @@ namespace server
 
         private void button_density_ver_dec_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if (0 == nDebugMode)
+            if (g_nDebugMode_None == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 51, 0);
                 return;
@@ -418,11 +418,11 @@ namespace server
 
         private void button_move_up_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -445,11 +445,11 @@ namespace server
 
         private void button_move_left_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -470,11 +470,11 @@ namespace server
 
         private void button_move_right_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -495,11 +495,11 @@ namespace server
 
         private void button_move_down_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -520,11 +520,11 @@ namespace server
 
         private void button_ctrl_up_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -539,11 +539,11 @@ namespace server
 
         private void button_ctrl_left_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -557,11 +557,11 @@ namespace server
 
         private void button_ctrl_right_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -575,11 +575,11 @@ namespace server
 
         private void button_ctrl_down_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -593,41 +593,40 @@ namespace server
 
         private void button_Screen_prev_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if ((0 != g_nRoomMachineState)
-                && ((6 == g_nRoomMachineState)||(4 == g_nRoomMachineState)||(7 == g_nRoomMachineState)))
+            if ((c_nRoomStateError != g_nRoomMachineState)
+                && ((c_nRoomStateMasterSonAssigned == g_nRoomMachineState)||(c_nRoomStateOneMasterAssigned == g_nRoomMachineState)||(c_nRoomStateSync == g_nRoomMachineState)))
             {
                 // The master IP replaces the selected IP before the send, so later commands also
                 // go to the master.
                 g_szSelectedIp = g_szMasterIp;
                 System.Console.WriteLine("Dana prev1 " + g_nMergeMachineItemIndex+ " "  +g_szSelectedIp);
-                // Unlike "next", this sends g_nDebugMode_SpecData rather than a fixed code.
-                SocketSendDebugCmd(g_szSelectedIp, nDebugMode, g_nDebugMode_SpecData, 0);
+                SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 101, 0);
             }
             return;
         }
 
         private void button_Screen_next_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if ((0 != g_nRoomMachineState)
-                && ((6 == g_nRoomMachineState)||(4 == g_nRoomMachineState)||(7 == g_nRoomMachineState)))
+            if ((c_nRoomStateError != g_nRoomMachineState)
+                && ((c_nRoomStateMasterSonAssigned == g_nRoomMachineState)||(c_nRoomStateOneMasterAssigned == g_nRoomMachineState)||(c_nRoomStateSync == g_nRoomMachineState)))
             {
                 g_szSelectedIp = g_szMasterIp;
                 System.Console.WriteLine("Dana next1 " + g_nMergeMachineItemIndex + " " + g_szSelectedIp);
@@ -638,11 +637,11 @@ namespace server
 
         private void button_sel_up_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -654,11 +653,11 @@ namespace server
 
         private void button_sel_down_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -670,11 +669,11 @@ namespace server
 
         private void button_sel_left_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -686,11 +685,11 @@ namespace server
 
         private void button_sel_right_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -728,11 +727,11 @@ namespace server
 
         private void button_rotate_0_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -755,11 +754,11 @@ namespace server
 
         private void button_rotate_1_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -780,11 +779,11 @@ namespace server
 
         private void button_rotate_2_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -806,11 +805,11 @@ namespace server
 
         private void button_rotate_3_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -832,11 +831,11 @@ namespace server
 
         private void button_rotate_4_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
@@ -857,18 +856,18 @@ namespace server
 
         private void button_addw_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
             // Width and height resizing send only in mode 1, yet the merge-change flag is set in
             // every mode above the guard.
-            if (1 == nDebugMode)
+            if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 50, 0);
             }
@@ -880,16 +879,16 @@ namespace server
 
         private void button_decw_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if (1 == nDebugMode)
+            if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 49, 0);
             }
@@ -901,16 +900,16 @@ namespace server
 
         private void button_addh_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if (1 == nDebugMode)
+            if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 52, 0);
             }
@@ -922,16 +921,16 @@ namespace server
 
         private void button_dech_Click(System.Object sender, System.EventArgs e)
         {
-            if (0 == g_nRoomMachineState)
+            if (c_nRoomStateError == g_nRoomMachineState)
             {
                 GetRoomMachineInfo();
             }
-            if (2 >= g_nRoomMachineState)
+            if (c_nRoomStateNoMachine >= g_nRoomMachineState)
             {
                 return;
             }
 
-            if (1 == nDebugMode)
+            if (g_nDebugMode_Full == nDebugMode)
             {
                 SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 51, 0);
             }
@@ -1159,7 +1158,7 @@ namespace server
         {
             int i;
             int nItemCount = listView_group.Items.Count;
-            int nMergeGroupCount = 0;
+            int nBoardIpCount = 0;
             // The list is cleared before the empty check, so an empty listView leaves the combo
             // with no items and no selection.
             comboBox_sync.Items.Clear();
@@ -1168,23 +1167,23 @@ namespace server
                 return;
             }
 
-            // Sized to the row count because there cannot be more distinct groups than rows.
+            // Sized to the row count because there cannot be more distinct IPs than rows.
             // Unused slots stay null and mark the end of the list.
-            string[] MergeGroup = new string[nItemCount];
+            string[] szBoardIps = new string[nItemCount];
             for (i = 0; i < nItemCount; i++)
             {
-                MergeGroup[i] = null;
+                szBoardIps[i] = null;
             }
 
             bool bNewFlag;
             foreach (ListViewItem MachineItem in listView_group.Items)
             {
                 bNewFlag = true;
-                // Only the first nMergeGroupCount slots are searched, so this is a linear scan
+                // Only the first nBoardIpCount slots are searched, so this is a linear scan
                 // that costs O(n²) over the rows.
-                for (i = 0; i < nMergeGroupCount; i++)
+                for (i = 0; i < nBoardIpCount; i++)
                 {
-                    if ((MergeGroup[i] != null) && (MergeGroup[i].Equals(MachineItem.SubItems[4].Text)))
+                    if ((szBoardIps[i] != null) && (szBoardIps[i].Equals(MachineItem.SubItems[c_nlistView_group_ip_loc].Text)))
                     {
                         bNewFlag = false;
                         break;
@@ -1192,20 +1191,20 @@ namespace server
                 }
                 if (bNewFlag)
                 {
-                    MergeGroup[nMergeGroupCount] = MachineItem.SubItems[4].Text;
-                    nMergeGroupCount++;
+                    szBoardIps[nBoardIpCount] = MachineItem.SubItems[c_nlistView_group_ip_loc].Text;
+                    nBoardIpCount++;
                 }
             }
 
             comboBox_sync.Items.Add("全部");
-            // Stops at the first null slot, which is the same as stopping at nMergeGroupCount.
+            // Stops at the first null slot, which is the same as stopping at nBoardIpCount.
             for (i = 0; i < nItemCount; i++)
             {
-                if (null == MergeGroup[i])
+                if (null == szBoardIps[i])
                 {
                     break;
                 }
-                comboBox_sync.Items.Add(MergeGroup[i]);
+                comboBox_sync.Items.Add(szBoardIps[i]);
             }
             // Index 0 is always "全部" here, because at least one row exists.
             comboBox_sync.SelectedIndex = 0;

@@ -296,7 +296,6 @@ namespace server
                     break;
                 // Only in the two master read states and the master_ronghe state. Selection is
                 // forced onto the master before sending, and that change persists after the key.
-                // The command byte is g_nDebugMode_SpecData rather than a letter.
                 case "121":
                 case "151":
                     if (g_nRoomMachineState == (int)enumRoomMachineState.machinestate_master_light_shade_read_but_notsetupfile
@@ -307,7 +306,7 @@ namespace server
 
                         Console.WriteLine("Galdenex prev2 " + g_nMergeMachineItemIndex + " " + g_szSelectedIp);
 
-                        SocketSendDebugCmd(g_szSelectedIp, nDebugMode, g_nDebugMode_SpecData, 0);                        
+                        SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 101, 0);                        
                     }
                     break;
                 // Same guard and master redirect as case 121. Sends 'r' to the master.
@@ -480,9 +479,8 @@ namespace server
                 // Id 170 is taken but has no action.
                 case "170":
                     break;
-                // The command byte here is g_nDebugMode_SpecCapture, not a character literal.
                 case "171":
-                    SocketSendDebugCmd(g_szSelectedIp, nDebugMode, g_nDebugMode_SpecCapture, 0);  //机器K/
+                    SocketSendDebugCmd(g_szSelectedIp, nDebugMode, 102, 0);  //机器K/
                     break;
 
                 // Steps forward through the info display: Clear, Version, Data, then either Clear

@@ -14,11 +14,8 @@ namespace server {
             HotKey.RegisterHotKey(this.Handle, 100, HotKey.KeyModifiers.None, Keys.M);	// M
             // Shift+M gets its own id apart from plain M, because each key and modifier pair is a
             // separate registration. The same goes for every Shift or Ctrl variant below.
-            HotKey.RegisterHotKey(this.Handle, g_nDebugMode_SpecData, HotKey.KeyModifiers.Shift, Keys.M);	// M（シフトも押してる）
-            // This registration and the one above take their ids from named fields instead of
-            // literals. Those ids must stay distinct from the numbered ones, and HotUnKeyRegister
-            // must read the same fields when it releases them.
-            HotKey.RegisterHotKey(this.Handle, g_nDebugMode_SpecCapture, HotKey.KeyModifiers.None, Keys.A);	// A
+            HotKey.RegisterHotKey(this.Handle, 101, HotKey.KeyModifiers.Shift, Keys.M);	// M（シフトも押してる）
+            HotKey.RegisterHotKey(this.Handle, 102, HotKey.KeyModifiers.None, Keys.A);	// A
             HotKey.RegisterHotKey(this.Handle, 103, HotKey.KeyModifiers.None, Keys.D);	// D
             HotKey.RegisterHotKey(this.Handle, 104, HotKey.KeyModifiers.None, Keys.W);	// W
             HotKey.RegisterHotKey(this.Handle, 105, HotKey.KeyModifiers.None, Keys.S);	// S
@@ -62,10 +59,7 @@ namespace server {
             HotKey.RegisterHotKey(this.Handle, 143, HotKey.KeyModifiers.None, Keys.LWin);
             HotKey.RegisterHotKey(this.Handle, 144, HotKey.KeyModifiers.None, Keys.Apps);
             HotKey.RegisterHotKey(this.Handle, 145, HotKey.KeyModifiers.None, Keys.Insert);
-            // The key is the bitwise OR of five Keys flags rather than one named key: 1 | 4 | 8 |
-            // 16 | 32 gives the single key code 61. Changing or dropping any one flag claims a
-            // different key.
-            HotKey.RegisterHotKey(this.Handle, 146, HotKey.KeyModifiers.None, Keys.LButton | Keys.MButton | Keys.Back | Keys.ShiftKey | Keys.Space);
+            HotKey.RegisterHotKey(this.Handle, 146, HotKey.KeyModifiers.None, (Keys)61);
             HotKey.RegisterHotKey(this.Handle, 147, HotKey.KeyModifiers.None, Keys.Delete);
             HotKey.RegisterHotKey(this.Handle, 148, HotKey.KeyModifiers.None, Keys.F);
             HotKey.RegisterHotKey(this.Handle, 149, HotKey.KeyModifiers.None, Keys.T);
@@ -80,9 +74,7 @@ namespace server {
             HotKey.RegisterHotKey(this.Handle, 158, HotKey.KeyModifiers.Shift, Keys.Up);
             HotKey.RegisterHotKey(this.Handle, 159, HotKey.KeyModifiers.Shift, Keys.Down);
 
-            // This takes the id slot between 159 and 161 through a named constant. Its value must
-            // not collide with any literal id in this list, or one registration replaces another.
-            HotKey.RegisterHotKey(this.Handle, c_nModeUpAndDownBackTime, HotKey.KeyModifiers.Ctrl, Keys.Left); // Ctrl←
+            HotKey.RegisterHotKey(this.Handle, 160, HotKey.KeyModifiers.Ctrl, Keys.Left); // Ctrl←
             HotKey.RegisterHotKey(this.Handle, 161, HotKey.KeyModifiers.Ctrl, Keys.Right);	// Ctrl→
             HotKey.RegisterHotKey(this.Handle, 162, HotKey.KeyModifiers.Ctrl, Keys.Up);	// Ctrl↑
             HotKey.RegisterHotKey(this.Handle, 163, HotKey.KeyModifiers.Ctrl, Keys.Down);	// Ctrl↓
@@ -95,15 +87,14 @@ namespace server {
         }
 
         /// <summary>
-        /// Releases every id claimed in HotKeyRegister, with the two named field ids and the named
-        /// constant included. The window handle must be the same one used at registration, because
-        /// ids are scoped to it.
+        /// Releases every id claimed in HotKeyRegister. The window handle must be the same one
+        /// used at registration, because ids are scoped to it.
         /// </summary>
         void HotUnKeyRegister()
         {
             HotKey.UnregisterHotKey(this.Handle, 100);
-            HotKey.UnregisterHotKey(this.Handle, g_nDebugMode_SpecData);
-            HotKey.UnregisterHotKey(this.Handle, g_nDebugMode_SpecCapture);
+            HotKey.UnregisterHotKey(this.Handle, 101);
+            HotKey.UnregisterHotKey(this.Handle, 102);
             HotKey.UnregisterHotKey(this.Handle, 103);
             HotKey.UnregisterHotKey(this.Handle, 104);
             HotKey.UnregisterHotKey(this.Handle, 105);
@@ -161,9 +152,7 @@ namespace server {
             HotKey.UnregisterHotKey(this.Handle, 157);
             HotKey.UnregisterHotKey(this.Handle, 158);
             HotKey.UnregisterHotKey(this.Handle, 159);
-            // Uses the same constant as the Ctrl+Left registration, so changing its value keeps
-            // both calls in step.
-            HotKey.UnregisterHotKey(this.Handle, c_nModeUpAndDownBackTime);
+            HotKey.UnregisterHotKey(this.Handle, 160);
             HotKey.UnregisterHotKey(this.Handle, 161);
             HotKey.UnregisterHotKey(this.Handle, 162);
             HotKey.UnregisterHotKey(this.Handle, 163);
