@@ -105,17 +105,17 @@ namespace server
 
                 this.Invoke((MethodInvoker)delegate()
                 {
-                    bool bFind = true;
+                    bool bNewMachine = true;
                     foreach (ListViewItem v in listView_machinelist_back.Items)
                     {
                         if (v.Text.Equals(ip) && v.SubItems[1].Text.Equals(mac))    //ip相等&&mac相等
                         {
                             v.SubItems[1].Tag = 3;
-                            bFind = false;
+                            bNewMachine = false;
                             break;
                         }
                     }
-                    if (bFind == true)
+                    if (bNewMachine == true)
                     {
                         ListViewItem item = new ListViewItem();
                         item.Text = ip;
@@ -159,15 +159,15 @@ namespace server
             string temp;
             foreach (ListViewItem item in listView_group.Items)
             {
-                temp = item.SubItems[4].Text;
+                temp = item.SubItems[c_nlistView_group_ip_loc].Text;
                 if (temp.Equals(ip))
                 {
-                    item.SubItems[5].Text = version;
+                    item.SubItems[c_nlistView_group_ver_loc].Text = version;
                 }
             }
         }
 
-        private void ComputeTreeViewMachinegroup(string mac, bool bOnlineFlag, string id)
+        private void ComputeTreeViewMachinegroup(string mac, bool bOnlineFlag, string szRemoteEp)
         {
             bool bFind = false;
             int nTemp = 4;
@@ -209,7 +209,7 @@ namespace server
                         if (temp.Length == 17) { nTemp -= 2;}
                         else {nTemp--;}
                         tn_2.ForeColor = bOnlineFlag ? Color.Green : Color.Red;
-                        tn_2.Name = bOnlineFlag ? id : "";
+                        tn_2.Name = bOnlineFlag ? szRemoteEp : "";
                         if (bOnlineFlag)
                         {
                             if (tn.ForeColor != Color.Green)
@@ -243,31 +243,31 @@ namespace server
                         {
                             if (bOnlineFlag)
                             {
-                                listView_group.Items[tn_2.Index].SubItems[3].Text = "在线";
-                                int nTemp2 = id.IndexOf(",");
+                                listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_state_loc].Text = "在线";
+                                int nTemp2 = szRemoteEp.IndexOf(",");
                                 if (nTemp2 != -1)
                                 {
-                                    listView_group.Items[tn_2.Index].SubItems[4].Text = id.Substring(nTemp2 + 1);
+                                    listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ip_loc].Text = szRemoteEp.Substring(nTemp2 + 1);
                                 }
                                 else
                                 {
-                                    listView_group.Items[tn_2.Index].SubItems[4].Text = "";
+                                    listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ip_loc].Text = "";
                                 }
                                 if (listView_group.Items[tn_2.Index].Text.Equals(c_szMasterMachineStr))
                                 {
-                                    this.g_szMasterIp = listView_group.Items[tn_2.Index].SubItems[4].Text;
+                                    this.g_szMasterIp = listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ip_loc].Text;
                                 }
-                                listView_group.Items[tn_2.Index].SubItems[5].Text = GetIpVersion(listView_group.Items[tn_2.Index].SubItems[4].Text);
+                                listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ver_loc].Text = GetIpVersion(listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ip_loc].Text);
                             }
                             else
                             {
-                                listView_group.Items[tn_2.Index].SubItems[3].Text = "离线";
-                                listView_group.Items[tn_2.Index].SubItems[4].Text = "";
+                                listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_state_loc].Text = "离线";
+                                listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ip_loc].Text = "";
                                 if (listView_group.Items[tn_2.Index].Text.Equals(c_szMasterMachineStr))
                                 {
                                     this.g_szMasterIp = "";
                                 }
-                                listView_group.Items[tn_2.Index].SubItems[5].Text = "";
+                                listView_group.Items[tn_2.Index].SubItems[c_nlistView_group_ver_loc].Text = "";
                             }
                         }
 
@@ -298,7 +298,7 @@ namespace server
                     TreeNode newNode = new TreeNode();
                     newNode.Text = mac;
                     newNode.ForeColor = Color.Green;
-                    newNode.Name = id;
+                    newNode.Name = szRemoteEp;
                     TreeView_machinegroup.Nodes[0].Nodes.Insert(nInsertPos, newNode);
                     if (TreeView_machinegroup.Nodes[0].ForeColor != Color.Green)
                     {
@@ -323,17 +323,16 @@ namespace server
                 {
                     szDestIp = szLocalIp.Substring(0, szLocalIp.LastIndexOf(".")) + ".255";
                 }
-                //App.config中的UdpDestIp存在时替换搜索目标地址(测试时指向本机的板卡模拟程序)
+                //App.config中的UdpDestIp存在时替换搜索目标地址
                 string szConfigDestIp = System.Configuration.ConfigurationManager.AppSettings["UdpDestIp"];
                 if (!string.IsNullOrEmpty(szConfigDestIp))
                 {
                     szDestIp = szConfigDestIp;
                 }
-                udp = new UdpService(szLocalIp, Server.nUdpSendPort, szDestIp, nUdpRecvPort);
+                udp = new UdpService(szLocalIp, nUdpSendPort, szDestIp, nUdpRecvPort);
                 udp.EvtGetValues += new UdpService.GetRecevice(udp_EvtGetValues);
                 udp.TurnOn();
                 byte[] buff = Encoding.UTF8.GetBytes(c_szKeywordSendRequest);
-                MethodInvoker methodInvoker = null;
                 while (true)
                 {
                     if (g_nNotSearchMachineFlag == 0)
@@ -342,29 +341,25 @@ namespace server
                         {
                             udp.Send(buff);
                         }
-                        if (methodInvoker == null)
+                        this.Invoke((MethodInvoker)delegate()
                         {
-                            methodInvoker = () =>
+                            int nTemp;
+                            foreach (ListViewItem v in listView_machinelist_back.Items)
                             {
-                                int nTemp;
-                                foreach (ListViewItem v in listView_machinelist_back.Items)
+                                nTemp = int.Parse(v.SubItems[1].Tag.ToString());
+                                if (nTemp > 1)
                                 {
-                                    nTemp = int.Parse(v.SubItems[1].Tag.ToString());
-                                    if (nTemp > 1)
-                                    {
-                                        nTemp--;
-                                        v.SubItems[1].Tag = nTemp.ToString();
-                                    }
-                                    else 
-                                    {
-                                        DisconnectIp(v.Text);
-                                        ComputeTreeViewMachinegroup(v.SubItems[1].Text, false, "");
-                                        listView_machinelist_back.Items.Remove(v);
-                                    }
+                                    nTemp--;
+                                    v.SubItems[1].Tag = nTemp.ToString();
                                 }
-                            };
-                        }
-                        this.Invoke(methodInvoker);
+                                else 
+                                {
+                                    DisconnectIp(v.Text);
+                                    ComputeTreeViewMachinegroup(v.SubItems[1].Text, false, "");
+                                    listView_machinelist_back.Items.Remove(v);
+                                }
+                            }
+                        });
                     }
 
                     nSleepK++;
@@ -471,7 +466,6 @@ namespace server
                     }
                     tempFile.name = fileName;
                     tempFile.md5 = sb.ToString();
-                    fs.Close();
                 }
                 return tempFile;
             }

@@ -13,8 +13,8 @@ namespace server
 				return;
 
 			string szCurMac = listView_group.Items[g_nListviewGroupSelectIndex].Text;
-			string szChannel = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[1].Text;
-			string szMac = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[2].Text;
+			string szChannel = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[c_nlistView_group_capture_loc].Text;
+			string szMac = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[c_nlistView_group_mac_loc].Text;
 			string szRemoteEp = listView_group.Items[g_nListviewGroupSelectIndex].Name;
 
 			string szPreMac = "";
@@ -24,7 +24,7 @@ namespace server
 
 			int nPos = 0;
 			int nPos2 = -1;
-			int nEnablePower = comboBox_channel.SelectedIndex;
+			int nChannelIndex = comboBox_channel.SelectedIndex;
 			string szCurChannel = comboBox_channel.Text;
 			int nCaptureChannel = comboBox_capture.SelectedIndex + 1;
 			string szCaptureChannel = comboBox_capture.Visible ? comboBox_capture.Text : "";
@@ -39,7 +39,7 @@ namespace server
 			string szDualFlag = "";
 			string szPreDualFlag = "";
 
-			szDualFlag = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[5].Text;
+			szDualFlag = listView_group.Items[g_nListviewGroupSelectIndex].SubItems[c_nlistView_group_ver_loc].Text;
 
 			if(g_nTotalMasterNum >= 2) {
 				MessageBox.Show("你添加的机器中有两个以上的主控，请查证！", "提示！");
@@ -57,9 +57,9 @@ namespace server
 					// The first 17 characters identify the physical device; channel rows append
 					// "-1", "-2" and so on, so the suffix is cut off before comparing. A value
 					// shorter than 17 characters throws here.
-					szMacCmp1 = listView_group.Items[i].SubItems[2].Text.Substring(0, 17);
+					szMacCmp1 = listView_group.Items[i].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
 					for(int j = i + 1; j < listView_group.Items.Count; j ++) {
-						szMacCmp2 = listView_group.Items[j].SubItems[2].Text.Substring(0, 17);
+						szMacCmp2 = listView_group.Items[j].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
 						if(!szMacCmp1.Equals(szMacCmp2)) {
 							bTwoMacFlag = true;
 							break;
@@ -79,7 +79,7 @@ namespace server
 			// master row keeps its capture column unchanged.
 			if(szCurMac.Equals(szCurChannel)) {
 				if(!szCurMac.Equals(c_szMasterMachineStr))
-					listView_group.Items[g_nListviewGroupSelectIndex].SubItems[1].Text = szCaptureChannel;
+					listView_group.Items[g_nListviewGroupSelectIndex].SubItems[c_nlistView_group_capture_loc].Text = szCaptureChannel;
 				return;
 			}
 
@@ -101,14 +101,14 @@ namespace server
 					// it can be reinserted as unassigned after the user confirms the overwrite.
 					if(lvi.Index != g_nListviewGroupSelectIndex && lvi.Text.Equals(szCurChannel)) {		//one mac only can has one channel
 						szPreMac = lvi.Text;
-						szPreMacNumMac = lvi.SubItems[2].Text;
-						szPreRemoteEp = lvi.SubItems[3].Text.Equals("在线") ? lvi.Name : "";
+						szPreMacNumMac = lvi.SubItems[c_nlistView_group_mac_loc].Text;
+						szPreRemoteEp = lvi.SubItems[c_nlistView_group_state_loc].Text.Equals("在线") ? lvi.Name : "";
 						nPos2 = -1;
 						if(!string.IsNullOrEmpty(szPreRemoteEp))
 							nPos2 = szPreRemoteEp.IndexOf(",");
 						if(nPos2 != -1)
 							szPreIpVersion = szPreRemoteEp.Substring(nPos2+1);
-						szPreDualFlag = lvi.SubItems[5].Text;
+						szPreDualFlag = lvi.SubItems[c_nlistView_group_ver_loc].Text;
 						break;
 					}
 				}
@@ -133,7 +133,7 @@ namespace server
 					// Walks backwards so that removing a row does not shift the indices still to
 					// be visited.
 					for(; nPos > 0; nPos --) {
-						if(listView_group.Items[nPos-1].SubItems[2].Text.Substring(0, 17).Equals(szMac.Substring(0, 17))) {
+						if(listView_group.Items[nPos-1].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17).Equals(szMac.Substring(0, 17))) {
 							listView_group.Items.RemoveAt(nPos-1);
 							DeleteFromTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, nPos-1);
 						}
@@ -143,7 +143,7 @@ namespace server
 				if(!string.IsNullOrEmpty(szPreMacNumMac)) {
 					nPos = 0;
 					foreach(ListViewItem lvi in listView_group.Items) {
-						if(lvi.SubItems[2].Text.Equals(szPreMacNumMac)) {
+						if(lvi.SubItems[c_nlistView_group_mac_loc].Text.Equals(szPreMacNumMac)) {
 							listView_group.Items.Remove(lvi);
 							DeleteFromTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, nPos);
 							break;
@@ -196,17 +196,17 @@ namespace server
 				// capture number; for example, index 2 with the first capture channel gives "2x1".
 				// Unassigned rows use "255".
 				if(checkBox_sync.Checked)
-					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, (nEnablePower+1).ToString(), nPos, szRemoteEp);
-				else if(nEnablePower == 0)
-					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, nEnablePower.ToString(), nPos, szRemoteEp);
+					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, (nChannelIndex+1).ToString(), nPos, szRemoteEp);
+				else if(nChannelIndex == 0)
+					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, nChannelIndex.ToString(), nPos, szRemoteEp);
 				else
-					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, nEnablePower + "x" + nCaptureChannel, nPos, szRemoteEp);
+					AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szCurName, nChannelIndex + "x" + nCaptureChannel, nPos, szRemoteEp);
 
 				if(!string.IsNullOrEmpty(szPreMacNumMac)) {
 					nPos = 0;
 					szCurName = szPreMacNumMac;
 					foreach(ListViewItem lvi in listView_group.Items) {		//sort
-						if(!lvi.Text.Equals("待分配") || lvi.SubItems[2].Text.CompareTo(szPreMacNumMac) > 0)
+						if(!lvi.Text.Equals(c_szNotAssignedMachineStr) || lvi.SubItems[c_nlistView_group_mac_loc].Text.CompareTo(szPreMacNumMac) > 0)
 							break;
 						nPos ++;
 					}
@@ -217,7 +217,7 @@ namespace server
 						szCurName = szPreMacNumMac.Substring(0, 17) + "-1";
 
 					lt = new ListViewItem();
-					lt.Text = "待分配";
+					lt.Text = c_szNotAssignedMachineStr;
 					lt.SubItems.Add("");
 					lt.SubItems.Add(szCurName);
 					lt.SubItems.Add(!string.IsNullOrEmpty(szPreRemoteEp) ? "在线" : "离线");
@@ -231,7 +231,7 @@ namespace server
 						szCurName = szPreMacNumMac.Substring(0, 17) + "-2";
 						nPos ++;
 						lt = new ListViewItem();
-						lt.Text = "待分配";
+						lt.Text = c_szNotAssignedMachineStr;
 						lt.SubItems.Add("");
 						lt.SubItems.Add(szCurName);
 						lt.SubItems.Add(!string.IsNullOrEmpty(szPreRemoteEp) ? "在线" : "离线");
@@ -249,13 +249,13 @@ namespace server
 					nPos = 0;
 					szCurName = szMac + "-2";
 					foreach(ListViewItem lvi in listView_group.Items) {		//sort
-						if(!lvi.Text.Equals("待分配") || lvi.SubItems[2].Text.CompareTo(szCurName) > 0)
+						if(!lvi.Text.Equals(c_szNotAssignedMachineStr) || lvi.SubItems[c_nlistView_group_mac_loc].Text.CompareTo(szCurName) > 0)
 							break;
 						nPos ++;
 					}
 					
 					lt = new ListViewItem();
-					lt.Text = "待分配";
+					lt.Text = c_szNotAssignedMachineStr;
 					lt.SubItems.Add("");
 					lt.SubItems.Add(szCurName);
 					lt.SubItems.Add(!string.IsNullOrEmpty(szRemoteEp) ? "在线" : "离线");
@@ -271,7 +271,7 @@ namespace server
 
 			// In state 6 the first row is selected again, so the preview capture mode is resent
 			// for it.
-			if(g_nRoomMachineState == 6)
+			if(g_nRoomMachineState == c_nRoomStateMasterSonAssigned)
 				listView_group.Items[0].Selected = true;
 
 			// Moves the channel picker to the next channel so consecutive entries can be made
@@ -294,7 +294,7 @@ namespace server
 			}
 		}		
 		
-		private void AddIntoTreeViewMachinegroup(string szGroup, string szMachine, string screen, int loc, string szOnlineFlag)
+		private void AddIntoTreeViewMachinegroup(string szGroup, string szMachine, string screen, int loc, string szRemoteEp)
 		{
 			foreach(TreeNode tnGroup in TreeView_machinegroup.Nodes) {
 				if(tnGroup.Text.Equals(szGroup)) {
@@ -304,12 +304,12 @@ namespace server
 					tnNewMachine.Text = szMachine;
 
 					// An empty endpoint means the device is offline, and the node is drawn red.
-					if(string.IsNullOrEmpty(szOnlineFlag))
+					if(string.IsNullOrEmpty(szRemoteEp))
 						tnNewMachine.ForeColor = Color.Red;
 					else
 						tnNewMachine.ForeColor = Color.Green;
 
-					tnNewMachine.Name = szOnlineFlag;
+					tnNewMachine.Name = szRemoteEp;
 					tnGroup.Nodes.Insert(loc, tnNewMachine);
 					break;
 				}
@@ -429,17 +429,17 @@ namespace server
 			}
 
 			g_nListviewGroupSelectIndex = lvi[0].Index;
-			groupBox_machinelist_single_machine.Text = "[" + lvi[0].SubItems[2].Text + "]单通道操作：";
+			groupBox_machinelist_single_machine.Text = "[" + lvi[0].SubItems[c_nlistView_group_mac_loc].Text + "]单通道操作：";
 			groupBox_machinelist_single_machine.Enabled = true;
 
-			// Only while the playback window or preview is open. Selecting the master's row
+			// Only for a master-and-screens room, complete or not. Selecting the master's row
 			// cancels capture-point mode on the master; any other row sets it.
-			if(g_nRoomMachineState == 5 || g_nRoomMachineState == 6) {		//已经打开播放窗口或预览画面
+			if(g_nRoomMachineState == c_nRoomStateMasterSonNotAssign || g_nRoomMachineState == c_nRoomStateMasterSonAssigned) {		//已经打开播放窗口或预览画面
 				if(string.IsNullOrEmpty(g_szTrueMasterMacStr))
 					return;
 
-				if(g_szMasterIp.Equals(lvi[0].SubItems[4].Text))			//master
-					SocketSendDebugCmd(g_szMasterIp, 0, 103, 0);	//撤消抓图点模式
+				if(g_szMasterIp.Equals(lvi[0].SubItems[c_nlistView_group_ip_loc].Text))			//master
+					SocketSendDebugCmd(g_szMasterIp, g_nDebugMode_None, 103, 0);	//撤消抓图点模式
 				else
 					SocketSendDebugCmd(g_szMasterIp, g_nDebugMode_SpecCapture, 103, 0);		//设置抓图点模式
 			}
@@ -473,9 +473,9 @@ namespace server
 			// The background threads are stopped before the client sockets are closed below.
 			g_tSearchNetMachineThread.Abort();
 			tUploadFileThread.Abort();
-			// The client table is walked as 100 fixed slots. Only slots marked as owned are
+			// The client table is walked over all its fixed slots. Only slots marked as owned are
 			// released, and each is then cleared.
-			for(i = 0; i < 100; i ++) {
+			for(i = 0; i < c_nMaxClientConnectNum; i ++) {
 				if(ClientInfos[i].bOwnState) {
 					if(ClientInfos[i].skOwnMyclientSocket != null) {
 						ClientInfos[i].skOwnMyclientSocket.Dispose();
@@ -521,7 +521,7 @@ namespace server
 					foreach(ListViewItem lvi in listView_group.Items) {
 						// A prefix match on the device ID prevents adding a device whose channels
 						// are already in the list.
-						if(lvi.SubItems[2].Text.StartsWith(e.Node.Text)) {
+						if(lvi.SubItems[c_nlistView_group_mac_loc].Text.StartsWith(e.Node.Text)) {
 							bMachineInList = true;
 							break;
 						}
@@ -529,7 +529,7 @@ namespace server
 					if(!bMachineInList) {
 						int nPos = 0;
 						foreach(ListViewItem lvi in listView_group.Items) {
-							if(!lvi.Text.Equals(c_szNotAssignedMachineStr) || lvi.SubItems[2].Text.CompareTo(e.Node.Text) > 0)
+							if(!lvi.Text.Equals(c_szNotAssignedMachineStr) || lvi.SubItems[c_nlistView_group_mac_loc].Text.CompareTo(e.Node.Text) > 0)
 								break;
 							nPos ++;
 						}
@@ -540,8 +540,8 @@ namespace server
 						szIpVersion = "";
 						// The node name holds a numeric flag, a comma, then the version. The flag
 						// is parsed from the part before the comma, and an unparsable flag becomes
-						// -1. Flag 8 yields one channel; any other value yields a second "-2"
-						// channel.
+						// -1. Flag 8 yields one channel, any other flag up to 16 adds a "-2" channel, and
+						// a flag above 16 adds "-3" and/or "-4" channels.
 						nPos2 = e.Node.Name.IndexOf(",");
 						if(nPos2 != -1)
 							szIpVersion = e.Node.Name.Substring(nPos2+1);

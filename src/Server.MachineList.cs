@@ -56,7 +56,7 @@ namespace server
             ClientConnectInfoInit();
 
             TreeViewMachineGroupInit();
-            GetPhysicalAddress();   
+            GetLocalIpAddress();   
 
             ThreadSearchNetMachine();
 
@@ -123,7 +123,7 @@ namespace server
                 }
                 else
                 {
-                    PictureBoxArrays[i].Tag = (11).ToString();
+                    PictureBoxArrays[i].Tag = "11";
                 }
             }
 
@@ -159,7 +159,7 @@ namespace server
         }
 
 
-        private void GetPhysicalAddress()
+        private void GetLocalIpAddress()
         {
             NetworkInterface[] networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
             foreach (NetworkInterface n in networkInterfaces)
@@ -167,9 +167,9 @@ namespace server
                 //逐一查看网络属性       
                 IPInterfaceProperties icProperty = n.GetIPProperties();
                 //获取IP属性实例     
-                UnicastIPAddressInformationCollection UnicastIPAddressInformation = icProperty.UnicastAddresses;
+                UnicastIPAddressInformationCollection unicastAddresses = icProperty.UnicastAddresses;
                 //获取IP地址       
-                foreach (UnicastIPAddressInformation ipaddress in UnicastIPAddressInformation)
+                foreach (UnicastIPAddressInformation ipaddress in unicastAddresses)
                 {
                     if (ipaddress.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                     {
@@ -178,17 +178,16 @@ namespace server
                         //以192开头       
                         if (strIPv4.StartsWith("192.168"))
                         {
-                            // The flag stays true only while the address has not been listed yet.
-                            bool isDuplicated = true;
+                            bool isNewIp = true;
                             foreach (string text in listBox_ip.Items)
                             {
                                 if (text.Equals(strIPv4))
                                 {
-                                    isDuplicated = false;
+                                    isNewIp = false;
                                     break;
                                 }
                             }
-                            if (isDuplicated)
+                            if (isNewIp)
                             {
                                 listBox_ip.Items.Add(strIPv4);
                             }
@@ -350,14 +349,14 @@ namespace server
                                         sGroupStr = sGroupStr.Substring(compareDPos + compareLineStr.Length);
                                     }
 
-                                    bool isTcpClientMerge = false;
+                                    bool isCaptureLine = false;
                                     // Device lines are matched by rising channel number. Line i
                                     // must start with "i," or "ix". An index with no line is
                                     // skipped, so a group's lines must be stored in ascending
                                     // channel order to be read.
                                     for (int i = 0; i < 255; i++)
                                     {
-                                        isTcpClientMerge = false;
+                                        isCaptureLine = false;
                                         compareStr = i + ",";
                                         compareCPos = sGroupStr.IndexOf(compareStr);
                                         compareDPos = sGroupStr.IndexOf(compareLineStr);
@@ -372,13 +371,13 @@ namespace server
                                             {
                                                 continue;
                                             }
-                                            isTcpClientMerge = true;
+                                            isCaptureLine = true;
                                         }
                                         // The last line of the file may have no trailing "\r\n".
                                         // In that case the line runs to the end of the string.
                                         if (compareDPos == -1) compareDPos = sGroupStr.Length;
 
-                                        if (!isTcpClientMerge)
+                                        if (!isCaptureLine)
                                         {
                                             compareGroupTempStr = sGroupStr.Substring(compareCPos + compareStr.Length, compareDPos - compareCPos - compareStr.Length);
                                         }
@@ -389,7 +388,7 @@ namespace server
                                             compareGroupTempStr = sGroupStr.Substring(sGroupStr.IndexOf(",") + 1, compareDPos - sGroupStr.IndexOf(",") - 1);
                                         }
                                         TreeNode treemachinegroupnodeassigned = new TreeNode();
-                                        if (!isTcpClientMerge)
+                                        if (!isCaptureLine)
                                         {
                                             treemachinegroupnodeassigned.Tag = i.ToString();
                                         }
@@ -503,7 +502,7 @@ namespace server
                         int buju1 = 2;
                         int buju2 = 2;
                         int sorttype = 0;
-                        int itemIndex = 4;
+                        int nScreenNum = 4;
                         int sync = 0;
 
 
@@ -532,7 +531,7 @@ namespace server
 
                             if (temstrarray.Length >= 4)
                             {
-                                int.TryParse(temstrarray[3], out itemIndex);
+                                int.TryParse(temstrarray[3], out nScreenNum);
                             }
 
                             // The layout values are 1-based while the combo indexes are 0-based,
@@ -560,7 +559,7 @@ namespace server
                                     comboBox_sorttype.SelectedIndex = sorttype;
                                 }
 
-                                textBox_screennum.Text = itemIndex.ToString();
+                                textBox_screennum.Text = nScreenNum.ToString();
                             }
 
                             // The sync checkbox follows the group only in mode 0. In the other
@@ -597,7 +596,7 @@ namespace server
                     comboBox_boardfile_path.SelectedIndex = -1;
 
                     g_nMergeMachineItemIndex = 0;
-                    g_nRoomMachineState = 0;
+                    g_nRoomMachineState = c_nRoomStateError;
                     if (listView_group.Items.Count != 0)
                     {
                         listView_group.Items.Clear();
@@ -662,7 +661,7 @@ namespace server
                         if (tn.ForeColor == System.Drawing.Color.Green)
                         {
                             listviewitem.SubItems.Add("在线");
-                            listviewitem.SubItems[3].BackColor = Color.Green;
+                            listviewitem.SubItems[c_nlistView_group_state_loc].BackColor = Color.Green;
 
                             // The part of the node Name after the first comma is used as the
                             // device address for the version lookup.
@@ -677,7 +676,7 @@ namespace server
                         else
                         {
                             listviewitem.SubItems.Add("离线");
-                            listviewitem.SubItems[3].BackColor = Color.Red;
+                            listviewitem.SubItems[c_nlistView_group_state_loc].BackColor = Color.Red;
                             listviewitem.SubItems.Add("");
                             listviewitem.SubItems.Add("");
                         }
@@ -733,18 +732,18 @@ namespace server
                 // for that MAC, if any.
                 if (e.Node.Level != 0)
                 {
-                    string ipandue = "";
+                    string szIp = "";
                     foreach (ListViewItem listViewItem in listView_machinelist_back.Items)
                     {
                         if (listViewItem.SubItems[1].Text.Equals(e.Node.Text))
                         {
-                            ipandue = listViewItem.Text;
+                            szIp = listViewItem.Text;
                             break;
                         }
                     }
-                    if (!string.IsNullOrEmpty(ipandue))
+                    if (!string.IsNullOrEmpty(szIp))
                     {
-                        toolTip_manager.SetToolTip(TreeView_machinegroup, ipandue);
+                        toolTip_manager.SetToolTip(TreeView_machinegroup, szIp);
                     }
                 }
             }
@@ -756,8 +755,8 @@ namespace server
             // no category below.
             int masterFlag = 4;
             int ii = GetClientConnectInfo(ip, true);
-            // 100 is the value GetClientConnectInfo returns when the address is not found.
-            if (ii == 100)
+            // GetClientConnectInfo returns c_nMaxClientConnectNum when the address is not found.
+            if (ii == c_nMaxClientConnectNum)
             {
                 return masterFlag;
             }
@@ -772,7 +771,7 @@ namespace server
                 return version;
             }
             int ii = GetClientConnectInfo(ip, true);
-            if (ii == 100)
+            if (ii == c_nMaxClientConnectNum)
             {
                 return version;
             }
@@ -798,8 +797,8 @@ namespace server
             g_nTotal1tuo4ChannelNum = 0;
             foreach (ListViewItem listViewItem in listView_group.Items)
             {
-                string nameStr = listViewItem.SubItems[2].Text;
-                if (listViewItem.SubItems[3].Text.Equals("在线"))
+                string nameStr = listViewItem.SubItems[c_nlistView_group_mac_loc].Text;
+                if (listViewItem.SubItems[c_nlistView_group_state_loc].Text.Equals("在线"))
                 {
                     bool isPassedFlag = false;
                     //排除掉192.168.100.200-2情况，而保留192.168.100.200-1情况。
@@ -809,16 +808,16 @@ namespace server
                     }
                     else if (nameStr.EndsWith("-2"))
                     {
-                        bool hasPureNum = false;
+                        bool hasChannel1Row = false;
                         foreach (ListViewItem tempSublistViewItem in listView_group.Items)
                         {
-                            if (tempSublistViewItem.SubItems[2].Text.Equals((nameStr.Substring(0, 17) + "-1")))
+                            if (tempSublistViewItem.SubItems[c_nlistView_group_mac_loc].Text.Equals((nameStr.Substring(0, 17) + "-1")))
                             {
-                                hasPureNum = true;
+                                hasChannel1Row = true;
                                 break;
                             }
                         }
-                        if (!hasPureNum)
+                        if (!hasChannel1Row)
                         {
                             isPassedFlag = true;
                         }
@@ -832,7 +831,7 @@ namespace server
 
                         // Column 4 holds the address that was filled in for online rows in
                         // AfterSelect.
-                        int machineMasterFlag = GetIpMasterFlag(listViewItem.SubItems[4].Text);
+                        int machineMasterFlag = GetIpMasterFlag(listViewItem.SubItems[c_nlistView_group_ip_loc].Text);
                         // Flags 0 and 2 count as master, 3 as dual-channel, 1 as 4K sub-board and
                         // 5 as one-to-four. Any other value is ignored.
                         if ((machineMasterFlag == 0) || (machineMasterFlag == 2))
@@ -885,7 +884,7 @@ namespace server
             if (g_nTrueMasterNum != -1)
             {
                 // The first 17 characters, the MAC, are what the user is told to set as master.
-                g_szTrueMasterMacStr = listView_group.Items[g_nTrueMasterNum].SubItems[2].Text.Substring(0, 17);
+                g_szTrueMasterMacStr = listView_group.Items[g_nTrueMasterNum].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
                 label_master_info.Text = "请将主控设置为" + g_szTrueMasterMacStr;
                 if (g_nSetupMasterNum != g_nTrueMasterNum)
                 {
