@@ -451,7 +451,7 @@ namespace server
                             szGroupDataArray = new string[nGroupDataLen, 2];
                             foreach (ListViewItem li in this.listView_group.Items)
                             {
-                                szGroupDataArray[li.Index, 0] = li.SubItems[2].Text;
+                                szGroupDataArray[li.Index, 0] = li.SubItems[c_nlistView_group_mac_loc].Text;
                                 szGroupDataArray[li.Index, 1] = li.Name;
                             }
                         }
@@ -494,7 +494,7 @@ namespace server
 
 
                         string szIpAddrStr = "";
-                        string szMachineName = "";
+                        string szIpStr = "";
                         int nFindState = 0;
 
 
@@ -502,29 +502,29 @@ namespace server
                         // With no master in the file, the first snapshotted device becomes the
                         // master. Otherwise the named master is looked up first in the snapshot
                         // and then among the children of the first tree node.
-                        string szdisp0 = ReadConfigString(szReadStr, "capture", "master", "");
+                        string szMasterMac = ReadConfigString(szReadStr, "capture", "master", "");
 
-                        if (string.IsNullOrEmpty(szdisp0) == true)
+                        if (string.IsNullOrEmpty(szMasterMac) == true)
                         {
                             if (nGroupDataLen != 0 && szGroupDataArray[0, 0].Length >= 17)
                             {
-                                szdisp0 = szGroupDataArray[0, 0].Substring(0, 17);
+                                szMasterMac = szGroupDataArray[0, 0].Substring(0, 17);
                                 szIpAddrStr = szGroupDataArray[0, 1];
 
                                 _listitem = new ListViewItem();
                                 _listitem.Text = c_szMasterMachineStr;
                                 _listitem.SubItems.Add("");
-                                _listitem.SubItems.Add(szdisp0);
+                                _listitem.SubItems.Add(szMasterMac);
                                 // The item Name holds "<something>,<address>"; the part after the
                                 // first comma is the address, and an empty address marks the row
                                 // as offline ("离线") instead of online ("在线").
                                 nloc = szIpAddrStr.IndexOf(",");
                                 if (nloc != -1)
                                 {
-                                    szMachineName = szIpAddrStr.Substring(nloc + 1);
+                                    szIpStr = szIpAddrStr.Substring(nloc + 1);
                                 }
 
-                                if (string.IsNullOrEmpty(szMachineName))
+                                if (string.IsNullOrEmpty(szIpStr))
                                 {
                                     _listitem.SubItems.Add("离线");
                                     _listitem.SubItems.Add("");
@@ -533,16 +533,16 @@ namespace server
                                 else
                                 {
                                     _listitem.SubItems.Add("在线");
-                                    _listitem.SubItems.Add(szMachineName);
-                                    _listitem.SubItems.Add(GetIpVersion(szMachineName));
+                                    _listitem.SubItems.Add(szIpStr);
+                                    _listitem.SubItems.Add(GetIpVersion(szIpStr));
                                 }
 
                                 _listitem.Name = szIpAddrStr;
                                 this.listView_group.Items.Add(_listitem);
 
-                                AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szdisp0, "0", 0, szIpAddrStr);
+                                AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szMasterMac, "0", 0, szIpAddrStr);
 
-                                g_szMasterIp = szMachineName;
+                                g_szMasterIp = szIpStr;
                             }
                         }
                         else
@@ -550,11 +550,11 @@ namespace server
                             _listitem = new ListViewItem();
                             _listitem.Text = c_szMasterMachineStr;
                             _listitem.SubItems.Add("");
-                            _listitem.SubItems.Add(szdisp0);
+                            _listitem.SubItems.Add(szMasterMac);
 
                             for (i = 0; i < nGroupDataLen; i++)
                             {
-                                if (szGroupDataArray[i, 0].Length >= 17 && szGroupDataArray[i, 0].Substring(0, 17).Equals(szdisp0))
+                                if (szGroupDataArray[i, 0].Length >= 17 && szGroupDataArray[i, 0].Substring(0, 17).Equals(szMasterMac))
                                 {
                                     szIpAddrStr = szGroupDataArray[i, 1];
                                     nFindState = 1;
@@ -565,7 +565,7 @@ namespace server
                             {
                                 foreach (TreeNode _child_node in this.TreeView_machinegroup.Nodes[0].Nodes)
                                 {
-                                    if (_child_node.Text.Equals(szdisp0))
+                                    if (_child_node.Text.Equals(szMasterMac))
                                     {
                                         szIpAddrStr = _child_node.Name;
                                         _treenode = _child_node;
@@ -578,10 +578,10 @@ namespace server
                             nloc = szIpAddrStr.IndexOf(",");
                             if (nloc != -1)
                             {
-                                szMachineName = szIpAddrStr.Substring(nloc + 1);
+                                szIpStr = szIpAddrStr.Substring(nloc + 1);
                             }
 
-                            if (string.IsNullOrEmpty(szMachineName))
+                            if (string.IsNullOrEmpty(szIpStr))
                             {
                                 _listitem.SubItems.Add("离线");
                                 _listitem.SubItems.Add("");
@@ -590,14 +590,14 @@ namespace server
                             else
                             {
                                 _listitem.SubItems.Add("在线");
-                                _listitem.SubItems.Add(szMachineName);
-                                _listitem.SubItems.Add(GetIpVersion(szMachineName));
+                                _listitem.SubItems.Add(szIpStr);
+                                _listitem.SubItems.Add(GetIpVersion(szIpStr));
                             }
 
                             _listitem.Name = szIpAddrStr;
                             this.listView_group.Items.Add(_listitem);
 
-                            AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szdisp0, "0", 0, szIpAddrStr);
+                            AddIntoTreeViewMachinegroup(g_szLastTreeViewMachineGroupSelectStr, szMasterMac, "0", 0, szIpAddrStr);
 
                             // A device found under the first tree node is moved, not copied: once
                             // it has been added to the group, its old node is removed.
@@ -606,7 +606,7 @@ namespace server
                                 this.TreeView_machinegroup.Nodes[0].Nodes.Remove(_treenode);
                             }
 
-                            g_szMasterIp = szMachineName;
+                            g_szMasterIp = szIpStr;
                         }
 
 
@@ -619,7 +619,7 @@ namespace server
 
 
 
-                        // Each dispN entry must end its first 17 characters with "-0" or "-1",
+                        // Each dispN entry must have "-0" or "-1" right after its 17-character MAC,
                         // which is shown as "-1" or "-2". Any other suffix shows an error and
                         // stops reading the remaining displays.
                         for (i = 0; i < screen_num; i++)
@@ -665,7 +665,7 @@ namespace server
 
 
                                 szIpAddrStr = "";
-                                szMachineName = "";
+                                szIpStr = "";
 
                                 nFindState = 0;
                                 _treenode = null;
@@ -713,7 +713,7 @@ namespace server
                                 {
                                     foreach (ListViewItem _child_item in this.listView_group.Items)
                                     {
-                                        if (_child_item.SubItems[2].Text.Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
+                                        if (_child_item.SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17).Equals(szOutMachineName.Substring(0, 17)))
                                         {
                                             szIpAddrStr = _child_item.Name;
                                             break;
@@ -724,10 +724,10 @@ namespace server
                                 nloc = szIpAddrStr.IndexOf(",");
                                 if (nloc != -1)
                                 {
-                                    szMachineName = szIpAddrStr.Substring(nloc + 1);
+                                    szIpStr = szIpAddrStr.Substring(nloc + 1);
                                 }
 
-                                if (string.IsNullOrEmpty(szMachineName))
+                                if (string.IsNullOrEmpty(szIpStr))
                                 {
                                     _listitem.SubItems.Add("离线");
                                     _listitem.SubItems.Add("");
@@ -736,8 +736,8 @@ namespace server
                                 else
                                 {
                                     _listitem.SubItems.Add("在线");
-                                    _listitem.SubItems.Add(szMachineName);
-                                    _listitem.SubItems.Add(GetIpVersion(szMachineName));
+                                    _listitem.SubItems.Add(szIpStr);
+                                    _listitem.SubItems.Add(GetIpVersion(szIpStr));
                                 }
 
                                 _listitem.Name = szIpAddrStr;
@@ -779,7 +779,7 @@ namespace server
                                     szFileMachineName = szGroupDataArray[i, 0].Substring(0, 17);
                                     foreach (ListViewItem _child_item in this.listView_group.Items)
                                     {
-                                        if (szFileMachineName.Equals(_child_item.SubItems[2].Text.Substring(0, 17)))
+                                        if (szFileMachineName.Equals(_child_item.SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17)))
                                         {
                                             bfilterflag = true;
                                             break;
@@ -885,7 +885,6 @@ namespace server
             if (keystrarray != null)
             {
                 int j, i;
-                int anum = 0;
 
                 int nloc = -1;
 
@@ -907,12 +906,11 @@ namespace server
                         nloc = keystrarray[j].IndexOf(":z");
                         if (nloc == -1)
                         {
-                            // Only the first ':' gets the key, because later ones already follow
-                            // the inserted "z" text. For example, with 3 entries, "a:b" becomes
+                            // Every ':' gets the key, because String.Replace replaces them all,
+                            // not only the first. For example, with 3 entries, "a:b" becomes
                             // "a:z3,b".
                             keystrarray[j] = keystrarray[j].Replace(":", ":z" + nstrlen + ",");
                         }
-                        anum++;
                     }
                 }
                 // Keys above 9 are never matched, so those entries are left out of the result.

@@ -44,7 +44,6 @@ namespace server
                 textBox_fenrito_loop_time.Text = textBox_fenrito_loop_time.Text.Trim();
                 if (!string.IsNullOrEmpty(textBox_fenrito_loop_time.Text))
                 {
-                    nTime = 0;
                     if (!int.TryParse(textBox_fenrito_loop_time.Text, out nTime)) { MessageBox.Show("请设置正确的循环时间！", "提示！"); return; }
                     // An empty loop time is allowed and simply leaves out the scene-style entry; a
                     // set value must be at least 10 seconds.
@@ -65,7 +64,7 @@ namespace server
 
             int nSceneSaveNum;
             string szVideoExtension;
-            string szPictureFilePath;
+            string szSceneFilePath;
             // The QR code is written only once the button no longer shows its initial caption,
             // meaning a code has been placed.
             if (!button_erweima.Text.Equals("设置二维码"))
@@ -145,7 +144,7 @@ namespace server
                                 // The overlay name is 1148, then the scene number padded to three
                                 // digits, then the slot, then the source file's extension in lower
                                 // case; scene 2 slot 1 with a .PNG source gives
-                                // /data/picture/1148002 1.png with no space.
+                                // /data/picture/11480021.png.
                                 szFileInfo = szFileInfo + "front" + k + "=/data/picture/1148" + nSceneSaveNum.ToString("000") + k + szVideoExtension + "\r\n";
                             }
                         }
@@ -153,11 +152,11 @@ namespace server
                 }
             }
 
-            szPictureFilePath = szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\merge_scene.txt";
+            szSceneFilePath = szDirectory + g_szMergeUserDirectoryName + g_szLastTreeViewMachineGroupSelectStr + "\\merge_scene.txt";
             // FileMode.Create truncates any previous file. The writer uses the default UTF-8
             // encoding, and it is flushed before the stream is closed so that every byte reaches
             // disk before the length and MD5 are read.
-            using (FileStream fs = new FileStream(szPictureFilePath, FileMode.Create))
+            using (FileStream fs = new FileStream(szSceneFilePath, FileMode.Create))
             {
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write(szFileInfo);
@@ -167,8 +166,8 @@ namespace server
             
             // The length and MD5 come from the saved file, so the upload matches what is on disk.
             // A null result skips the upload, but the change flag is cleared anyway.
-            RecvFileArray ra = GetInfoFromFile(szPictureFilePath);
-            if (ra != null) { SocketFilePut(g_szMasterIp, ra.length, ra.md5, szPictureFilePath, 0, c_szMergeSceneFileName); }
+            RecvFileArray ra = GetInfoFromFile(szSceneFilePath);
+            if (ra != null) { SocketFilePut(g_szMasterIp, ra.length, ra.md5, szSceneFilePath, 0, c_szMergeSceneFileName); }
 
             g_bSceneChangeFlag = false;
         }
@@ -189,7 +188,7 @@ namespace server
                 ptb = PictureBoxArrays[int.Parse(PictureBoxQueneList.ElementAt(0))];
                 // Queue entry "11" does not name a fixed box. The box actually targeted is the one
                 // highlighted in DarkCyan; if none is highlighted, box 11 is used.
-                if (PictureBoxQueneList.ElementAt(0).Equals((11).ToString()))
+                if (PictureBoxQueneList.ElementAt(0).Equals("11"))
                 {
                     foreach (PictureBox iter in PictureBoxArrays)
                     {
@@ -208,19 +207,19 @@ namespace server
 
             // The canvas is 1920x1080 per screen in a grid. Index 1 of each layout combo means 2
             // screens, so a 2x2 grid is 3840x2160.
-            int mintWidth = 1920 * (comboBox_buju02.SelectedIndex + 1);
-            int mintHeight = 1080 * (comboBox_buju01.SelectedIndex + 1);
+            int nSceneWidth = 1920 * (comboBox_buju02.SelectedIndex + 1);
+            int nSceneHeight = 1080 * (comboBox_buju01.SelectedIndex + 1);
 
             // A strip layout puts N screens side by side at one screen's height, e.g. 3 screens
             // give 5760x1080. Text that does not parse aborts without any change.
             if (comboBox_sorttype.SelectedIndex == 1)
             {
-                int wide = 0;
+                int nScreenNum = 0;
 
-                if (!int.TryParse(textBox_screennum.Text, out wide)) { return; }
+                if (!int.TryParse(textBox_screennum.Text, out nScreenNum)) { return; }
                 
-                mintWidth = wide * 1920;
-                mintHeight = 1080;
+                nSceneWidth = nScreenNum * 1920;
+                nSceneHeight = 1080;
             }
             
             int w;
@@ -237,10 +236,10 @@ namespace server
                 // The origin must lie on the canvas; x may equal the width, but y must stay below
                 // the height. Width and height are clipped to the canvas edge, and an origin
                 // outside it is ignored.
-                if (x >= 0 && x <= mintWidth && y >= 0 && y < mintHeight)
+                if (x >= 0 && x <= nSceneWidth && y >= 0 && y < nSceneHeight)
                 {
-                    if (x + w > mintWidth) { w = mintWidth - x; }
-                    if (y + h > mintHeight) { h = mintHeight - y; }
+                    if (x + w > nSceneWidth) { w = nSceneWidth - x; }
+                    if (y + h > nSceneHeight) { h = nSceneHeight - y; }
 
                     ptb.Left = (int)(x / fwEditBoxScale);
                     ptb.Top = (int)(y / fhEditBoxScale);
@@ -624,7 +623,7 @@ namespace server
                 this.comboBox_content.Visible = true;
                 this.comboBox_content.BringToFront();
                 this.comboBox_content.Focus();
-                // Counter read elsewhere, presumably to keep the combo visible while it has focus.
+                // timer_loop_Tick counts this down and sends the combo to the back when it reaches 0.
                 nComboBoxContentFocusFlag = 40;
             }
         }

@@ -38,7 +38,7 @@ namespace server
                 }
             }
             PictureBox temp = PictureBoxArrays[nOriginFirstNode];
-            if (PictureBoxQueneList.ElementAt(0).Equals(11.ToString()))
+            if (PictureBoxQueneList.ElementAt(0).Equals("11"))
             {
                  Int32 nHdmiCount=0;
                  PictureBox temp_hdmi=null;
@@ -128,7 +128,7 @@ namespace server
                 {
                     temp = PictureBoxArrays[Int32.Parse(PictureBoxQueneList.ElementAt(0))];
                     comboBox_mode.SelectedIndex = Int32.Parse((String)temp.Tag);
-                    if (PictureBoxQueneList.ElementAt(0).Equals(11.ToString()))
+                    if (PictureBoxQueneList.ElementAt(0).Equals("11"))
                     {
                         foreach (PictureBox eachHdmi in PictureBoxHdmiInArrays)
                         {
@@ -158,10 +158,10 @@ namespace server
 
                     // Panel pixels are converted to the values shown in the edit boxes. For
                     // example, Left 200 with a scale of 0.5 shows 100.
-                    textBox_x.Text = ((Int32)((Double)temp.Left*fwEditBoxScale)).ToString();
-                    textBox_y.Text = ((Int32)((Double)temp.Top*fhEditBoxScale)).ToString();
-                    textBox_w.Text = ((Int32)((Double)temp.Width*fwEditBoxScale)).ToString();
-                    textBox_h.Text = ((Int32)((Double)temp.Height*fhEditBoxScale)).ToString();
+                    textBox_x.Text = ((Int32)(temp.Left*fwEditBoxScale)).ToString();
+                    textBox_y.Text = ((Int32)(temp.Top*fhEditBoxScale)).ToString();
+                    textBox_w.Text = ((Int32)(temp.Width*fwEditBoxScale)).ToString();
+                    textBox_h.Text = ((Int32)(temp.Height*fhEditBoxScale)).ToString();
                 }
                 SetlistBox_modeData(1, true);
                 return;
@@ -214,7 +214,7 @@ namespace server
                 if (pictureValue != 0)
                 {
                     value = (pictureValue >> 26);
-                    if (value.ToString().Equals(11.ToString()))
+                    if (value == 11)
                     {
                         // Every HDMI window carries type 11, but only the one in slots 0–11 enters
                         // the queue, once. The slot-12 and slot-13 rectangles are mapped to boxes
@@ -240,7 +240,7 @@ namespace server
                         PictureBoxQueneList.AddFirst(value.ToString());
                     }
                     temp = PictureBoxArrays[value];
-                    temp.Top = (int)((pictureValue & (0x3ffffff)) >> 13);
+                    temp.Top = (pictureValue & (0x3ffffff)) >> 13;
                     // When the zero-is-full-screen option is on, a stored top and height of zero
                     // mean full panel height. Without the option, a zero height stays zero.
                     if (temp.Top == 0 && g_bZeroIsFullScreenFlag && (pictureValue & (0x1fff)) == 0)
@@ -252,7 +252,7 @@ namespace server
                         temp.Height = pictureValue & (0x1fff);
                     }
 
-                    temp.Left = (int)(pictureValue2 >> 16);
+                    temp.Left = pictureValue2 >> 16;
                     if (temp.Left == 0 && g_bZeroIsFullScreenFlag && (pictureValue2 & (0xffff)) == 0)
                     {
                         temp.Width = Panel_designmode.Width;
@@ -316,11 +316,11 @@ namespace server
         /// </summary>
         private void ShowPictureBoxFromPictureBoxQueneList()
         {
-            for (int i = (int)PictureBoxQueneList.Count - 1; i >= 0; i--)
+            for (int i = PictureBoxQueneList.Count - 1; i >= 0; i--)
             {
-                int queneCount = Int32.Parse(PictureBoxQueneList.ElementAt(i));
+                int nWindowType = Int32.Parse(PictureBoxQueneList.ElementAt(i));
                 PictureBox temp1 = null;
-                if (PictureBoxQueneList.ElementAt(i).Equals(11.ToString()))
+                if (PictureBoxQueneList.ElementAt(i).Equals("11"))
                 {
                     // A single queue entry of 11 stands for up to three HDMI boxes (11–13). Each
                     // one whose flag is set is shown.
@@ -344,12 +344,12 @@ namespace server
                             temp1.BringToFront();
                             if (i == 0)
                             {
-                                temp1.BackgroundImage = BitmapArrays[queneCount * 2];
+                                temp1.BackgroundImage = BitmapArrays[nWindowType * 2];
                                 temp1.BackColor = Color.Cyan;
                             }
                             else
                             {
-                                temp1.BackgroundImage = BitmapArrays[queneCount * 2 + 1];
+                                temp1.BackgroundImage = BitmapArrays[nWindowType * 2 + 1];
                                 temp1.BackColor = Color.Gray;
                             }
                         }
@@ -357,7 +357,7 @@ namespace server
                 }
                 else
                 {
-                    temp1 = PictureBoxArrays[queneCount];
+                    temp1 = PictureBoxArrays[nWindowType];
                     temp1.Visible = true;
                     temp1.BringToFront();
                 }
@@ -367,18 +367,18 @@ namespace server
                 if (i == 0)
                 {
                     temp1.BackColor = Color.Cyan;
-                    if (queneCount.ToString().Equals(11.ToString()))
+                    if (nWindowType == 11)
                     {
                         temp1.BackgroundImage = Resources.hdmiinsh;
                         temp1.BackColor = Color.DarkCyan;
                     }
                     else
                     {
-                        temp1.BackgroundImage = BitmapArrays[queneCount * 2];
+                        temp1.BackgroundImage = BitmapArrays[nWindowType * 2];
                         temp1.BackColor = Color.Cyan;
                     }
 
-comboBox_mode.SelectedIndex = queneCount;
+comboBox_mode.SelectedIndex = nWindowType;
                     textBox_x.Text = ((Int32)(temp1.Left * fwEditBoxScale)).ToString();
                     textBox_y.Text = ((Int32)(temp1.Top * fhEditBoxScale)).ToString();
                     textBox_w.Text = ((Int32)(temp1.Width * fwEditBoxScale)).ToString();
@@ -386,7 +386,7 @@ comboBox_mode.SelectedIndex = queneCount;
                 }
                 else
                 {
-                    temp1.BackgroundImage = BitmapArrays[queneCount * 2 + 1];
+                    temp1.BackgroundImage = BitmapArrays[nWindowType * 2 + 1];
                     temp1.BackColor = Color.Gray;
                 }//end else
             }//end for
@@ -550,20 +550,20 @@ comboBox_mode.SelectedIndex = queneCount;
         /// </summary>
         private void pictureBox_video_MouseDown(object sender, MouseEventArgs e)
         {
-            Boolean tempBoolean = true;
+            Boolean bDragFlag = true;
             if (e.Button.Equals(MouseButtons.Right))
             {
-                tempBoolean = false;
+                bDragFlag = false;
             }
             nImageX = e.X;
             nImageY = e.Y;
-            bImageMouseDownFlag = tempBoolean;
+            bImageMouseDownFlag = bDragFlag;
             if (bImageMouseStrenchFlag)
             {
                 nImageW = ((PictureBox)sender).Width;
                 nImageH = ((PictureBox)sender).Height;
             }
-            PanelBringToFrontSetColorAndGetLocate((PictureBox)sender, false, tempBoolean);
+            PanelBringToFrontSetColorAndGetLocate((PictureBox)sender, false, bDragFlag);
             if (PictureBoxQueneList.Count == 0)
             {
                 return;
@@ -666,7 +666,7 @@ comboBox_mode.SelectedIndex = queneCount;
             g_szSelectedIp = "";
             g_szStorageName = "";
 
-            g_nRoomMachineState = 0;
+            g_nRoomMachineState = c_nRoomStateError;
             g_nMergeMachineItemIndex = 0;
         }
 
@@ -681,14 +681,14 @@ comboBox_mode.SelectedIndex = queneCount;
             {
                 label_info.Text = "请选择一个包厢！";
                 label_info.Visible = true;
-                g_nRoomMachineState = 1;
+                g_nRoomMachineState = c_nRoomStateNoRoom;
                 return;
             }
             if (listView_group.Items.Count == 0)
             {
                 label_info.Text = "请至少添加一台机器！";
                 label_info.Visible = true;
-                g_nRoomMachineState = 2;
+                g_nRoomMachineState = c_nRoomStateNoMachine;
                 return;
             }
             if (listView_group.Items.Count == 1)
@@ -696,9 +696,9 @@ comboBox_mode.SelectedIndex = queneCount;
                 if (listView_group.Items[0].Text.Equals(c_szMasterMachineStr))
                 {
                     label_info.Visible = false;
-                    g_szMasterIp = listView_group.Items[0].SubItems[4].Text;
+                    g_szMasterIp = listView_group.Items[0].SubItems[c_nlistView_group_ip_loc].Text;
                     g_szSelectedIp = g_szMasterIp;
-                    g_nRoomMachineState = 4;
+                    g_nRoomMachineState = c_nRoomStateOneMasterAssigned;
                     g_nMergeMachineItemIndex = 1;
                     return;
                 }
@@ -707,7 +707,7 @@ comboBox_mode.SelectedIndex = queneCount;
             {
                 label_info.Text = "如果只有一台机器，请直接设为主控！";
                 label_info.Visible = true;
-                g_nRoomMachineState = 3;
+                g_nRoomMachineState = c_nRoomStateOneMasterNotAssign;
                 return;
             }
             else
@@ -719,20 +719,20 @@ comboBox_mode.SelectedIndex = queneCount;
                 {
                     label_info.Text = "还有未分配的机器，请确认！";
                     label_info.Visible = true;
-                    g_nRoomMachineState = 5;
+                    g_nRoomMachineState = c_nRoomStateMasterSonNotAssign;
                     return;
                 }
-                bool bLostFlag = false;
+                bool bFoundFlag = false;
                 // Every screen machine from 01 up to the entered count must be in the list, named
                 // with a two-digit suffix. For example, count 3 needs suffixes 01, 02 and 03.
                 for (i = 1; i <= nScreenNum; i++)
                 {
-                    bLostFlag = false;
+                    bFoundFlag = false;
                     foreach (ListViewItem eachRow in listView_group.Items)
                     {
                         if (eachRow.Text.Equals(c_szMasterMachineStr))
                         {
-                            g_szMasterIp = eachRow.SubItems[4].Text;
+                            g_szMasterIp = eachRow.SubItems[c_nlistView_group_ip_loc].Text;
                             g_szSelectedIp = g_szMasterIp;
                             break;
                         }
@@ -742,53 +742,53 @@ comboBox_mode.SelectedIndex = queneCount;
                     {
                         if (eachRow.Text.Equals(szMachineStr))
                         {
-                            bLostFlag = true;
+                            bFoundFlag = true;
                             break;
                         }
                     }
-                    if (!bLostFlag)
+                    if (!bFoundFlag)
                     {
                         label_info.Text = "还有未分配的机器，请确认！";
                         label_info.Visible = true;
-                        g_nRoomMachineState = 5;
+                        g_nRoomMachineState = c_nRoomStateMasterSonNotAssign;
                         return;
                     }
                 }
                 // In sync mode the first row is used as the master, whatever its name.
                 if (checkBox_sync.Checked)
                 {
-                    g_szMasterIp = listView_group.Items[0].SubItems[4].Text;
+                    g_szMasterIp = listView_group.Items[0].SubItems[c_nlistView_group_ip_loc].Text;
                     g_szSelectedIp = g_szMasterIp;
                     label_info.Visible = false;
-                    g_nRoomMachineState = 7;
+                    g_nRoomMachineState = c_nRoomStateSync;
                     SetComboboxSyncInfo();
                     return;
                 }
-                bLostFlag = false;
+                bFoundFlag = false;
                 foreach (ListViewItem eachRow in listView_group.Items)
                 {
                     if (eachRow.Text.Equals(c_szMasterMachineStr))
                     {
-                        g_szMasterIp = eachRow.SubItems[4].Text;
+                        g_szMasterIp = eachRow.SubItems[c_nlistView_group_ip_loc].Text;
                         g_szSelectedIp = g_szMasterIp;
-                        bLostFlag = true;
+                        bFoundFlag = true;
                         break;
                     }
                 }
-                if (!bLostFlag)
+                if (!bFoundFlag)
                 {
                     label_info.Text = "没有分配主控，请确认！";
                     label_info.Visible = true;
-                    g_nRoomMachineState = 5;
+                    g_nRoomMachineState = c_nRoomStateMasterSonNotAssign;
                     return;
                 }
                 label_info.Visible = false;
-                g_nRoomMachineState = 6;
+                g_nRoomMachineState = c_nRoomStateMasterSonAssigned;
                 g_nMergeMachineItemIndex = 1;
                 return;
 
             }
-            g_nRoomMachineState = 0;
+            g_nRoomMachineState = c_nRoomStateError;
         }
 
         /// <summary>
@@ -803,7 +803,7 @@ comboBox_mode.SelectedIndex = queneCount;
             {
                 if (listView_group.Items[0].Text.Equals(c_szMasterMachineStr))
                 {
-                    szSelectIp = listView_group.Items[0].SubItems[4].Text;
+                    szSelectIp = listView_group.Items[0].SubItems[c_nlistView_group_ip_loc].Text;
                 }
             }
             else
@@ -817,36 +817,36 @@ comboBox_mode.SelectedIndex = queneCount;
                     label_info.Visible = true;
                     return "";
                 }
-                bool bLostFlag = false;
+                bool bFoundFlag = false;
                 for (i = 1; i <= nScreenNum; i++)
                 {
                     szMachineStr = c_szScreenMachineStr + i.ToString("D2");
-                    bLostFlag = false;
+                    bFoundFlag = false;
                     foreach (ListViewItem eachRow in listView_group.Items)
                     {
                         if (eachRow.Text.Equals(szMachineStr))
                         {
-                            bLostFlag = true;
+                            bFoundFlag = true;
                             break;
                         }
                     }
-                    if (!bLostFlag)
+                    if (!bFoundFlag)
                     {
                         label_info.Text = "还有未分配的机器，请确认！";
                         label_info.Visible = true;
                         return "";
                     }
                 }
-                bLostFlag = false;
+                bFoundFlag = false;
                 foreach (ListViewItem eachRow in listView_group.Items)
                 {
                     if (eachRow.Text.Equals(c_szMasterMachineStr))
                     {
-                        bLostFlag = true;
+                        bFoundFlag = true;
                         break;
                     }
                 }
-                if (!bLostFlag)
+                if (!bFoundFlag)
                 {
                     label_info.Text = "没有分配主控，请确认！";
                     label_info.Visible = true;
@@ -874,7 +874,7 @@ comboBox_mode.SelectedIndex = queneCount;
                 {
                     g_nMergeMachineItemIndex = 1;
                 }
-                szSelectIp = listView_group.Items[g_nMergeMachineItemIndex].SubItems[4].Text;               
+                szSelectIp = listView_group.Items[g_nMergeMachineItemIndex].SubItems[c_nlistView_group_ip_loc].Text;               
             }
             return szSelectIp;
         }
@@ -927,43 +927,43 @@ comboBox_mode.SelectedIndex = queneCount;
             String szString = "";
             // The 0x3ffffff mask drops the type bits before shifting, so the 13-bit top field
             // comes out alone.
-            Int32 y = (int)((value1 & (0x3ffffff)) >> 13);
-            Int32 h = (int)(value1 & (0x1fff));
-            Int32 x = (int)(value2 >> 16);
-            Int32 w = (int)(value2 & (0xffff));
+            Int32 y = (value1 & (0x3ffffff)) >> 13;
+            Int32 h = value1 & (0x1fff);
+            Int32 x = value2 >> 16;
+            Int32 w = value2 & (0xffff);
 
-            // value3 packs the picture-loop settings. The loop mode is in bits 29–30, the image
-            // count in bits 20–28, the image index in bits 13–19 and the interval in bits 4–12. A
+            // value3 packs the picture-loop settings. The loop type is in bits 29–30, the
+            // interval in bits 20–28, the speed in bits 13–19 and the stay time in bits 4–12. A
             // value3 of zero means no loop settings, and then no "i,p,r,t" prefix is written.
-            int timerItemLoopValue = (int)((value3 & 0x60000000) >> 29);
-            int timerItemImageValue = (int)((value3 & 0x1ff00000) >> 20);
-            int timerItemImageIndexValue = (int)((value3 & 0x000FE000) >> 13);
-            int oldItemImageTimeValue = (int)((value3 & 0x00001FF0) >> 4);
+            int nLoopType = (value3 & 0x60000000) >> 29;
+            int nIntervalTime = (value3 & 0x1ff00000) >> 20;
+            int nSpeed = (value3 & 0x000FE000) >> 13;
+            int nStayTime = (value3 & 0x00001FF0) >> 4;
 
-            // value4 packs two 5-bit colour indexes: the begin colour in bits 5–9 and the end
+            // value4 packs two 5-bit colour indexes: the text colour in bits 5–9 and the background
             // colour in bits 0–4.
-            int nFloatBeginValue = (int)((value4 & 0x000003E0) >> 5);
-            int nFloatEndValue = (int)(value4 & 0x0000001F);
+            int nFloatColorValue = (value4 & 0x000003E0) >> 5;
+            int nFloatBackColorValue = value4 & 0x0000001F;
             if (value3 != 0)
             {
-                // The stored image index is multiplied by 4 before it is written as the "p" field.
-                szString = "i" + timerItemImageValue + ",p" + (timerItemImageIndexValue * 4) + ",r" + oldItemImageTimeValue + ",t" + timerItemLoopValue + ",";
+                // The stored speed is multiplied by 4 before it is written as the "p" field.
+                szString = "i" + nIntervalTime + ",p" + (nSpeed * 4) + ",r" + nStayTime + ",t" + nLoopType + ",";
             }
             if (g_bAddFloatBackColor)
             {
-                // Begin indexes are 1-based, so entry nBeginValue-1 is used. The end index is
+                // Colour indexes are 1-based, so entry nFloatColorValue-1 is used. The back index is
                 // looked up as it stands and may go up to 17. Indexes outside these ranges add no
                 // colour field at all.
-                if (value4 != 0 && nFloatBeginValue >= 1 && nFloatBeginValue <= 16 && nFloatEndValue >= 1 && nFloatEndValue <= 17)
+                if (value4 != 0 && nFloatColorValue >= 1 && nFloatColorValue <= 16 && nFloatBackColorValue >= 1 && nFloatBackColorValue <= 17)
                 {
-                    szString += "c" + c_nFloatColor[nFloatBeginValue - 1].ToString("x6") + ",b" + c_nFloatColor[nFloatEndValue] .ToString("x6")+",";
+                    szString += "c" + c_nFloatColor[nFloatColorValue - 1].ToString("x6") + ",b" + c_nFloatColor[nFloatBackColorValue] .ToString("x6")+",";
                 }
             }
             else
             {
-                if (value4 != 0 && nFloatBeginValue >= 1 && nFloatBeginValue <= 16)
+                if (value4 != 0 && nFloatColorValue >= 1 && nFloatColorValue <= 16)
                 {
-                    szString += "c" + c_nFloatColor[nFloatBeginValue - 1].ToString("x6") + ",";
+                    szString += "c" + c_nFloatColor[nFloatColorValue - 1].ToString("x6") + ",";
                 }
             }
 
@@ -1028,7 +1028,7 @@ comboBox_mode.SelectedIndex = queneCount;
                 }
                 else
                 {
-                    value = (int)(value1 >> 26);
+                    value = value1 >> 26;
                     switch (value)
                     {
                          case 0:

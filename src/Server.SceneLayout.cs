@@ -444,12 +444,11 @@ namespace server
 
             if (PictureBoxQueneList.Count != 0)
             {
-                string[] Picturename = typearrayc;
                 for (nCount = 0; nCount < PictureBoxQueneList.Count; nCount++)
                 {
                     // Each queue entry is a type code stored as a string and used as an index into
                     // the name table.
-                    listBox_mode.Items.Add(Picturename[int.Parse(PictureBoxQueneList.ElementAt(nCount))]);
+                    listBox_mode.Items.Add(typearrayc[int.Parse(PictureBoxQueneList.ElementAt(nCount))]);
                 }
                 if (nIndex >= listBox_mode.Items.Count)
                     nIndex = -1;
@@ -467,7 +466,7 @@ namespace server
                     {
                         listView_content.Items[nCount].Checked = true;
                     }
-                }   // if (nChangeItemsCheckedFlag == 1)
+                }   // if (nChangeItemsCheckedFlag != 0)
             }   // if (PictureBoxQueneList.Count != 0)
                 
             if (bSetPictureBoxQueneListArrayFlag == true)
@@ -506,7 +505,7 @@ namespace server
                             // All HDMI boxes share type 11 and one queue entry. The first visible
                             // box goes to this entry's slots, the second to 48/49 and the third to
                             // 52/53.
-                            if (PictureBoxQueneList.ElementAt(PictureBoxQueneList.Count - nCount - 1).Equals(11.ToString()) == true)
+                            if (PictureBoxQueneList.ElementAt(PictureBoxQueneList.Count - nCount - 1).Equals("11") == true)
                             {
                                 nTempIndex = 0;
                                 foreach (PictureBox temp in PictureBoxHdmiInArrays)
@@ -651,7 +650,7 @@ namespace server
                     if (PictureBoxQueneList.Count > 1)
                     {
                         sender = PictureBoxArrays[int.Parse(PictureBoxQueneList.ElementAt(1))];
-                        if (PictureBoxQueneList.ElementAt(1).Equals(11.ToString()) == true)
+                        if (PictureBoxQueneList.ElementAt(1).Equals("11") == true)
                         {
                             foreach (PictureBox temp in PictureBoxHdmiInArrays)
                             {
@@ -702,7 +701,7 @@ namespace server
                     // The new front window is highlighted. For the HDMI group, the first visible
                     // box gets the DarkCyan marker.
                     sender = PictureBoxArrays[int.Parse(PictureBoxQueneList.ElementAt(0))];
-                    if (PictureBoxQueneList.ElementAt(0).Equals(11.ToString()) == true)
+                    if (PictureBoxQueneList.ElementAt(0).Equals("11") == true)
                     {
                         int nTempCount;
 

@@ -15,8 +15,8 @@ namespace server
         /// <summary>
         /// Checks the channel assignments for the selected group, writes merge_setup.txt into the
         /// group's folder under szDirectory, then sends it. With sync mode on it goes to every box
-        /// listed in comboBox_sync; otherwise it goes to the master only. Any failed check shows a
-        /// message and returns before the file is touched.
+        /// listed in comboBox_sync; otherwise it goes to the master only. The folder is made first;
+        /// a failed check then returns, with a message unless the screen count does not parse.
         /// </summary>
         private void button_setup_over_Click(object sender, EventArgs e)
         {
@@ -39,10 +39,10 @@ namespace server
                     // aa:bb:cc:dd:ee:ff form; any suffix after them names a channel of that box.
                     // Comparing only this prefix tells channels of one box apart from separate
                     // boxes.
-                    szMacAddSimple1 = listView_group.Items[i].SubItems[2].Text.Substring(0, 17);
+                    szMacAddSimple1 = listView_group.Items[i].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
                     for (int j = i + 1; j < listView_group.Items.Count; j++)
                     {
-                        szMacAddSimple2 = listView_group.Items[j].SubItems[2].Text.Substring(0, 17);
+                        szMacAddSimple2 = listView_group.Items[j].SubItems[c_nlistView_group_mac_loc].Text.Substring(0, 17);
                         // One differing MAC means the list holds at least two physical boxes. If
                         // every row shares one MAC, it is a single box and no master is required.
                         if (!szMacAddSimple1.Equals(szMacAddSimple2))
@@ -111,7 +111,7 @@ namespace server
             if ((nScreenNum == 2 && nScreenAssignedMachNum == 0) ||
                 (nScreenNum > 2 && nScreenAssignedMachNum != nScreenNum))
             {
-                if (g_nRoomMachineState != 4)
+                if (g_nRoomMachineState != c_nRoomStateOneMasterAssigned)
                 {
                     MessageBox.Show("通道数和已设置完毕的通道数不符，请重新配置！", "警告！");
                     return;
@@ -172,7 +172,7 @@ namespace server
                     }
                     else
                     {
-                        if (g_nRoomMachineState == 4)
+                        if (g_nRoomMachineState == c_nRoomStateOneMasterAssigned)
                         {
                             // State 4 writes usetype 0 plus the grid size. Every other state
                             // writes usetype 101 and leaves the grid to the [capture] section.
@@ -228,7 +228,7 @@ namespace server
                         {
                             if (l.Text.StartsWith(c_szScreenMachineStr))
                             {
-                                macAddress2 = l.SubItems[2].Text.ToLower();
+                                macAddress2 = l.SubItems[c_nlistView_group_mac_loc].Text.ToLower();
                                 // The list shows channel suffixes one higher than the file
                                 // expects, so each is shifted down by one. For example, "...:ff-3"
                                 // becomes "...:ff-2" and "-1" becomes "-0". A row with no such
@@ -271,12 +271,12 @@ namespace server
                         szContent += ((this.comboBox_buju02.SelectedIndex) + 1).ToString() + "\r\n";
                         szContent += "Layout_YCnt=";
                         szContent += ((this.comboBox_buju01.SelectedIndex) + 1).ToString() + "\r\n";
-                        if (g_nRoomMachineState == 4)
+                        if (g_nRoomMachineState == c_nRoomStateOneMasterAssigned)
                         {
                             szContent += "TotalNum=" + nScreenNum + "\r\n";
                             szContent += "SortType=" + this.comboBox_sorttype.SelectedIndex + "\r\n";
                         }
-                        else if (g_nRoomMachineState != 4)
+                        else if (g_nRoomMachineState != c_nRoomStateOneMasterAssigned)
                         {
                             szContent += "TotalNum=" + nScreenNum + "\r\n";
                             szContent += "SortType=" + this.comboBox_sorttype.SelectedIndex + "\r\n";
@@ -289,11 +289,11 @@ namespace server
                                 {
                                     // The master row is written with its full third column in
                                     // lower case, suffix included.
-                                    szContent = szContent + "master=" + l.SubItems[2].Text.ToLower() + "\r\n";
+                                    szContent = szContent + "master=" + l.SubItems[c_nlistView_group_mac_loc].Text.ToLower() + "\r\n";
                                 }
                                 else if (l.Text.StartsWith(c_szScreenMachineStr))
                                 {
-                                    macAddress2 = l.SubItems[2].Text.ToLower();
+                                    macAddress2 = l.SubItems[c_nlistView_group_mac_loc].Text.ToLower();
                                     if (macAddress2.EndsWith("-4"))
                                     {
                                         macAddress2 = macAddress2.Substring(0, 17) + "-3";
@@ -316,9 +316,9 @@ namespace server
                                     // maps that display to a capture input. When the two indices
                                     // differ, the capture index is appended. For example, screen 2
                                     // fed by capture 3 writes "disp1=<mac>-capture:2".
-                                    if (l.SubItems[1].Text.StartsWith(c_szCaptureMachineStr))
+                                    if (l.SubItems[c_nlistView_group_capture_loc].Text.StartsWith(c_szCaptureMachineStr))
                                     {
-                                        j = Convert.ToInt32(l.SubItems[1].Text.Substring(c_szCaptureMachineStr.Length)) - 1;
+                                        j = Convert.ToInt32(l.SubItems[c_nlistView_group_capture_loc].Text.Substring(c_szCaptureMachineStr.Length)) - 1;
                                         if (i == j)
                                         {
                                             szContent = szContent + "disp" + i + "=" + macAddress2 + "\r\n";
@@ -440,39 +440,39 @@ namespace server
             // Exact /data paths are matched first. Their sub-paths fall through to the wildcard
             // value 6 just below, before the /storage parsing starts.
             if (textBox_boardfile_path.Text.Equals("/data/video")) {
-                return 3;// video路径
+                return c_nPathTypeVideo;// video路径
             }
             if (textBox_boardfile_path.Text.Equals("/data/picture")) {
-                return 4;// picture路径
+                return c_nPathTypePic;// picture路径
             }
             if (textBox_boardfile_path.Text.Equals("/data/upgrade")) {
-                return 5;// upgrade路径
+                return c_nPathTypeUpgrade;// upgrade路径
             }
             if (textBox_boardfile_path.Text.Equals("/data/merge")) {
-                return 2;// merge路径
+                return c_nPathTypeMerge;// merge路径
             }
             if (textBox_boardfile_path.Text.Equals("/storage")) {
-                return 1;// 默认路径
+                return c_nPathTypeStorage;// 默认路径
             }
             if (textBox_boardfile_path.Text.StartsWith("/data/video/") ||
                 textBox_boardfile_path.Text.StartsWith("/data/picture/")) {
-                return 6;// video通配符路径
+                return c_nPathTypeCustomerFile;// video通配符路径
             }
             if (!textBox_boardfile_path.Text.StartsWith("/storage")) {
-                return 0;// 无效路径
+                return c_nPathTypeError;// 无效路径
             }
 
             // Tries the suffixes /video, /picture and /upgrade in turn, returning 3, 4 or 5 to
             // match the return codes listed above.
-            for (int i = 3; i <= 5; i++)
+            for (int i = c_nPathTypeVideo; i <= c_nPathTypeUpgrade; i++)
             {
-                if (i == 3) {
+                if (i == c_nPathTypeVideo) {
                     szStorageVideoStr = "/video";
                 }
-                else if (i == 4) {
+                else if (i == c_nPathTypePic) {
                     szStorageVideoStr = "/picture";
                 }
-                else if (i == 5) {
+                else if (i == c_nPathTypeUpgrade) {
                     szStorageVideoStr = "/upgrade";
                 }
 
@@ -486,7 +486,7 @@ namespace server
                     // An empty name, as in "/storage/video", counts as invalid.
                     if (nMediaStoragePos - nMediaStoragePre - szStorageBeginStr.Length <= 0)
                     {
-                        return 0;
+                        return c_nPathTypeError;
                     }
                     string szStorageName = textBox_boardfile_path.Text.Substring(
                         nMediaStoragePre + szStorageBeginStr.Length, 
@@ -495,7 +495,7 @@ namespace server
                     // below /storage, which is rejected.
                     if (szStorageName.IndexOf("/") != -1)
                     {
-                        return 0;
+                        return c_nPathTypeError;
                     }
                     // Only the first storage name found is kept; later paths do not overwrite it.
                     if (string.IsNullOrEmpty(this.g_szStorageName))
@@ -508,11 +508,11 @@ namespace server
             if (textBox_boardfile_path.Text.IndexOf("/video/") != -1 ||
                 textBox_boardfile_path.Text.IndexOf("/picture/") != -1)
             {
-                return 6; //差是视频的通配符/video/或视频的通配符/picture/
+                return c_nPathTypeCustomerFile; //差是视频的通配符/video/或视频的通配符/picture/
             }
             else
             {
-                return 0;
+                return c_nPathTypeError;
             }
         }
 
@@ -531,7 +531,7 @@ namespace server
             // Types 0 (invalid) and 1 (bare /storage) cannot take uploads. An empty path, a /data
             // path or "/" is reset to /storage and the listing reloaded, so the operator can pick
             // a media folder.
-            if (1 >= this.g_nBoardFilePathType)
+            if (c_nPathTypeStorage >= this.g_nBoardFilePathType)
             {
                 MessageBox.Show("请把路径设成U盘的video目录，以/storage/开头，或设成/data/video！", "警告！");
                 if (string.IsNullOrEmpty(textBox_boardfile_path.Text) ||
@@ -543,21 +543,21 @@ namespace server
                 return;
             }
 
-            if (3 == this.g_nBoardFilePathType)
+            if (c_nPathTypeVideo == this.g_nBoardFilePathType)
             {
                 ofd.Filter = "视频、图片、文档|*.avi;*.mkv;*.mp4;*.mpeg;*.mpg;*.mov;*.ts;*.pst;*.vob;*.wmv;*.cmv;*.jpg;*.bmp;*.png;*.txt";
             }
-            else if (5 == this.g_nBoardFilePathType)
+            else if (c_nPathTypeUpgrade == this.g_nBoardFilePathType)
             {
                 // An empty filter shows every file, since upgrade files have varied names. The
                 // name checks below then decide what may be added.
                 ofd.Filter = "";
             }
-            else if (2 == this.g_nBoardFilePathType)
+            else if (c_nPathTypeMerge == this.g_nBoardFilePathType)
             {
                 ofd.Filter = "图片、文档|*.jpg;*.png;*.txt";
             }
-            else if (4 == this.g_nBoardFilePathType)
+            else if (c_nPathTypePic == this.g_nBoardFilePathType)
             {
                 ofd.Filter = "图片、文档|*.jpg;*.bmp;*.png;*.txt";
             }
@@ -568,7 +568,7 @@ namespace server
                 {
                     return;
                 }
-                if (5 == this.g_nBoardFilePathType)
+                if (c_nPathTypeUpgrade == this.g_nBoardFilePathType)
                 {
                     // Upgrade files are limited to these name prefixes, and .md5 files are refused
                     // even when a prefix matches. A refused file is dropped without a message.
@@ -588,7 +588,7 @@ namespace server
                         return;
                     }
                 }
-                else if (2 == this.g_nBoardFilePathType)
+                else if (c_nPathTypeMerge == this.g_nBoardFilePathType)
                 {
                     // For the merge folder, images must start with merge_mask and text files must
                     // be one of four fixed names. Files with other extensions pass through.
@@ -610,7 +610,7 @@ namespace server
                         }
                     }
                 }
-                else if (4 == this.g_nBoardFilePathType)
+                else if (c_nPathTypePic == this.g_nBoardFilePathType)
                 {
                     int val = -1;
                     // Picture files must have a name that parses as Int32, so "000001.jpg" is
@@ -623,7 +623,7 @@ namespace server
                 }
 
                 string szFolder = "";
-                if (3 == this.g_nBoardFilePathType) //视频文件要处理是否建文件夹
+                if (c_nPathTypeVideo == this.g_nBoardFilePathType) //视频文件要处理是否建文件夹
                 {
                     szFolder = GetUploadFolder(this.ofd.FileName, false, checkBox_createfolder.Checked);
                 }
@@ -667,7 +667,7 @@ namespace server
         /// </summary>
         private void UploadFile()
         {
-            this.tUploadFileThread = new Thread((ThreadStart)(() =>
+            this.tUploadFileThread = new Thread(() =>
             {
                 string szTargetFolder = null;
                 string szFileName = null;
@@ -685,7 +685,7 @@ namespace server
                         // The count above is read off the UI thread and a finish report can
                         // empty the queue after it, so the head is read with its own check.
                         ListViewItem item = null;
-                        this.Invoke((Delegate)new MethodInvoker(() => item = this.listView_uploadfile.Items.Count == 0 ? null : this.listView_uploadfile.Items[0]));
+                        this.Invoke(new MethodInvoker(() => item = this.listView_uploadfile.Items.Count == 0 ? null : this.listView_uploadfile.Items[0]));
                         if (item == null)
                         {
                             continue;
@@ -697,12 +697,12 @@ namespace server
                         // button_upload has one.
                         szFileIp = item.Tag.ToString();
 
-                        // The return value 100 means no connected client matches this address, so
+                        // c_nMaxClientConnectNum means no connected client matches this address, so
                         // the item is dropped instead of blocking the queue.
                         int i = this.GetClientConnectInfo(szFileIp, true);
-                        if (i == 100)
+                        if (i == c_nMaxClientConnectNum)
                         {
-                            this.Invoke((Delegate)new MethodInvoker(() => this.listView_uploadfile.Items.Remove(item)));
+                            this.Invoke(new MethodInvoker(() => this.listView_uploadfile.Items.Remove(item)));
                             continue;
                         }
                         else
@@ -720,7 +720,7 @@ namespace server
                             RecvFileArray recvFile = this.GetInfoFromFile(szFileName);
                             if (szFileIp == null || recvFile == null)
                             {
-                                this.Invoke((Delegate)new MethodInvoker(() => this.listView_uploadfile.Items.Remove(item)));
+                                this.Invoke(new MethodInvoker(() => this.listView_uploadfile.Items.Remove(item)));
                                 continue;
                             }
                             else
@@ -734,14 +734,14 @@ namespace server
                                 // it.
                                 if (flag != 0)
                                 {
-                                    this.Invoke((Delegate)new MethodInvoker(() => item.SubItems[1].Text = "传递中"));
+                                    this.Invoke(new MethodInvoker(() => item.SubItems[1].Text = "传递中"));
                                 }
                             }
                         }
                     }
                     Thread.Sleep(100);
                 }
-            }));
+            });
             this.tUploadFileThread.IsBackground = true;
             this.tUploadFileThread.Start();
         }
@@ -752,7 +752,7 @@ namespace server
         /// </summary>
         private void RemoveListViewComputer(int nNum)
         {
-            this.Invoke((Delegate)new MethodInvoker(() =>
+            this.Invoke(new MethodInvoker(() =>
             {
                 if (listView_uploadfile.Items.Count == 0)
                 {
@@ -854,7 +854,7 @@ namespace server
             }
         }
 
-        #region magic
+        #region 上传文件列表
         /* 界面系统目录全选 */
         private void ListViewSelectall(ListView ListViewSelect)
         {
@@ -953,7 +953,7 @@ namespace server
                 MessageBox.Show("主控不在线！", "提示！");
                 return;
             }
-            if (1 >= this.g_nBoardFilePathType)
+            if (c_nPathTypeStorage >= this.g_nBoardFilePathType)
             {
                 MessageBox.Show("请把路径设成U盘的video目录，以/storage/开头！", "警告！");
                 if (string.IsNullOrEmpty(textBox_boardfile_path.Text) ||
@@ -975,7 +975,7 @@ namespace server
                 // A local folder named "video", picked for a video target, also has its direct
                 // subfolders scanned, one level only. Each subfolder's name goes through
                 // GetUploadFolder on its own.
-                if (szDirectory.EndsWith("\\video") && this.g_nBoardFilePathType == 3)// 是video子目录
+                if (szDirectory.EndsWith("\\video") && this.g_nBoardFilePathType == c_nPathTypeVideo)// 是video子目录
                 {
                     string[] szDirectories = Directory.GetDirectories(szDirectory);
                     foreach (string sd in szDirectories)
@@ -1099,7 +1099,7 @@ namespace server
                     bAdd = false;
                     szFileName = Path.GetFileName(szFile);
                     ext = Path.GetExtension(szFileName).ToLower();
-                    if (this.g_nBoardFilePathType == 3)//跳转视频
+                    if (this.g_nBoardFilePathType == c_nPathTypeVideo)//跳转视频
                     {
                         if (ext.Equals(".3gp"))
                         {
@@ -1158,7 +1158,7 @@ namespace server
                             bAdd = true;
                         }
                     }
-                    else if (this.g_nBoardFilePathType == 5)//升级文件上传
+                    else if (this.g_nBoardFilePathType == c_nPathTypeUpgrade)//升级文件上传
                     {
                         // .md5 files are skipped before the prefix test, so a name like
                         // "mergeapp.md5" is never added.
@@ -1196,7 +1196,7 @@ namespace server
                             bAdd = true;
                         }
                     }
-                    else if (this.g_nBoardFilePathType == 2)
+                    else if (this.g_nBoardFilePathType == c_nPathTypeMerge)
                     {
                         // Only the exact name merge_mask.png is accepted here, while the
                         // single-file picker accepts any merge_mask*.jpg or *.png.
@@ -1221,7 +1221,7 @@ namespace server
                             bAdd = true;
                         }
                     }
-                    else if (4 == this.g_nBoardFilePathType)
+                    else if (c_nPathTypePic == this.g_nBoardFilePathType)
                     {
                         if (ext.Equals(".jpg") || ext.Equals(".bmp") || ext.Equals(".png") || ext.Equals(".txt"))
                         {
