@@ -49,11 +49,11 @@ namespace server
         [STAThread]
         static void Main()
         {
-            bool noRun;
-            // The mutex is named by ProductName. noRun is true only when this process created it
+            bool createdNew;
+            // The mutex is named by ProductName. createdNew is true only when this process created it
             // and so owns it.
-            var singleObject = new System.Threading.Mutex(true, Application.ProductName, out noRun);
-            if (noRun)
+            var singleObject = new System.Threading.Mutex(true, Application.ProductName, out createdNew);
+            if (createdNew)
             {
                 // This handler must be in place before Server is built, so embedded libraries
                 // resolve. A name with no matching resource returns null, and the load then fails

@@ -10,12 +10,6 @@ namespace server
 	/// </summary>
 	public partial class Server : System.Windows.Forms.Form
 	{
-		#region ------------定义非公开变量--------------
-		#endregion
-		
-		
-		
-		
 		
 		#region --------------------方法区-------------------
 		
@@ -34,7 +28,7 @@ namespace server
 			lvControl[2] = listView_com2;		//cmd2
 			lvControl[3] = listView_com3;		//cmd3
 			lvControl[4] = listView_lamp;		//灯链
-			for(i = 0; i<5; i++)
+			for(i = 0; i<c_nTotalGroupNum; i++)
 			{
 				// A single-line TextBox ignores Height while AutoSize is on.
 				tbControl[i].AutoSize = false;

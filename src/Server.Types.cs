@@ -228,13 +228,13 @@ namespace server
         public class Cmd
         {
             public string type { get; set; }
-            public Server.Content content { get; set; }
+            public Content content { get; set; }
             public string version { get; set; }
         }
 
         public class RootCmd
         {
-            public Server.Cmd cmd { get; set; }
+            public Cmd cmd { get; set; }
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace server
 
         private sealed class FileListContext
         {
-            public Server.TcpCommandContext Context;
+            public TcpCommandContext Context;
             public short sNowLoc;
             public int nFileLenHi;
             public int nFileLenLo;
@@ -400,7 +400,7 @@ namespace server
 
         private sealed class PacketRequestContext
         {
-            public Server.TcpCommandContext Context;
+            public TcpCommandContext Context;
             public long lTempOffset;
 
             public void UpdateUploadPercent()
@@ -419,7 +419,7 @@ namespace server
 
         private sealed class PropContext
         {
-            public Server.TcpCommandContext Context;
+            public TcpCommandContext Context;
             public string szPropContextString;
 
             public void UpdateGroupVersion()
@@ -430,7 +430,7 @@ namespace server
 
         private sealed class SystemCallContext
         {
-            public Server.TcpCommandContext Context;
+            public TcpCommandContext Context;
             public string szCmdString;
             public string szReplyString;
 
@@ -497,7 +497,7 @@ namespace server
 
         private sealed class SceneIndexParser
         {
-            public Server.SceneContext SceneState;
+            public SceneContext SceneState;
             public string szTempString;
 
             public void SetLoopSceneText()
@@ -508,8 +508,8 @@ namespace server
 
         private sealed class SceneStyleParser
         {
-            public Server.SceneIndexParser SceneUpdater;
-            public Server.SceneContext SceneState;
+            public SceneIndexParser SceneUpdater;
+            public SceneContext SceneState;
             public string TimeText;
 
             public void SetLoopTimeText()

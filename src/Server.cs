@@ -234,9 +234,9 @@ namespace server
         LinkedList<string> PictureBoxQueneList = new LinkedList<string>();
 
         int nWordMaxNum = 4;	//支持字幕播放组数
-        int[,] PictureBoxQueneLoopArray = new int[300, 28];//保存状态
-        int[,] PictureBoxQueneListArray = new int[300, 56];//保存指针
-        string[,] PictureBoxPlayPathArray = new string[300, 10];	//保存PCXXXX
+        int[,] PictureBoxQueneLoopArray = new int[c_nMaxSceneNum, 28];//保存状态
+        int[,] PictureBoxQueneListArray = new int[c_nMaxSceneNum, 56];//保存指针
+        string[,] PictureBoxPlayPathArray = new string[c_nMaxSceneNum, 10];	//保存PCXXXX
         int nSpriteLeft;
         int nSpriteTop;
         int nSpriteWidth;
@@ -293,12 +293,12 @@ namespace server
         bool bChangeShapePathFlag = false;		//切换小坐标切片
         int nSaveMergeCmdFlag = 0;				//切换融合命令（保存，发送）
 
-        string[,] VideoShapePathArray = new string[300, 3];
+        string[,] VideoShapePathArray = new string[c_nMaxSceneNum, 3];
         int g_nRadioButtonSelectIndex = -1;
-        ListViewItem[] lviControlSelected = new ListViewItem[5];
-        int[] nControlTextBoxFocusFlag = new int[5];
-        ListView[] lvControl = new ListView[5];
-        TextBox[] tbControl = new TextBox[5];
+        ListViewItem[] lviControlSelected = new ListViewItem[c_nTotalGroupNum];
+        int[] nControlTextBoxFocusFlag = new int[c_nTotalGroupNum];
+        ListView[] lvControl = new ListView[c_nTotalGroupNum];
+        TextBox[] tbControl = new TextBox[c_nTotalGroupNum];
 
         private System.ComponentModel.IContainer components;
         private Panel panel_topright_icon_group;
