@@ -20,7 +20,7 @@ namespace server
 			string szPreMac = "";
 			string szPreMacNumMac = "";
 			string szPreRemoteEp = "";
-			string szPreIpVersion = "";
+			string szPreIp = "";
 
 			int nPos = 0;
 			int nPos2 = -1;
@@ -29,12 +29,12 @@ namespace server
 			int nCaptureChannel = comboBox_capture.SelectedIndex + 1;
 			string szCaptureChannel = comboBox_capture.Visible ? comboBox_capture.Text : "";
 			ListViewItem lt;
-			string szIpVersion = "";
+			string szIp = "";
 
 			if(!string.IsNullOrEmpty(szRemoteEp))
 				nPos2 = szRemoteEp.IndexOf(",");
 			if(nPos2 != -1)
-				szIpVersion = szRemoteEp.Substring(nPos2+1);
+				szIp = szRemoteEp.Substring(nPos2+1);
 
 			string szDualFlag = "";
 			string szPreDualFlag = "";
@@ -107,7 +107,7 @@ namespace server
 						if(!string.IsNullOrEmpty(szPreRemoteEp))
 							nPos2 = szPreRemoteEp.IndexOf(",");
 						if(nPos2 != -1)
-							szPreIpVersion = szPreRemoteEp.Substring(nPos2+1);
+							szPreIp = szPreRemoteEp.Substring(nPos2+1);
 						szPreDualFlag = lvi.SubItems[c_nlistView_group_ver_loc].Text;
 						break;
 					}
@@ -187,7 +187,7 @@ namespace server
 				lt.SubItems.Add(szCaptureChannel);
 				lt.SubItems.Add(szCurName);
 				lt.SubItems.Add(!string.IsNullOrEmpty(szRemoteEp) ? "在线" : "离线");
-				lt.SubItems.Add(szIpVersion);
+				lt.SubItems.Add(szIp);
 				lt.SubItems.Add(szDualFlag);
 				lt.Name = szRemoteEp;
 				listView_group.Items.Insert(nPos, lt);
@@ -221,7 +221,7 @@ namespace server
 					lt.SubItems.Add("");
 					lt.SubItems.Add(szCurName);
 					lt.SubItems.Add(!string.IsNullOrEmpty(szPreRemoteEp) ? "在线" : "离线");
-					lt.SubItems.Add(szPreIpVersion);
+					lt.SubItems.Add(szPreIp);
 					lt.SubItems.Add(szPreDualFlag);
 					lt.Name = szPreRemoteEp;
 					listView_group.Items.Insert(nPos, lt);
@@ -235,7 +235,7 @@ namespace server
 						lt.SubItems.Add("");
 						lt.SubItems.Add(szCurName);
 						lt.SubItems.Add(!string.IsNullOrEmpty(szPreRemoteEp) ? "在线" : "离线");
-						lt.SubItems.Add(szPreIpVersion);
+						lt.SubItems.Add(szPreIp);
 						lt.SubItems.Add(szPreDualFlag);
 						lt.Name = szPreRemoteEp;
 						listView_group.Items.Insert(nPos, lt);
@@ -259,7 +259,7 @@ namespace server
 					lt.SubItems.Add("");
 					lt.SubItems.Add(szCurName);
 					lt.SubItems.Add(!string.IsNullOrEmpty(szRemoteEp) ? "在线" : "离线");
-					lt.SubItems.Add(szIpVersion);
+					lt.SubItems.Add(szIp);
 					lt.SubItems.Add(szDualFlag);
 					lt.Name = szRemoteEp;
 					listView_group.Items.Insert(nPos, lt);
@@ -536,23 +536,23 @@ namespace server
 				
 						int nPos2, nVersionFlag = 0;
 
-						string szIpVersion;
-						szIpVersion = "";
-						// The node name holds a numeric flag, a comma, then the version. The flag
+						string szIp;
+						szIp = "";
+						// The node name holds a numeric flag, a comma, then the IP. The flag
 						// is parsed from the part before the comma, and an unparsable flag becomes
 						// -1. Flag 8 yields one channel, any other flag up to 16 adds a "-2" channel, and
 						// a flag above 16 adds "-3" and/or "-4" channels.
 						nPos2 = e.Node.Name.IndexOf(",");
 						if(nPos2 != -1)
-							szIpVersion = e.Node.Name.Substring(nPos2+1);
+							szIp = e.Node.Name.Substring(nPos2+1);
 
 						ListViewItem lt = new ListViewItem();
 						lt.Text = c_szNotAssignedMachineStr;
 						lt.SubItems.Add("");
 						lt.SubItems.Add(e.Node.Text + "-1");
 						lt.SubItems.Add("在线");
-						lt.SubItems.Add(szIpVersion);
-						lt.SubItems.Add(GetIpVersion(szIpVersion));
+						lt.SubItems.Add(szIp);
+						lt.SubItems.Add(GetIpVersion(szIp));
 						lt.Name = e.Node.Name;
 						listView_group.Items.Insert(nPos, lt);
 
@@ -567,8 +567,8 @@ namespace server
 								lt.SubItems.Add("");
 								lt.SubItems.Add(e.Node.Text + "-2");
 								lt.SubItems.Add("在线");
-								lt.SubItems.Add(szIpVersion);
-								lt.SubItems.Add(GetIpVersion(szIpVersion));
+								lt.SubItems.Add(szIp);
+								lt.SubItems.Add(GetIpVersion(szIp));
 								lt.Name = e.Node.Name;
 								listView_group.Items.Insert(nPos, lt);
 
@@ -584,8 +584,8 @@ namespace server
 									lt.SubItems.Add("");
 									lt.SubItems.Add(e.Node.Text + "-3");
 									lt.SubItems.Add("在线");
-									lt.SubItems.Add(szIpVersion);
-									lt.SubItems.Add(GetIpVersion(szIpVersion));
+									lt.SubItems.Add(szIp);
+									lt.SubItems.Add(GetIpVersion(szIp));
 									lt.Name = e.Node.Name;
 									listView_group.Items.Insert(nPos, lt);
 
@@ -598,8 +598,8 @@ namespace server
 									lt.SubItems.Add("");
 									lt.SubItems.Add(e.Node.Text + "-4");
 									lt.SubItems.Add("在线");
-									lt.SubItems.Add(szIpVersion);
-									lt.SubItems.Add(GetIpVersion(szIpVersion));
+									lt.SubItems.Add(szIp);
+									lt.SubItems.Add(GetIpVersion(szIp));
 									lt.Name = e.Node.Name;
 									listView_group.Items.Insert(nPos, lt);
 

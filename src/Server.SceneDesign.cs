@@ -378,7 +378,7 @@ namespace server
                         temp1.BackColor = Color.Cyan;
                     }
 
-comboBox_mode.SelectedIndex = nWindowType;
+                    comboBox_mode.SelectedIndex = nWindowType;
                     textBox_x.Text = ((Int32)(temp1.Left * fwEditBoxScale)).ToString();
                     textBox_y.Text = ((Int32)(temp1.Top * fhEditBoxScale)).ToString();
                     textBox_w.Text = ((Int32)(temp1.Width * fwEditBoxScale)).ToString();

@@ -738,27 +738,27 @@ namespace server
             listView_setupfile.Items.Clear();
             foreach (ListViewItem item in listView_group.Items)
             {
-                string szIp;
+                string szMac;
                 bool bPut;
                 if (item.Text.Equals(c_szNotAssignedMachineStr))
                     continue;
                 if (string.IsNullOrEmpty(item.Name))
                     continue;
                 bPut = false;
-                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
+                szMac = item.SubItems[c_nlistView_group_mac_loc].Text;
                 // A 17-character address is a plain MAC; a "-1" suffix marks the first channel of
                 // a two-channel board. A "-2" entry is used only when its "-1" sibling is absent
                 // or unassigned, so each board is taken once.
-                if (szIp.Length == 17 || szIp.EndsWith("-1"))
+                if (szMac.Length == 17 || szMac.EndsWith("-1"))
                 {
                     bPut = true;
                 }
-                else if (szIp.EndsWith("-2"))
+                else if (szMac.EndsWith("-2"))
                 {
                     bool bHave1 = false;
                     foreach (ListViewItem item1 in listView_group.Items)
                     {
-                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szMac.Substring(0, 17) + "-1"))
                         {
                             if (item1.Text.Equals(c_szNotAssignedMachineStr))
                                 break;
@@ -787,24 +787,24 @@ namespace server
             // The same filter runs again to ask each chosen board to list /data/merge.
             foreach (ListViewItem item in listView_group.Items)
             {
-                string szIp;
+                string szMac;
                 bool bPut;
                 if (item.Text.Equals(c_szNotAssignedMachineStr))
                     continue;
                 if (string.IsNullOrEmpty(item.Name))
                     continue;
                 bPut = false;
-                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
-                if (szIp.Length == 17 || szIp.EndsWith("-1"))
+                szMac = item.SubItems[c_nlistView_group_mac_loc].Text;
+                if (szMac.Length == 17 || szMac.EndsWith("-1"))
                 {
                     bPut = true;
                 }
-                else if (szIp.EndsWith("-2"))
+                else if (szMac.EndsWith("-2"))
                 {
                     bool bHave1 = false;
                     foreach (ListViewItem item1 in listView_group.Items)
                     {
-                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                        if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szMac.Substring(0, 17) + "-1"))
                         {
                             if (item1.Text.Equals(c_szNotAssignedMachineStr))
                                 break;
@@ -896,24 +896,24 @@ namespace server
         {
             foreach (ListViewItem item in listView_group.Items)
             {
-                string szIp;
+                string szMac;
                 bool bPut;
-                szIp = item.SubItems[c_nlistView_group_mac_loc].Text;
+                szMac = item.SubItems[c_nlistView_group_mac_loc].Text;
                 if (!string.IsNullOrEmpty(item.SubItems[c_nlistView_group_ip_loc].Text))
                 {
                     bPut = false;
-                    if (szIp.Length == 17 || szIp.EndsWith("-1"))
+                    if (szMac.Length == 17 || szMac.EndsWith("-1"))
                     {
                         bPut = true;
                     }
-                    else if (szIp.EndsWith("-2"))
+                    else if (szMac.EndsWith("-2"))
                     {
                         bool bHave1 = false;
                         foreach (ListViewItem item1 in listView_group.Items)
                         {
                             // Unlike in button_getsetup_Click, a "-1" sibling here excludes the
                             // "-2" entry even when it is unassigned.
-                            if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szIp.Substring(0, 17) + "-1"))
+                            if (item1.SubItems[c_nlistView_group_mac_loc].Text.Equals(szMac.Substring(0, 17) + "-1"))
                             {
                                 bHave1 = true;
                                 break;

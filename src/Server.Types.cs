@@ -495,7 +495,7 @@ namespace server
             }
         }
 
-        private sealed class SceneIndexParser
+        private sealed class LoopSceneContext
         {
             public SceneContext SceneState;
             public string szTempString;
@@ -506,9 +506,9 @@ namespace server
             }
         }
 
-        private sealed class SceneStyleParser
+        private sealed class LoopTimeContext
         {
-            public SceneIndexParser SceneUpdater;
+            public LoopSceneContext LoopScene;
             public SceneContext SceneState;
             public string TimeText;
 
